@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class GoogleLogin : MonoBehaviour {
+
+    public AudioClip btn_click;
+
+	// Use this for initialization
+	void OnEnable () {
+		if (GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED) {
+			GooglePlayManager.Instance.LoadLeaderBoards ();
+		}
+	}
+
+	void OnDestroy() {
+		if(!GooglePlayConnection.IsDestroyed) {
+			GooglePlayConnection.ActionPlayerConnected -= OnPlayerConnected;
+		}
+	}
+
+
+	public void LoginGoogle() {
+        AudioManager.Instance.PlaySound(btn_click);
+
+        if (GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED) {
+			GooglePlayManager.Instance.LoadLeaderBoards ();
+			GooglePlayManager.Instance.ShowLeaderBoardsUI();
+		} else  {
+			GooglePlayConnection.ActionPlayerConnected += OnPlayerConnected;
+			GooglePlayConnection.Instance.Connect ();
+		}
+	}
+
+	private void OnPlayerConnected() {
+		GooglePlayConnection.ActionPlayerConnected -= OnPlayerConnected;
+		GooglePlayManager.Instance.LoadLeaderBoards ();
+		GooglePlayManager.Instance.ShowLeaderBoardsUI();
+	}
+}

@@ -1,0 +1,76 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class MoreApp : MonoBehaviour {	
+	public  static MoreApp  main ;
+    public  string loadpath;
+	public 	GameObject itemPrefab;
+	public UIGrid listview;
+	Sprite[] sprites;
+	char[] splitchar = { ',' };
+    List<ListItem> items = new List<ListItem>();
+    Vector3 showPos = new Vector3(0f,0f);
+    Vector3 closePos = new Vector3(0f,-800f);
+	void Awake()
+    {
+        main = this;
+
+    }
+	public void initList()
+	{
+		
+			for (int i = 0; i < sprites.Length; i++) {
+				var sprite = sprites [i];
+				var item =NGUITools.AddChild(listview.gameObject,itemPrefab);
+				Debug.Log("sprite.name = " + sprite.name);
+				var filename = sprite.name;
+				var info = filename.Split (splitchar);
+				var len = info.Length;
+				var appname = info [len - 2];
+				var packagename = info [len - 1];
+				var listitem = item.GetComponent<ListItem> ();
+				listitem.iconSprite = sprite;
+				listitem.appname = appname;
+				listitem.packagename = packagename;
+				items.Add (listitem);
+			}
+			listview.Reposition ();
+
+
+	}
+
+    public IEnumerator initList(Texture[] images)
+    {
+        for (int i = 0; i < images.Length; i++)
+        {
+            var sprite = images[i];
+            var item = NGUITools.AddChild(listview.gameObject, itemPrefab);
+            var filename = sprite.name;
+            var info = filename.Split(splitchar);
+            var len = info.Length;
+            var appname = info[len - 2];
+            var packagename = info[len - 1];
+            var listitem = item.GetComponent<ListItem>();
+            listitem.appname = appname;
+            listitem.packagename = packagename;
+            items.Add(listitem);
+      
+            yield return 0;
+        }
+        listview.Reposition();
+      
+    }
+    public void showMoreAppPanel()
+    {
+        TweenPosition.Begin(this.gameObject,0.5f,showPos);
+    }
+    public void closeMoreAppPanel()
+    {
+        TweenPosition.Begin(this.gameObject, 0.5f, closePos);
+    }
+	public void CloseButton()
+	{
+		this.gameObject.SetActive(false);
+	}
+}

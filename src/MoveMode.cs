@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class MoveMode : MonoBehaviour
+{
+
+    public int boxRow;
+    public int boxCol;
+
+    public MoveMode()
+    {
+    }
+}

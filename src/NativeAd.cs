@@ -1,0 +1,50 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class NativeAd : MonoBehaviour {
+
+    public GameObject[] AdsObj;
+
+    void OnEnable(){
+        ShowAds();
+    }
+
+    public void ShowAds()
+    {
+        int curIndex = PlayerPrefs.GetInt("ShowNativeAds", 0);
+        foreach (var item in AdsObj)
+        {
+            item.SetActive(false);
+        }
+        if(curIndex >= AdsObj.Length-1){
+            PlayerPrefs.SetInt("ShowNativeAds", 0);
+            AdsObj[0].SetActive(true);
+        }else{
+            PlayerPrefs.SetInt("ShowNativeAds",curIndex+1);
+            AdsObj[curIndex].SetActive(true);
+        }
+    }
+
+    public void ButtonClick(string str)
+    {
+        Application.OpenURL("https://play.google.com/store/apps/details?id=" + str);
+    }
+
+    public void openMarket(string package)
+	{
+		AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
+		AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "market://details?id=" + package);
+
+		AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
+		AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent", intentClass.GetStatic<string>("ACTION_VIEW"), uriObject);
+
+		AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
+		currentActivity.Call("startActivity", intentObject);
+	}
+
+    public void ClosePanel()
+    {
+        gameObject.SetActive(false);
+    }
+}

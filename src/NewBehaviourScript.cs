@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Component with no behaviour; Start and Update are empty.
+/// </summary>
+public class NewBehaviourScript : MonoBehaviour
+{
+
+	// Use this for initialization
+	void Start ()
+	{
+		
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		
+	}
+}

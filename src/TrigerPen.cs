@@ -1,0 +1,153 @@
+using UnityEngine;
+using System.Collections;
+using DG.Tweening;
+using System;
+
+/// <summary>
+/// Scores each monster that hits this target once, then swaps it for a moving copy that flies to
+/// position and is destroyed there.
+/// </summary>
+public class TrigerPen : MonoBehaviour {
+
+	public int score;
+	public Transform position;
+	public AudioClip collider_pen;
+	public AudioClip moveToPoint;
+
+
+	private BubbleManager bullemanage;
+	private GameObject controller;
+	public GameObject monsterPoint;
+
+	private Vector3 moveSet;
+	private Vector3 scaleSet; 
+
+	// Use this for initialization
+	void Start () {
+
+		controller=GameObject.Find("Controller"); 
+
+		bullemanage=controller.GetComponent<BubbleManager>(); 
+
+		scaleSet.Set (25.0f, 25.0f, 40.0f);
+	}
+	
+
+	void OnCollisionEnter2D(Collision2D col)
+	{ 
+		// Hits are ignored entirely until costCoin is set.
+		if (!bullemanage.costCoin) {
+			return;
+		}
+		// Name checks are case-sensitive and run in this order, so a name matching an earlier
+		// branch never reaches a later one.
+		if (col.gameObject.name.Contains("ball")) {
+			Singleton<AudioManager>.Instance.PlaySound (collider_pen);
+		} else  if (col.gameObject.name.Contains("BounceBall")) {
+			Destroy(col.gameObject, 0.4f);
+		} else if (col.gameObject.name.Contains("Ball53")) {
+			// isColliderRanged marks a bubble as already scored, so repeated contacts add score
+			// only once.
+			if (!col.gameObject.GetComponent<Bubble>().isColliderRanged) {
+				col.gameObject.GetComponent<Bubble>().isColliderRanged = true;
+				bullemanage.ChangeFraction(score);
+				Singleton<AudioManager>.Instance.PlaySound (collider_pen);
+				StartCoroutine (jumpTOTargetTwo (col.gameObject));
+			}
+		} else {
+			// Any other name must carry a Bubble component. Names matching none of Ball54, Ball59
+			// or Ball60 are left untouched.
+			if (!col.gameObject.GetComponent<Bubble> ().isColliderRanged) {
+				int tag = 0;
+
+				if (col.gameObject.name.Contains ("Ball54")) {
+					tag = 1;
+					// scaleSet is a shared field read when the flight starts 0.2 s later. Ball53
+					// keeps whatever scale was set last.
+					scaleSet.Set (25.0f, 25.0f, 40.0f);
+				} else if (col.gameObject.name.Contains ("Ball59")) {
+					tag = 2;
+					scaleSet.Set (6.0f, 6.0f, 6.0f);
+				} else if (col.gameObject.name.Contains ("Ball60")) {
+					tag = 3;
+					scaleSet.Set (7.0f, 7.0f, 7.0f);
+				}
+				if (tag != 0) {
+					col.gameObject.GetComponent<Bubble> ().isColliderRanged = true;
+					bullemanage.ChangeFraction (score);
+					Singleton<AudioManager>.Instance.PlaySound (collider_pen);
+					StartCoroutine (jumpTOTarget (col.gameObject, tag));
+				}
+			}
+		}
+	}
+
+	IEnumerator jumpTOTarget(GameObject col, int tag)
+	{ 
+		
+		yield return new WaitForSeconds(0.2f);
+
+		// The bubble may have been destroyed during the wait, and a destroyed Unity object tests
+		// false.
+		if (col) {
+			// Kinematic stops physics from moving it, and the disabled monsterAC collider stops
+			// further hits before the swap.
+			col.gameObject.GetComponent<Rigidbody2D> ().isKinematic = true;
+			(col.gameObject.transform.Find ("monsterAC").GetComponent<Collider2D> ()).enabled = false;
+			GameObject monster = null;
+			if (tag == 1) {
+				monster = Instantiate (Resources.Load ("Monsters/Ball54_move"), col.gameObject.transform.position, col.gameObject.transform.rotation) as GameObject;
+			} else if (tag == 2) {
+				monster = Instantiate (Resources.Load ("Monsters/Ball59_move"), col.gameObject.transform.position, col.gameObject.transform.rotation) as GameObject;
+			} else if (tag == 3) {
+				monster = Instantiate (Resources.Load ("Monsters/Ball60_move"), col.gameObject.transform.position, col.gameObject.transform.rotation) as GameObject;
+			}
+			if (monster) {
+				Destroy (col.gameObject);
+
+				onMoveToPoint (monster);
+			}
+		}
+	}
+
+	IEnumerator jumpTOTargetTwo(GameObject col)
+	{ 
+
+		yield return new WaitForSeconds(0.2f);
+
+		if (col) {
+			col.gameObject.GetComponent<Rigidbody2D> ().isKinematic = true;
+			(col.gameObject.transform.Find ("monsterAC").GetComponent<Collider2D> ()).enabled = false;
+			GameObject monster = null;
+
+			monster = Instantiate (Resources.Load ("Monsters/Ball53_move"), col.gameObject.transform.position, col.gameObject.transform.rotation) as GameObject;
+			Destroy (col.gameObject);
+
+			onMoveToPoint (monster);
+		}
+	}
+
+	void onMoveToPoint(GameObject obj)
+	{
+		GameObject gobj = Instantiate <GameObject>(monsterPoint, obj.transform.position, monsterPoint.transform.rotation);
+		gobj.SetActive (true);
+		Destroy (gobj, 1.0f);
+		moveSet.Set (position.position.x, position.position.y, 0.0f);
+		// Snapping is on, so the move rounds to whole units, and z is forced to 0. Scale shares
+		// the 0.3 s delay while rotation starts at once, so the object is removed about 1.3 s
+		// after launch.
+		obj.transform.DOMove(moveSet, 1.0f, true).SetDelay(0.3f).SetEase(Ease.Linear).OnComplete(delegate() {
+			onEnd(obj);
+		});
+
+		obj.transform.DOScale (scaleSet, 1.0f).SetEase (Ease.InOutSine).SetDelay(0.3f);
+
+		obj.transform.DORotate (Vector3.zero, 0.8f).SetEase (Ease.InOutSine);
+	}
+
+	void onEnd(GameObject obj)
+	{
+		Singleton<AudioManager>.Instance.PlaySound (moveToPoint);
+		Destroy (obj);
+	} 
+}
