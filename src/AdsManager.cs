@@ -35,7 +35,7 @@ public class AdsManager : Singleton<AdsManager>
     /// </summary>
     void OnBannerLoad( GoogleMobileAdBanner banner )
     {
-        if (SceneManager.GetActiveScene().name != "MainManuScene")
+        if (SceneManager.GetActiveScene().name != "MainMenuScene")
         {
             banner.OnLoadedAction -= OnBannerLoad;
             banner.Hide();

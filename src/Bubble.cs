@@ -118,6 +118,23 @@ public class Bubble : MonoBehaviour {
 		Color99 = 99,
 		Color210 = 210,
 
+		// Lasers: the six codes of the "Ball_21_26" prefab.
+		Laser1 = 21,
+		Laser2 = 22,
+		Laser3 = 23,
+		Laser4 = 24,
+		Laser5 = 25,
+		Laser6 = 26,
+		// Scheme bubbles, popped by ShcemeCollider: the codes before bounce 69-72 and energy 73-78.
+		Type3 = 61,
+		Type4 = 62,
+		Type5 = 63,
+		Type6 = 64,
+		Type7 = 65,
+		Type8 = 66,
+		Type9 = 67,
+		Type10 = 68,
+
     }
 
 	/// <summary>

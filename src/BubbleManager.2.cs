@@ -9,8 +9,8 @@ public partial class BubbleManager : MonoBehaviour
     /// </summary>
     public void playBgAndMusic()
     {
-        // Default background. Levels below 1 or above 149 reach the final else, which changes only
-        // the music, so they get BG1.
+        // Default background. Levels below 1 or above G.GameMaxLevel reach the final else, which
+        // changes only the music, so they get BG1.
         int type_id = 1;
         if (Commondata.level_number >= 1 && Commondata.level_number <= 14)
         {
@@ -67,7 +67,7 @@ public partial class BubbleManager : MonoBehaviour
             type_id = 1;
             Singleton<AudioManager>.Instance.PlayMusic(gamebgclip2);
         }
-        else if (Commondata.level_number >= 133 && Commondata.level_number <= 149)
+        else if (Commondata.level_number >= 133 && Commondata.level_number <= G.GameMaxLevel)
         {
             type_id = 4;
             Singleton<AudioManager>.Instance.PlayMusic(gamebgclip5);
@@ -431,6 +431,8 @@ public partial class BubbleManager : MonoBehaviour
         }
         // Set equal so UpdateUnderpressure does not scroll on its first frame.
         last_row_count = current_max_rows;
+        // Places the board and records what the goal is counted against (BubbleManager.3.cs).
+        initTargetData();
         if (Commondata.current_game_type != 4)
         {
             if (Commondata.current_game_type == 7)

@@ -712,6 +712,8 @@ public partial class BubbleManager : MonoBehaviour
         LineType = Bubble.Type.None;
         initTopNum();
         initOtherData();
+        // Shot flags, combo bar, stars and goal bookkeeping of the last level (BubbleManager.3.cs).
+        initShotData();
     }
     void initOtherData()
     {

@@ -273,4 +273,7 @@ public class G
 		"https://play.google.com/store/apps/details?id=com.example.game14",
 		"https://play.google.com/store/apps/details?id=com.example.game15"
 	};
+
+	public static string save_server_url = "http://203.0.113.10:5010/gdata/";   // cloud-save server
+	public static string ads_server_url = "http://203.0.113.10/ads/";           // house-ads server
 }

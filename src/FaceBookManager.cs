@@ -78,6 +78,8 @@ public class FaceBookManager : MonoBehaviour {
         }
         else if (!string.IsNullOrEmpty(result.RawResult))
         {
+            Singleton<UserSaveController>.Instance.UserIDFaceBook = AccessToken.CurrentAccessToken.UserId;
+            Singleton<UserSaveController>.Instance.GetUserData(false);
             FB.ShareLink(
                     new System.Uri("https://play.google.com/store/apps/details?id=com.laugh.halloween.bubble"),
                     Application.productName,
@@ -114,6 +116,8 @@ public class FaceBookManager : MonoBehaviour {
             FB.LogInWithReadPermissions(perms, delegate(ILoginResult r) {
                 if (FB.IsLoggedIn)
                 {
+                    Singleton<UserSaveController>.Instance.UserIDFaceBook = AccessToken.CurrentAccessToken.UserId;
+                    Singleton<UserSaveController>.Instance.GetUserData(false);
                     FB.Mobile.AppInvite(new System.Uri(fbAppLink), null, null);
                 }
             });

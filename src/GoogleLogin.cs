@@ -32,6 +32,8 @@ public class GoogleLogin : MonoBehaviour {
 
 	private void OnPlayerConnected() {
 		GooglePlayConnection.ActionPlayerConnected -= OnPlayerConnected;
+		Singleton<UserSaveController>.Instance.UserIDGoogle = GooglePlayManager.Instance.player.playerId;
+		Singleton<UserSaveController>.Instance.GetUserData(true);
 		GooglePlayManager.Instance.LoadLeaderBoards ();
 		GooglePlayManager.Instance.ShowLeaderBoardsUI();
 	}

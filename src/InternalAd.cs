@@ -135,7 +135,7 @@ public class InternalAd : MonoBehaviour
     /// </summary>
     public static void SetAdsUpdateTime(int hour)
     {
-        InternalAdManager.Instance.AdsUpdateTime = hour;
+        InternalAdManager.Instance.AdsUpdateTime = hour * 3600;
     }
     #endregion
 

@@ -115,7 +115,7 @@ public class InternalAdManager : MonoBehaviour
         if (!string.IsNullOrEmpty(bundle.error))
         {
             Debug.Log("ERROR:" + bundle.error);
-            OnListAdsLoaded("ERROR:" + bundle.error);
+            OnAdsLoad("ERROR:" + bundle.error);
         }
         else
         {
@@ -169,7 +169,7 @@ public class InternalAdManager : MonoBehaviour
         }
         else
         {
-            StartCoroutine(LoadAdsVersion("http://203.0.113.10/ads/version.assetbundle",isServer));
+            StartCoroutine(LoadAdsVersion(G.ads_server_url + "version.assetbundle",isServer));
         }
     }
 
@@ -262,7 +262,7 @@ public class InternalAdManager : MonoBehaviour
         }
         else
         {
-            StartCoroutine(LoadAds("http://203.0.113.10/ads/list.assetbundle", AdsType.List, OnListAdsLoaded, transform, isServer));
+            StartCoroutine(LoadAds(G.ads_server_url + "list.assetbundle", AdsType.List, OnListAdsLoaded, transform, isServer));
         }
     }
 
@@ -288,7 +288,7 @@ public class InternalAdManager : MonoBehaviour
         }
         else
         {
-            StartCoroutine(LoadAds("http://203.0.113.10/ads/full.assetbundle", AdsType.Full, OnFullAdsLoaded, transform, isServer));
+            StartCoroutine(LoadAds(G.ads_server_url + "full.assetbundle", AdsType.Full, OnFullAdsLoaded, transform, isServer));
         }
     }
 
@@ -313,7 +313,7 @@ public class InternalAdManager : MonoBehaviour
         }
         else
         {
-            StartCoroutine(LoadAds("http://203.0.113.10/ads/banner.assetbundle", AdsType.Banner, OnBannerAdsLoaded, transform, isServer));
+            StartCoroutine(LoadAds(G.ads_server_url + "banner.assetbundle", AdsType.Banner, OnBannerAdsLoaded, transform, isServer));
         }
     }
 
@@ -342,7 +342,7 @@ public class InternalAdManager : MonoBehaviour
         }
         else
         {
-            StartCoroutine(LoadAds("http://203.0.113.10/ads/native.assetbundle", AdsType.Native, OnNativeAdsLoaded, transform, isServer));
+            StartCoroutine(LoadAds(G.ads_server_url + "native.assetbundle", AdsType.Native, OnNativeAdsLoaded, transform, isServer));
         }
     }
 

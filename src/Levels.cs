@@ -147,8 +147,6 @@ public class Levels : Singleton<Levels>
 			{
 				//炮弹数量
 				string line1 = reader.ReadLine();
-				// Split from the raw line, so the count must start the line with no leading space.
-				string[] values1 = line1.Split (' ');
 
 				line1 = line1.Trim().Replace("       ", " ");
 				line1 = line1.Trim().Replace("      ", " ");
@@ -156,6 +154,8 @@ public class Levels : Singleton<Levels>
 				line1 = line1.Trim().Replace("    ", " ");
 				line1 = line1.Trim().Replace("   ", " ");
 				line1 = line1.Trim().Replace("  ", " ");
+				// Split from the cleaned line, as lines 2 to 4 are, so leading or repeated spaces are allowed.
+				string[] values1 = line1.Split (' ');
 				if (line1 != null) 
 				{
 					Commondata.max_bull_number = int.Parse (values1 [0].ToString ());

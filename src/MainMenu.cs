@@ -74,11 +74,11 @@ public class MainMenu : MonoBehaviour
 		Resources.UnloadUnusedAssets ();
 	}
 
-	void OnApplicationPause ()
+	void OnApplicationPause (bool pause)
 	{
-		// The flag flips on every call, so calls must alternate pause and resume. The banner is
-		// hidden on pause and shown again on resume.
-		if (isPause) {
+		// Unity passes true on pause and false on resume. The banner is hidden on pause and shown
+		// again on resume.
+		if (!pause) {
 			isPause = false;
 			// Resume
 			// Fires when unpaused

@@ -52,6 +52,7 @@ public class MoreApp : MonoBehaviour {
             var appname = info[len - 2];
             var packagename = info[len - 1];
             var listitem = item.GetComponent<ListItem>();
+            listitem.iconSprite = Sprite.Create((Texture2D)sprite, new Rect(0, 0, sprite.width, sprite.height), new Vector2(0.5f, 0.5f));
             listitem.appname = appname;
             listitem.packagename = packagename;
             items.Add(listitem);

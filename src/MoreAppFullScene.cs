@@ -23,7 +23,7 @@ public class MoreAppFullScene : MonoBehaviour {
         }
         if(curIndex >= AdsObj.Length-1){
             PlayerPrefs.SetInt("ShowFullAds", 0);
-            AdsObj[0].SetActive(true);
+            AdsObj[AdsObj.Length-1].SetActive(true);
         }else{
             PlayerPrefs.SetInt("ShowFullAds",curIndex+1);
             AdsObj[curIndex].SetActive(true);

@@ -18,7 +18,7 @@ public class NativeAd : MonoBehaviour {
         }
         if(curIndex >= AdsObj.Length-1){
             PlayerPrefs.SetInt("ShowNativeAds", 0);
-            AdsObj[0].SetActive(true);
+            AdsObj[AdsObj.Length-1].SetActive(true);
         }else{
             PlayerPrefs.SetInt("ShowNativeAds",curIndex+1);
             AdsObj[curIndex].SetActive(true);

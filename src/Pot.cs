@@ -200,8 +200,7 @@ public class Pot : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// No scale is set here, so the flight uses whatever scaleSet holds: 25,25,40 from Start or the
-	/// value from the last monster.
+	/// Sets the Ball53 scale 25,25,40 before the flight, as BubbleDestroy does.
 	/// </summary>
 	private IEnumerator jumpTOTargetTwo(GameObject col)
 	{
@@ -216,6 +215,7 @@ public class Pot : MonoBehaviour {
 							col.gameObject.transform.position,col.gameObject.transform.rotation) as GameObject;
 							
 			Destroy(col.gameObject);
+			scaleSet.Set( 25f, 25f, 40f);
 			onMoveToPoint(ty);
 		}
 		

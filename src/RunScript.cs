@@ -39,12 +39,12 @@ public class RunScript : MonoBehaviour
     #region 列表
     public void LoadListAssetPrefab()
     {
-        StartCoroutine(LoadMainGameObject(PathURL + "list.assetbundle"));
+        StartCoroutine(LoadALLGameObject(PathURL + "list.assetbundle"));
     }
 
     public void LoadListAssetPrefabFromWeb()
     {
-        StartCoroutine(LoadALLGameObject("http://203.0.113.10/ads/list1.assetbundle"));
+        StartCoroutine(LoadALLGameObject(G.ads_server_url + "list1.assetbundle"));
     }
 
     public void ShowListAds()
@@ -67,7 +67,7 @@ public class RunScript : MonoBehaviour
     public void LoadFullAssetPrefabFromWeb()
     {
         Debug.Log("path = " + PathURL);
-        StartCoroutine(LoadMainGameObject("http://203.0.113.10/ads/full.assetbundle"));
+        StartCoroutine(LoadMainGameObject(G.ads_server_url + "full.assetbundle"));
     }
 
     public bool IsFullAdsLoaded()
@@ -91,12 +91,12 @@ public class RunScript : MonoBehaviour
     public void LoadBannerAssetPrefabFromWeb(TextAnchor anchor)
     {
         Debug.Log("path = " + PathURL);
-        StartCoroutine(LoadBannerAds(anchor, "http://203.0.113.10/ads/banner.assetbundle"));
+        StartCoroutine(LoadBannerAds(anchor, G.ads_server_url + "banner.assetbundle"));
     }
 
     public void CreateAdBanner()
     {
-        StartCoroutine(LoadBannerAds("http://203.0.113.10/ads/banner.assetbundle"));
+        StartCoroutine(LoadBannerAds(G.ads_server_url + "banner.assetbundle"));
     }
 
     public void ShowBannerAds(TextAnchor anchor)

@@ -22,12 +22,11 @@ public class TaskNumber : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Counts one level past getLevelNumber, capped at G.GameMaxLevel. SetTaskNumber uses
-	/// getLevelNumber as it is, with no extra level and no cap.
+	/// Counts getLevelNumber as the task rows and SetTaskNumber do, capped at G.GameMaxLevel.
 	/// </summary>
 	void OnEnable()
 	{
-		AllLevel = Singleton<GameDataManager>.Instance.getLevelNumber () + 1;
+		AllLevel = Singleton<GameDataManager>.Instance.getLevelNumber ();
 		if (AllLevel > G.GameMaxLevel) {
 			AllLevel = G.GameMaxLevel;
 		}

@@ -77,9 +77,8 @@ public class TimeShowControl : MonoBehaviour
         {
             last_num = current_num;
             text_num.text = current_num.ToString();
-            // Integer division happens before the float conversion, e.g. a target of 60 gives 7,
-            // not 7.5.
-            float ban_num = Commondata.current_target_quliity / 8;
+            // One eighth of the time as a float, e.g. a target of 60 gives 7.5.
+            float ban_num = Commondata.current_target_quliity / 8f;
             for (int i = 0; i < 8; i++)
             {
                 if (current_num <= 0)

@@ -62,8 +62,8 @@ public class TrigerPen : MonoBehaviour {
 
 				if (col.gameObject.name.Contains ("Ball54")) {
 					tag = 1;
-					// scaleSet is a shared field read when the flight starts 0.2 s later. Ball53
-					// keeps whatever scale was set last.
+					// scaleSet is a shared field read when the flight starts 0.2 s later; Ball53
+					// sets its own in jumpTOTargetTwo.
 					scaleSet.Set (25.0f, 25.0f, 40.0f);
 				} else if (col.gameObject.name.Contains ("Ball59")) {
 					tag = 2;
@@ -122,6 +122,7 @@ public class TrigerPen : MonoBehaviour {
 
 			monster = Instantiate (Resources.Load ("Monsters/Ball53_move"), col.gameObject.transform.position, col.gameObject.transform.rotation) as GameObject;
 			Destroy (col.gameObject);
+			scaleSet.Set (25.0f, 25.0f, 40.0f);
 
 			onMoveToPoint (monster);
 		}

@@ -37,7 +37,7 @@ public class UserSaveController : Singleton<UserSaveController>
     public void Delete()
     {
         var client = new HttpClient();
-        client.Delete(new Uri("http://203.0.113.10:5010/gdata/" + "5938aa6368b2c0864cf400a9" + "/?key=" + APIKey), HttpCompletionOption.AllResponseContent, r =>
+        client.Delete(new Uri(G.save_server_url + "5938aa6368b2c0864cf400a9" + "/?key=" + APIKey), HttpCompletionOption.AllResponseContent, r =>
         {
         });
     }
@@ -102,7 +102,7 @@ public class UserSaveController : Singleton<UserSaveController>
 
         string str = JsonMapper.ToJson(user);
         JsonContent content = new JsonContent(str, Encoding.UTF8, "application/json");
-        client.Post(new Uri("http://203.0.113.10:5010/gdata/?key=" + APIKey), content, HttpCompletionOption.AllResponseContent, r =>
+        client.Post(new Uri(G.save_server_url + "?key=" + APIKey), content, HttpCompletionOption.AllResponseContent, r =>
         {
             if (r.StatusCode == 200)
             {
@@ -178,7 +178,7 @@ public class UserSaveController : Singleton<UserSaveController>
         var client = new HttpClient();
 
         string id = string.Empty;
-        client.GetString(new Uri("http://203.0.113.10:5010/gdata/?key=" + APIKey + "&name=" + username), r =>
+        client.GetString(new Uri(G.save_server_url + "?key=" + APIKey + "&name=" + username), r =>
         {
             JsonData jd = JsonMapper.ToObject(r.Data);
             id = jd["data"][0]["id"].ToString();
@@ -187,7 +187,7 @@ public class UserSaveController : Singleton<UserSaveController>
             {
                 JsonContent postdata = new JsonContent(str, Encoding.UTF8, "application/json");
 
-                client.Put(new Uri("http://203.0.113.10:5010/gdata/" + id + "/?key=" + APIKey), postdata, HttpCompletionOption.AllResponseContent, r2 =>
+                client.Put(new Uri(G.save_server_url + id + "/?key=" + APIKey), postdata, HttpCompletionOption.AllResponseContent, r2 =>
                 {
                     Debug.Log("Put End == " + r2.PercentageComplete);
                     if(IsFaceBookLogin && (r2.PercentageComplete == 100))
@@ -210,7 +210,7 @@ public class UserSaveController : Singleton<UserSaveController>
         var client = new HttpClient();
 
         string id = string.Empty;
-        client.GetString(new Uri("http://203.0.113.10:5010/gdata/?key=" + APIKey + "&name=" + username), r =>
+        client.GetString(new Uri(G.save_server_url + "?key=" + APIKey + "&name=" + username), r =>
         {
             JsonData jd = JsonMapper.ToObject(r.Data);
             id = jd["data"][0]["id"].ToString();
@@ -219,7 +219,7 @@ public class UserSaveController : Singleton<UserSaveController>
             {
                 JsonContent postdata = new JsonContent(str, Encoding.UTF8, "application/json");
 
-                client.Put(new Uri("http://203.0.113.10:5010/gdata/" + id + "/?key=" + APIKey), postdata, HttpCompletionOption.AllResponseContent, r2 =>
+                client.Put(new Uri(G.save_server_url + id + "/?key=" + APIKey), postdata, HttpCompletionOption.AllResponseContent, r2 =>
                 {
                     Debug.Log("Put End FaceBook== " + r2.PercentageComplete);
                 });
@@ -259,7 +259,7 @@ public class UserSaveController : Singleton<UserSaveController>
     {
         var client = new HttpClient();
 
-        client.GetString(new Uri("http://203.0.113.10:5010/gdata/?key=" + APIKey + "&name=" + userName), r =>
+        client.GetString(new Uri(G.save_server_url + "?key=" + APIKey + "&name=" + userName), r =>
         {
             if (r.StatusCode != 200)
             {
@@ -267,8 +267,7 @@ public class UserSaveController : Singleton<UserSaveController>
             }
 
             JsonData jd = JsonMapper.ToObject(r.Data);
-            string str = jd["data"].ToString();
-            if (str == "Uninitialized JsonData")
+            if (jd["data"].Count == 0)
             {
                 CreateUserData(IsGoogle);
             }

@@ -1,0 +1,241 @@
+// The start, as an API the program and the tests share: boot, load a scene, do a player's action, read the screen.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+public static class Game
+{
+    public const float Settle = 0.5f;
+
+    // A fresh engine and game state, PlayerPrefs kept in prefsPath, the prefabs registered and the scenes built on load.
+    public static void Boot(string prefsPath)
+    {
+        Engine.Reset();
+        typeof(Commondata).TypeInitializer.Invoke(null, null);
+        typeof(G).TypeInitializer.Invoke(null, null);
+        PlayerPrefs.path = prefsPath;
+        Prefabs.Register();
+        Scenes.Subscribe();
+    }
+
+    // Points the game's two servers (G.save_server_url, G.ads_server_url) at the server stand-in: a port or a base URL.
+    public static void UseServer(string urlOrPort)
+    {
+        string b = int.TryParse(urlOrPort, out int port) ? "http://127.0.0.1:" + port + "/" : urlOrPort.TrimEnd('/') + "/";
+        G.save_server_url = b + "gdata/";
+        G.ads_server_url = b + "ads/";
+    }
+
+    public static void Load(string scene)
+    {
+        SceneManager.LoadScene(scene);
+        Engine.Step(Settle);
+    }
+
+    // One action line: click <object name or path> | touch x y | drag x1 y1 x2 y2 | key <KeyCode> | wait <seconds>.
+    // Returns null when done, else what went wrong.
+    public static string Do(string line)
+    {
+        string[] a = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+        if (a.Length == 0 || a[0].StartsWith("#")) return null;
+        float[] n = a.Skip(1).Select(s => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : float.NaN).ToArray();
+        switch (a[0])
+        {
+            case "click":
+                string path = line.Trim().Substring(5).Trim();
+                GameObject go = Find(path);
+                if (go == null) return "nothing named " + path + " on screen";
+                Click(go);
+                break;
+            case "touch":
+                if (n.Length != 2 || n.Any(float.IsNaN)) return "touch x y";
+                Tap(n[0], n[1]);
+                break;
+            case "drag":
+                if (n.Length != 4 || n.Any(float.IsNaN)) return "drag x1 y1 x2 y2";
+                Drag(n[0], n[1], n[2], n[3]);
+                break;
+            case "key":
+                if (a.Length != 2 || !Enum.TryParse(a[1], true, out KeyCode key)) return "key <KeyCode>";
+                Input.PressKey(key);
+                Engine.Frame();
+                break;
+            case "wait":
+                if (n.Length != 1 || float.IsNaN(n[0])) return "wait <seconds>";
+                Engine.Step(n[0]);
+                return null;
+            default:
+                return "unknown action " + a[0];
+        }
+        Engine.Step(Settle);
+        return null;
+    }
+
+    // What a tap on the object does: a Button's OnClick, a Toggle or Slider flip, else NGUI's OnClick message.
+    public static void Click(GameObject go)
+    {
+        Button b = go.GetComponent<Button>();
+        Toggle t = go.GetComponent<Toggle>();
+        Slider s = go.GetComponent<Slider>();
+        if (b != null) b.Click();
+        else if (t != null) t.isOn = !t.isOn;
+        else if (s != null) s.value = s.value > 0 ? 0 : 1;
+        else UIEventListener.Get(go).Click();
+    }
+
+    static void Touch(Vector2 p, Vector2 delta, TouchPhase phase)
+    {
+        Input.SetTouches(new Touch { position = p, deltaPosition = delta, phase = phase, fingerId = 0 });
+        Input.SetMouse(p, true);
+        Engine.Frame();
+    }
+
+    static void Release(Vector2 p)
+    {
+        Input.SetTouches();
+        Input.SetMouse(p, false);
+        Engine.Frame();
+    }
+
+    public static void Tap(float x, float y)
+    {
+        Vector2 p = new Vector2(x, y);
+        Touch(p, Vector2.zero, TouchPhase.Began);
+        for (int i = 0; i < 3; i++) Touch(p, Vector2.zero, TouchPhase.Stationary);
+        Touch(p, Vector2.zero, TouchPhase.Ended);
+        Release(p);
+    }
+
+    public static void Drag(float x1, float y1, float x2, float y2)
+    {
+        Vector2 a = new Vector2(x1, y1), b = new Vector2(x2, y2), last = a;
+        Touch(a, Vector2.zero, TouchPhase.Began);
+        for (int i = 1; i <= 10; i++)
+        {
+            Vector2 p = Vector2.Lerp(a, b, i / 10f);
+            Touch(p, p - last, TouchPhase.Moved);
+            last = p;
+        }
+        Touch(b, Vector2.zero, TouchPhase.Ended);
+        Release(b);
+    }
+
+    static string Clean(string name)
+    {
+        return name.Replace("(Clone)", "").Trim();
+    }
+
+    // An active object by name or path ("Popup/Button"); names match without "(Clone)"; the newest wins.
+    public static GameObject Find(string path)
+    {
+        GameObject found = GameObject.Find(path);
+        if (found != null) return found;
+        string[] parts = path.Split('/');
+        foreach (Transform t in Object.FindObjectsOfType<Transform>())
+        {
+            Transform x = t;
+            int i = parts.Length - 1;
+            while (i >= 0 && x != null && Clean(x.name) == parts[i]) { x = x.parent; i--; }
+            if (i < 0) found = t.gameObject;
+        }
+        return found;
+    }
+
+    public static T Owner<T>(Transform t) where T : Component
+    {
+        for (; t != null; t = t.parent)
+        {
+            T c = t.GetComponent<T>();
+            if (c != null) return c;
+        }
+        return null;
+    }
+
+    static string P(Vector3 v)
+    {
+        return "(" + Mathf.RoundToInt(v.x) + "," + Mathf.RoundToInt(v.y) + ")";
+    }
+
+    // What a player would see: the scene, the popups, texts, buttons, the board and the other sprites in view.
+    public static string Screen()
+    {
+        StringBuilder sb = new StringBuilder();
+        sb.AppendLine("=== " + SceneManager.GetActiveScene().name + "  t=" + Time.time.ToString("0.0", CultureInfo.InvariantCulture) + "s");
+        Dictionary<Ricimi.Popup, List<string>> popups = new Dictionary<Ricimi.Popup, List<string>>();
+        foreach (Ricimi.Popup p in Object.FindObjectsOfType<Ricimi.Popup>())
+            if (p.transform.parent != null && p.transform.parent.GetComponent<Canvas>() != null) popups[p] = new List<string>();
+        List<string> texts = new List<string>(), buttons = new List<string>();
+        foreach (Text t in Object.FindObjectsOfType<Text>())
+            if (t.enabled && !string.IsNullOrEmpty(t.text)) Place(popups, t.transform, texts, t.name + "=" + t.text.Replace("\n", " "));
+        foreach (UILabel l in Object.FindObjectsOfType<UILabel>())
+            if (!string.IsNullOrEmpty(l.text)) Place(popups, l.transform, texts, l.name + "=" + l.text);
+        foreach (Image i in Object.FindObjectsOfType<Image>())
+            if (i.enabled && i.sprite != null && i.GetComponent<Button>() == null && Owner<Ricimi.Popup>(i.transform) != null)
+                Place(popups, i.transform, null, i.name + ":" + i.sprite.name);
+        foreach (Button b in Object.FindObjectsOfType<Button>())
+            if (b.interactable) Place(popups, b.transform, buttons, "[" + b.name + "]");
+        foreach (KeyValuePair<Ricimi.Popup, List<string>> p in popups)
+            sb.AppendLine("popup " + Clean(p.Key.name) + ": " + string.Join("  ", p.Value));
+        if (texts.Count > 0) sb.AppendLine("texts: " + string.Join("  ", texts));
+        if (buttons.Count > 0) sb.AppendLine("buttons: " + string.Join(" ", buttons));
+        Board(sb);
+        Sprites(sb);
+        return sb.ToString();
+    }
+
+    static void Place(Dictionary<Ricimi.Popup, List<string>> popups, Transform t, List<string> rest, string item)
+    {
+        Ricimi.Popup p = Owner<Ricimi.Popup>(t);
+        if (p != null && popups.ContainsKey(p)) popups[p].Add(item);
+        else if (rest != null) rest.Add(item);
+    }
+
+    // The board by grid rows (bubble codes, '.' empty; odd rows sit half a bubble to the right), then shooter and next.
+    static void Board(StringBuilder sb)
+    {
+        BubbleManager bm = Object.FindObjectOfType<BubbleManager>();
+        if (bm == null || bm._grid == null) return;
+        HashSet<Bubble> seen = new HashSet<Bubble>();
+        sb.AppendLine("board (row, world y of the row: bubbles):");
+        for (int r = 0; r <= bm._grid.MaxRow; r++)
+        {
+            StringBuilder row = new StringBuilder(r % 2 == 1 ? "  " : "");
+            float y = float.NaN;
+            for (int c = 0; c < G.cols; c++)
+            {
+                Bubble b = bm._grid.Get(r, c);
+                if (b != null) { seen.Add(b); y = b.transform.position.y; }
+                row.Append((b != null ? ((int)b.type).ToString() : ".").PadLeft(3)).Append(' ');
+            }
+            sb.AppendLine("  " + r.ToString().PadLeft(2) + (float.IsNaN(y) ? "      " : " y=" + Mathf.RoundToInt(y).ToString().PadLeft(4)) + " |" + row.ToString().TrimEnd());
+        }
+        string Shot(Bubble b) => b == null ? "-" : (int)b.type + " at " + P(b.transform.position);
+        sb.AppendLine((bm._fired ? "shot in flight: " : "shooter: ") + Shot(bm._shooter) + "   next: " + Shot(bm._next));
+        if (bm._shooter != null) seen.Add(bm._shooter);
+        if (bm._next != null) seen.Add(bm._next);
+        List<string> loose = Object.FindObjectsOfType<Bubble>().Where(b => !seen.Contains(b)).Select(b => (int)b.type + P(b.transform.position)).ToList();
+        if (loose.Count > 0) sb.AppendLine("loose bubbles: " + string.Join(" ", loose.Take(12)) + (loose.Count > 12 ? " ... (" + loose.Count + ")" : ""));
+    }
+
+    // Other sprites in the camera's view, by object and sprite name, the same ones counted.
+    static void Sprites(StringBuilder sb)
+    {
+        Camera cam = Camera.main;
+        List<string> items = new List<string>();
+        foreach (SpriteRenderer r in Object.FindObjectsOfType<SpriteRenderer>())
+        {
+            if (!r.enabled || r.sprite == null || Owner<Bubble>(r.transform) != null) continue;
+            Vector3 p = r.transform.position;
+            if (cam != null && (Mathf.Abs(p.x - cam.transform.position.x) > 300 || Mathf.Abs(p.y - cam.transform.position.y) > 450)) continue;
+            items.Add(Clean(r.name) + (Clean(r.name) == r.sprite.name ? "" : ":" + r.sprite.name) + P(p));
+        }
+        if (items.Count > 0)
+            sb.AppendLine("sprites: " + string.Join("  ", items.GroupBy(s => s.Substring(0, s.IndexOf('('))).Select(g => g.Count() > 2 ? g.Key + " x" + g.Count() : string.Join("  ", g))));
+    }
+}

@@ -1,0 +1,324 @@
+// The start: builds each scene's objects when Unity would load it (on SceneManager.sceneLoaded), with only what the scripts read.
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Ricimi;
+using static Build;
+
+public static class Scenes
+{
+    static List<GameObject> roots = new List<GameObject>();
+
+    public static void Subscribe()
+    {
+        SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            roots.Clear();
+            switch (scene.name)
+            {
+                case "MainStartScene": Start(); break;
+                case "MainMenuScene": Menu(); break;
+                case "MainPlayScene": Play(); break;
+                case "AdsExample": case "AdsExample1": Ads(); break;
+            }
+            // Built inactive so every inspector field is set before Awake, as in a loaded scene.
+            foreach (GameObject r in roots) r.SetActive(true);
+        };
+    }
+
+    static GameObject Root(string name, float x = 0, float y = 0, string tag = null)
+    {
+        GameObject go = Go(name, (Transform)null, x, y, false, tag);
+        roots.Add(go);
+        return go;
+    }
+
+    static Camera Cam(string name, string tag = null)
+    {
+        GameObject go = Root(name, 0, 0, tag);
+        go.transform.position = new Vector3(0, 0, -10);
+        Camera c = go.AddComponent<Camera>();
+        c.orthographic = true;
+        c.orthographicSize = 400;
+        return c;
+    }
+
+    static GameObject Canvas()
+    {
+        GameObject c = Root("Canvas");
+        c.AddComponent<Canvas>();
+        return c;
+    }
+
+    static void Start()
+    {
+        Cam("Main Camera", "MainCamera");
+        GameObject ui = Canvas();
+        GameObject go = Root("StartGame");
+        StartGameScripte sg = Add<StartGameScripte>(go);
+        Add<InitialPlayerPrefs>(go);
+        Add<NativeNotification>(go);
+        Txt("Title", ui, "Bubble Shooter", 0, 250);
+        Btn("StartButton", ui, sg, "StartButton", null, 0, 0);
+        Btn("SettingButton", ui, sg, "ShowSetting", null, -150, -300);
+        Btn("ShareButton", ui, sg, "Share", null, 0, -300);
+        Btn("MoreButton", ui, sg, "ShowMore", null, 150, -300);
+        GameObject music = Go("MusicButton", ui, -150, -200);
+        Toggler<MusicButton>(Go("Button", music));
+        GameObject sound = Go("SoundButton", ui, 150, -200);
+        Toggler<SoundButton>(Go("Button", sound));
+        sg.panel_exit = Go("ExitPanel", ui, 0, 0, false);
+        Txt("Message", sg.panel_exit, "Quit the game?");
+        Btn("ExitYes", sg.panel_exit, sg, "GameExit", null, -100, -100);
+        Btn("ExitNo", sg.panel_exit, sg, "ExitPanelClose", null, 100, -100);
+        GameObject set = sg.panel_setting = Go("SettingPanel", ui, 0, 0, false);
+        Slider ms = Go("MusicSlider", set, 0, 100).AddComponent<Slider>();
+        ms.value = 1;
+        ms.onValueChanged.AddPersistentListener(Add<MusicManager>(ms.gameObject), "SwitchMusic");
+        Slider ss = Go("SoundSlider", set, 0, 0).AddComponent<Slider>();
+        ss.value = 1;
+        ss.onValueChanged.AddPersistentListener(Add<SoundManager>(ss.gameObject), "SwitchSound");
+        sg.nitiToggle = Go("NotificationToggle", set, 0, -100).AddComponent<Toggle>();
+        sg.nitiToggle.isOn = true;
+        sg.nitiToggle.onValueChanged.AddPersistentListener(sg, "Notification");
+        Btn("CloseButton", set, set, "SetActive", false, 180, 200);
+    }
+
+    static T Toggler<T>(GameObject b) where T : MonoBehaviour
+    {
+        b.AddComponent<Image>().sprite = Spr(b.transform.parent.name + "_on");
+        SpriteSwapper sw = b.AddComponent<SpriteSwapper>();
+        sw.enabledSprite = Spr(b.transform.parent.name + "_on");
+        sw.disabledSprite = Spr(b.transform.parent.name + "_off");
+        T t = Add<T>(b);
+        b.AddComponent<Button>().onClick.AddPersistentListener(t, "Toggle");
+        return t;
+    }
+
+    static void Menu()
+    {
+        Cam("Main Camera", "MainCamera");
+        GameObject ui = Canvas();
+        GameObject mgo = Root("MainMenu");
+        MainMenu menu = Add<MainMenu>(mgo);
+        Add<SceneTransition>(mgo).scene = "MainStartScene";
+
+        GameObject dog = Root("dogBoard");
+        Sprite(dog, "avatar");
+        Add<UIMapPhotoMove>(dog);
+
+        GameObject map = Root("Map");
+        MapBubbtonTextureChange tex = Add<MapBubbtonTextureChange>(map);
+        tex.ButtonIcons = Sprites("type_icon", 5);
+        tex.dogBoard = dog;
+        MapMoveEvent move = Add<MapMoveEvent>(map);
+        int segs = Mathf.Min(62, Prefabs.Levels / 10 + 2);
+        move.ImageSet = new List<buttonImageSet>();
+        for (int k = 0; k < segs; k++)
+        {
+            buttonImageSet seg = Add<buttonImageSet>(Go("Segment" + k, map, 0, 720 * k, false));
+            seg.startLevel = 10 * k + 1;
+            seg.endLevel = 10 * k + 10;
+            seg.mapControl = tex;
+            seg.prefabName = "Map/Image" + k;
+            seg.prefabNameButtons = "Map/Buttons" + k;
+            if (k > 0) (seg.panelDown = move.ImageSet[k - 1]).panelUp = seg;
+            move.ImageSet.Add(seg);
+        }
+
+        GameObject top = Go("TopBar", ui, 0, 370);
+        mainmenuTopNUmber bar = Add<mainmenuTopNUmber>(top);
+        bar.coinCountText = Txt("Coins", top, "", -150);
+        bar.heartCountText = Txt("Lives", top, "", 0);
+        bar.heartFillTimeText = Txt("LifeTimer", top, "", 60);
+        Btn("LivesButton", top, menu, "OpenLives", Clip("click"), -40);
+        Btn("ShopButton", top, menu, "OpenAds", Clip("click"), -200);
+        Btn("BackButton", ui, menu, "BackToGameStartScene", null, -200, -370);
+        GameObject quests = Btn("QuestsButton", ui, menu, "OpenQuest", null, 200, -370).gameObject;
+        Add<TaskNumber>(quests).LabelEdit = Txt("QuestBadge", quests, "", 20, 20);
+        Btn("FacebookButton", ui, menu, "openFaceBookPanel", null, 200, -300);
+        Btn("FriendsButton", ui, menu, "openGoogleFriendPanel", null, 200, -230);
+        GameObject gb = menu.GoogleBtn = Go("GoogleButton", ui, 200, -160);
+        gb.AddComponent<Image>();
+        gb.AddComponent<Button>().onClick.AddPersistentListener(Add<GoogleLogin>(gb), "LoginGoogle");
+
+        GameObject fb = menu.FaceBookPanel = Go("FaceBookPanel", ui, 0, 0, false);
+        FaceBookManager fbm = Add<FaceBookManager>(fb);
+        Btn("FacebookLogin", fb, fbm, "FaceBookLogin", null, 0, 50);
+        Btn("FacebookInvite", fb, fbm, "SendAppInvite", null, 0, -50);
+        Btn("CloseButton", fb, menu, "Close_panel", fb, 180, 200);
+
+        GameObject gf = menu.GoogleFriendPanel = Go("GoogleFriendPanel", ui, 0, 0, false);
+        GoogleFriendsList friends = Add<GoogleFriendsList>(gf);
+        friends.friendPre = Prefabs.Friend;
+        friends.friendNumber = Go("FriendCount", gf, 0, 150).AddComponent<UILabel>();
+        friends.GridSet = Go("Grid", gf);
+        friends.GridSet2 = friends.GridSet.AddComponent<UIGrid>();
+        Btn("LeaderboardsButton", gf, Add<GoogleLeaderBoards>(gf), "ShowGoogleLoaderBoards", null, -100, -200);
+        Btn("AchievementsButton", gf, Add<GoogleAchievements>(gf), "ShowGoogleAchievements", null, 100, -200);
+        Btn("CloseButton", gf, menu, "closeGoogleFriendPanel", null, 180, 200);
+
+        GameObject rec = menu.RecoverPanel = Go("RecoverPanel", ui, 0, 0, false);
+        Txt("Message", rec, "Restore your saved progress?");
+        Btn("RecoverButton", rec, menu, "RecoverStart", null, -100, -100);
+        Btn("CloseButton", rec, menu, "HideRecoverPanel", null, 100, -100);
+    }
+
+    static void Play()
+    {
+        Cam("Main Camera", "MainCamera");
+        Camera cc = Cam("CanvasCamera");
+        Go("Sprite", cc.gameObject);
+        GameObject ui = Canvas();
+
+        GameObject poolGo = Root("poolBall");
+        poolGo.AddComponent<PathologicalGames.SpawnPool>().poolName = "poolBall";
+
+        GameObject c = Root("Controller", 0, 0, "BallController");
+        Add<BubbleGrid>(c);
+        BubbleManager bm = Add<BubbleManager>(c);
+        BubbleDestroy bd = Add<BubbleDestroy>(c);
+        MadLevelManager.MainLayerManager ml = Add<MadLevelManager.MainLayerManager>(c);
+        ml.bullemanage = bm;
+        bd.TargetPoint = Root("TargetPoint", 0, 360).transform;
+        bd.ScorePopPerfab = Prefabs.ScorePop;
+        bd.ballFallEffect = Prefabs.FallEffect;
+        bd.monsterPoint = Prefabs.MonsterPoint;
+
+        bm.game_bg = Root("game_bg");
+        bm.ball_parent = Root("ball_parent");
+        bm.CreateParent = Root("CreateParent");
+        Add<CreateMesh>(bm.CreateParent);
+        bm.shoot_point = Root("shoot_point", 0, -300);
+        bm.lineMesh = Root("lineMesh", 0, -300);
+        bm.LineQiu = Prefabs.LineDot;
+        bm.sprite_qiu = Sprites("dot", 8);
+        bm.bullbegin = Root("bullbegin", 0, -300);
+        bm.bullend = Go("bullend", bm.bullbegin);
+        bullpath path = Add<bullpath>(bm.bullbegin);
+        path.path = new[] { new Vector3(-70, -340, 0), new Vector3(-35, -310, 0), new Vector3(0, -300, 0) };
+        path.path_back = new[] { new Vector3(0, -300, 0), new Vector3(-35, -310, 0), new Vector3(-70, -340, 0) };
+        bm.underPressTrans = Root("underPress", 0, -260).transform;
+        bm.pressLine = Root("pressLine", 0, -260);
+        bm.TopParent = Root("TopParent", 0, 380);
+        bm.redLine = Go("redLine", bm.pressLine, 0, 0, false);
+        bm.blueLine = Go("blueLine", bm.pressLine);
+        bm.energyField = Go("energyField", bm.ball_parent, 0, 0, false);
+        bm.monster_54 = Go("monster_54", bm.ball_parent, 0, 0, false);
+        bm.thePrefab = Prefabs.Square;
+        bm.ball = Prefabs.Ball;
+        bm.tuowei = Prefabs.Trail;
+        bm.SavaAnimation_dogbone = bm.SavaAnimation_dogbone2 = Prefabs.Dogbone;
+        bm.SavaAnimationEndPos = bd.TargetPoint;
+        foreach (FieldInfo f in typeof(BubbleManager).GetFields())
+            if (f.FieldType == typeof(GameObject) && f.Name.StartsWith("effect"))
+            {
+                GameObject e = Prefab(f.Name);
+                Add<destroyByTime>(e).DeatroyTime = 1f;
+                f.SetValue(bm, e);
+            }
+        Root("HugePopFire1", 0, 200);
+        Root("-Ball");
+        Add<RoundedLevel>(Root("-Meshes"));
+        GameObject plane = Root("Plane_animation", -70, -340);
+        Sprite(plane, "cannon");
+        Add<Sprite_Animation>(plane);
+        plane.AddComponent<Animator>();
+
+        // The HUD.
+        GameObject top = Go("TopBar", ui, 0, 360);
+        bm.levelScore = Txt("levelScore", top, "0", -180);
+        bm.StarImageLeft = Img("StarLeft", top, "star", -60, 0, false).gameObject;
+        bm.StarImageMiddle = Img("StarMiddle", top, "star", 0, 0, false).gameObject;
+        bm.StarImageRight = Img("StarRight", top, "star", 60, 0, false).gameObject;
+        bm.p_change = Add<ProgressChange>(Go("ScoreBar", top, 0, -30));
+        bm.p_change.imageSlider = Img("Fill", bm.p_change.gameObject, "bar");
+        GameObject goal = Go("Goal", top, 170);
+        bm.levelTarget = goal;
+        target t = Add<target>(goal);
+        t.topTarget = Txt("TopTarget", goal, "Clear the top", 0, 0, false).gameObject;
+        t.saveTarget = Txt("SaveTarget", goal, "Save the pets", 0, 0, false).gameObject;
+        t.xhuanzhuanTarget = Txt("RotateTarget", goal, "Clear the wheel", 0, 0, false).gameObject;
+        t.diaoluoTarget = Txt("DropTarget", goal, "Drop the monsters", 0, 0, false).gameObject;
+        t.diaoluoTiger = Txt("TigerTarget", goal, "Drop the tigers", 0, 0, false).gameObject;
+        t.diaoluoDragon = Txt("DragonTarget", goal, "Drop the dragons", 0, 0, false).gameObject;
+        t.energy = Txt("EnergyTarget", goal, "Fill the energy", 0, 0, false).gameObject;
+        bm.n_change = Add<numChanged>(goal);
+        bm.n_change.score = Txt("TargetCount", goal, "", 0, -30).gameObject;
+        starManager stars = Add<starManager>(Go("StarManager", top));
+        stars.starLeftMove = Prefabs.StarLeft;
+        stars.starMiddleMove = Prefabs.StarMiddle;
+        stars.starRightMove = Prefabs.StarRight;
+        bm.reward_change = Go("RewardProgress", ui, -200, 200);
+        RewardProgress rp = Add<RewardProgress>(bm.reward_change);
+        rp.ani = bm.reward_change.AddComponent<Animation>();
+        rp.pro = bm.reward_change.AddComponent<UIProgressBar>();
+        rp.progressTween = bm.reward_change.AddComponent<TweenScale>();
+        rp.spriteImage = Go("Streak", bm.reward_change).AddComponent<Animation>();
+        rp.streakNumber = rp.spriteImage.gameObject.AddComponent<UISprite>();
+        rp.foreSprite = Go("Fore", bm.reward_change).AddComponent<UISprite>();
+        rp.backSprite = Go("Back", bm.reward_change).AddComponent<UISprite>();
+        rp.streakSprite = Go("StreakLabel", bm.reward_change).AddComponent<UISprite>();
+        rp.smallParticle = Go("SmallParticle", bm.reward_change, 0, 0, false);
+        rp.bigParticle = Go("BigParticle", bm.reward_change, 0, 0, false);
+        rp.spriteSet = Sprites("streak", 11);
+
+        GameObject bottom = Go("BottomBar", ui, 0, -360);
+        ModelShow model = Add<ModelShow>(bottom);
+        model.other_gamobj = Go("Shots", bottom, 0, 0, false);
+        bm.ShootBallNumber = Txt("ShootBallNumber", model.other_gamobj, "0");
+        model.time_gameobj = Go("TimeShow", bottom, 0, 0, false);
+        TimeShowControl time = Add<TimeShowControl>(model.time_gameobj);
+        time.text_num = Txt("TimeLeft", model.time_gameobj);
+        time.image_list = new Image[8];
+        time.setImagePosition = new Vector3[8];
+        for (int i = 0; i < 8; i++)
+        {
+            time.setImagePosition[i] = new Vector3(40 * Mathf.Cos(i * Mathf.PI / 4), 40 * Mathf.Sin(i * Mathf.PI / 4), 0);
+            time.image_list[i] = Img("Segment" + i, model.time_gameobj, "time_segment", time.setImagePosition[i].x, time.setImagePosition[i].y);
+        }
+        bm.p_clean = Booster("Image_clean", bottom, -170, ml, 11);
+        bm.p_clour = Booster("Image_clour", bottom, 170, ml, 12);
+        Btn("PauseButton", ui, ml, "gamepause", null, 200, 360);
+        Btn("SwapButton", ui, ml, "ExchangeBull", null, -70, -340);
+    }
+
+    // A booster counter on the HUD; a tap uses one (or opens the shop when none is left).
+    static Propsscript Booster(string name, GameObject bar, float x, MadLevelManager.MainLayerManager ml, int tag)
+    {
+        GameObject go = Btn(name, bar, ml, "ExchangeShootBull", tag, x).gameObject;
+        Propsscript p = Add<Propsscript>(go);
+        p.AddObj = Img("Add", go, "plus", 0, 0, false).gameObject;
+        p.NumberObj = Go("Number", go, 0, 0, false);
+        p.bullNumber = Txt(name.Replace("Image_", "") + "Count", p.NumberObj);
+        return p;
+    }
+
+    static void Ads()
+    {
+        Cam("Main Camera", "MainCamera");
+        GameObject root = Root("UI Root");
+        root.AddComponent<UIRoot>();
+        Root("EventSystem");
+        GameObject go = Root("TestUI");
+        TestUI t = Add<TestUI>(go);
+        t.NativeAdsParent = Go("NativeAds", root).transform;
+        t.versionLbl = Label("Version", root);
+        t.serverAdsUpdate = Label("ServerUpdate", root);
+        t.listState = Label("ListState", root);
+        t.fullState = Label("FullState", root);
+        t.bannerState = Label("BannerState", root);
+        t.nativeState = Label("NativeState", root);
+        Add<RunScript>(Root("RunScript"));
+        string[] calls = { "ShowFullAds", "ShowListAds", "CloseBannerAds", "ShowNativeAds", "ShowBannerAds", "ShowBannerAds1", "ShowBannerLowerAds", "ShowBannerUpperAds", "ShowBannerLowerAdsFromWeb", "ShowBannerUpperAdsFromWeb", "LoadOtherScene1", "LoadOtherScene2" };
+        for (int i = 0; i < calls.Length; i++) Btn(calls[i], root, t, calls[i], null, 0, 300 - 50 * i);
+        Btn("SetAdsUpdateTime", root, t, "SetAdsUpdateTime", "24", 0, -320);
+    }
+
+    static UILabel Label(string name, GameObject parent)
+    {
+        return Go(name, parent).AddComponent<UILabel>();
+    }
+}

@@ -1,0 +1,149 @@
+// Stand-in for the Unity engine: sprites, textures, audio, Animator/Animation (state remembered, nothing animated), renderers with visibility messages.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    // Blank placeholders with a name (new Sprite { name = "..." } is stand-in-only: Unity makes these from assets).
+    public sealed class Sprite : Object { }
+    public sealed class AudioClip : Object { }
+    public sealed class AnimationClip : Object { public float length; }
+
+    public class Texture : Object
+    {
+        public virtual int width { get; set; }
+        public virtual int height { get; set; }
+    }
+
+    public class Texture2D : Texture
+    {
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public bool loop, mute, playOnAwake = true;
+        public float volume = 1f, pitch = 1f;
+        [NonSerialized] bool playing, paused;
+        // Stand-in-only: every clip given to PlayOneShot, in order.
+        public readonly List<AudioClip> oneShots = new List<AudioClip>();
+
+        public bool isPlaying => playing && !paused;
+        public void Play() { playing = clip != null; paused = false; }
+        public void Stop() { playing = paused = false; }
+        public void Pause() { paused = playing; }
+        public void UnPause() { paused = false; }
+        public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
+        public void PlayOneShot(AudioClip clip, float volumeScale) { if (clip != null) oneShots.Add(clip); }
+        void OnEnable() { if (playOnAwake && clip != null) Play(); }
+        void OnDisable() { Stop(); }
+    }
+
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
+        // Stand-in-only: the state last passed to Play (null until then).
+        public string playedState { get; private set; }
+
+        public void Play(string stateName) => Play(stateName, -1, float.NegativeInfinity);
+        public void Play(string stateName, int layer) => Play(stateName, layer, float.NegativeInfinity);
+        public void Play(string stateName, int layer, float normalizedTime) { playedState = stateName; }
+        public void SetTrigger(string name) { parameters[name] = 1; }
+        public void ResetTrigger(string name) { parameters[name] = 0; }
+        public void SetBool(string name, bool value) { parameters[name] = value ? 1 : 0; }
+        public bool GetBool(string name) => Get(name) != 0;
+        public void SetInteger(string name, int value) { parameters[name] = value; }
+        public int GetInteger(string name) => (int)Get(name);
+        public void SetFloat(string name, float value) { parameters[name] = value; }
+        public float GetFloat(string name) => Get(name);
+        float Get(string name) { parameters.TryGetValue(name, out var v); return v; }
+    }
+
+    [Serializable]
+    public class AnimationState
+    {
+        public string name;
+        public float speed = 1f, time, length;
+        public bool enabled;
+        public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
+    }
+
+    // States are made on first use by name (the clips are not loaded); Play marks a state playing, nothing moves.
+    public class Animation : Behaviour
+    {
+        public AnimationClip clip;
+        public bool playAutomatically = true;
+        public List<AnimationState> states = new List<AnimationState>();
+        // Stand-in-only: the name of the state last played (null until then).
+        public string lastPlayed { get; private set; }
+
+        public AnimationState this[string name]
+        {
+            get
+            {
+                var s = states.Find(x => x.name == name);
+                if (s == null) states.Add(s = new AnimationState { name = name, length = clip != null && clip.name == name ? clip.length : 0 });
+                return s;
+            }
+        }
+        public bool isPlaying => states.Exists(s => s.enabled);
+        public bool IsPlaying(string name) => states.Exists(s => s.enabled && s.name == name);
+        public bool Play() => clip != null && Play(clip.name);
+        public bool Play(string animation)
+        {
+            var s = this[animation];
+            foreach (var o in states) if (o != s) o.enabled = false;
+            if (!s.enabled) s.time = s.speed < 0 ? s.length : 0;
+            s.enabled = true;
+            lastPlayed = animation;
+            return true;
+        }
+        public void Stop() { foreach (var s in states) { s.enabled = false; s.time = 0; } }
+        public void Stop(string name) { var s = states.Find(x => x.name == name); if (s != null) { s.enabled = false; s.time = 0; } }
+        void OnEnable() { if (playAutomatically && clip != null) Play(); }
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+        public int sortingOrder;
+        public string sortingLayerName = "Default";
+        [NonSerialized] bool visible;
+        public bool isVisible => visible;
+        static bool hooked;
+        static readonly HashSet<Renderer> shown = new HashSet<Renderer>();
+
+        public Renderer()
+        {
+            if (hooked) return;
+            hooked = true;
+            Engine.tick += dt => CheckVisibility();
+        }
+
+        // Once a frame: a renderer is visible when enabled, active and its position lies in Camera.main's view (x, y);
+        // one that went inactive or was destroyed just stops being visible (inactive objects get no messages).
+        static void CheckVisibility()
+        {
+            var cam = Camera.main;
+            var live = new HashSet<Renderer>(Object.FindObjectsOfType<Renderer>());
+            shown.RemoveWhere(r => { if (live.Contains(r)) return false; r.visible = false; return true; });
+            foreach (var r in live)
+            {
+                var v = cam != null ? cam.WorldToViewportPoint(r.transform.position) : Vector3.zero;
+                bool now = cam != null && r.enabled && v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1;
+                if (now == r.visible) continue;
+                r.visible = now;
+                if (now) shown.Add(r); else shown.Remove(r);
+                r.gameObject.SendMessage(now ? "OnBecameVisible" : "OnBecameInvisible", null, SendMessageOptions.DontRequireReceiver);
+            }
+        }
+    }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+        public bool flipX, flipY;
+    }
+}
