@@ -11,12 +11,14 @@ using Object = UnityEngine.Object;
 
 public static class Game
 {
-    public const float Settle = 0.5f;
+    public const float Settle = 1f;
 
-    // A fresh engine and game state, PlayerPrefs kept in prefsPath, the prefabs registered and the scenes built on load.
-    public static void Boot(string prefsPath)
+    // A fresh engine and game state, PlayerPrefs kept in prefsPath, the prefabs registered and the scenes built on
+    // load; Random seeded so the same actions give the same game.
+    public static void Boot(string prefsPath, int seed = 1)
     {
         Engine.Reset();
+        UnityEngine.Random.InitState(seed);
         typeof(Commondata).TypeInitializer.Invoke(null, null);
         typeof(G).TypeInitializer.Invoke(null, null);
         PlayerPrefs.path = prefsPath;
@@ -167,21 +169,35 @@ public static class Game
     {
         StringBuilder sb = new StringBuilder();
         sb.AppendLine("=== " + SceneManager.GetActiveScene().name + "  t=" + Time.time.ToString("0.0", CultureInfo.InvariantCulture) + "s");
-        Dictionary<Ricimi.Popup, List<string>> popups = new Dictionary<Ricimi.Popup, List<string>>();
+        Dictionary<Ricimi.Popup, List<KeyValuePair<string, string>>> popups = new Dictionary<Ricimi.Popup, List<KeyValuePair<string, string>>>();
         foreach (Ricimi.Popup p in Object.FindObjectsOfType<Ricimi.Popup>())
-            if (p.transform.parent != null && p.transform.parent.GetComponent<Canvas>() != null) popups[p] = new List<string>();
+            if (p.transform.parent != null && p.transform.parent.GetComponent<Canvas>() != null) popups[p] = new List<KeyValuePair<string, string>>();
         List<string> texts = new List<string>(), buttons = new List<string>();
         foreach (Text t in Object.FindObjectsOfType<Text>())
             if (t.enabled && !string.IsNullOrEmpty(t.text)) Place(popups, t.transform, texts, t.name + "=" + t.text.Replace("\n", " "));
         foreach (UILabel l in Object.FindObjectsOfType<UILabel>())
             if (!string.IsNullOrEmpty(l.text)) Place(popups, l.transform, texts, l.name + "=" + l.text);
         foreach (Image i in Object.FindObjectsOfType<Image>())
-            if (i.enabled && i.sprite != null && i.GetComponent<Button>() == null && Owner<Ricimi.Popup>(i.transform) != null)
+            if (i.enabled && i.sprite != null && i.GetComponent<Button>() == null && Owner<Button>(i.transform) == null)
                 Place(popups, i.transform, null, i.name + ":" + i.sprite.name);
-        foreach (Button b in Object.FindObjectsOfType<Button>())
-            if (b.interactable) Place(popups, b.transform, buttons, "[" + b.name + "]");
-        foreach (KeyValuePair<Ricimi.Popup, List<string>> p in popups)
-            sb.AppendLine("popup " + Clean(p.Key.name) + ": " + string.Join("  ", p.Value));
+        Button[] all = Object.FindObjectsOfType<Button>();
+        foreach (Button b in all)
+            if (b.interactable)
+            {
+                // The images on a button (a level button's stars or lock) follow its name.
+                string marks = string.Join("+", b.GetComponentsInChildren<Image>().Where(i => i.gameObject != b.gameObject && i.enabled && i.sprite != null).Select(i => i.sprite.name));
+                string name = (all.Count(o => o.name == b.name) > 1 && b.transform.parent != null ? Clean(b.transform.parent.name) + "/" : "") + b.name;
+                Place(popups, b.transform, buttons, "[" + name + (marks.Length > 0 ? ":" + marks : "") + "]");
+            }
+        foreach (Toggle t in Object.FindObjectsOfType<Toggle>()) Place(popups, t.transform, buttons, "[" + t.name + ":" + (t.isOn ? "on" : "off") + "]");
+        foreach (Slider s in Object.FindObjectsOfType<Slider>()) Place(popups, s.transform, buttons, "[" + s.name + ":" + s.value + "]");
+        // A popup on one line, then one line per part of it that holds several items (e.g. a quest row).
+        foreach (KeyValuePair<Ricimi.Popup, List<KeyValuePair<string, string>>> p in popups)
+        {
+            sb.AppendLine("popup " + Clean(p.Key.name) + ": " + string.Join("  ", p.Value.Where(e => e.Key == null).Select(e => e.Value)));
+            foreach (IGrouping<string, KeyValuePair<string, string>> g in p.Value.Where(e => e.Key != null).GroupBy(e => e.Key))
+                sb.AppendLine("    " + g.Key + ": " + string.Join("  ", g.Select(e => e.Value)));
+        }
         if (texts.Count > 0) sb.AppendLine("texts: " + string.Join("  ", texts));
         if (buttons.Count > 0) sb.AppendLine("buttons: " + string.Join(" ", buttons));
         Board(sb);
@@ -189,11 +205,17 @@ public static class Game
         return sb.ToString();
     }
 
-    static void Place(Dictionary<Ricimi.Popup, List<string>> popups, Transform t, List<string> rest, string item)
+    static void Place(Dictionary<Ricimi.Popup, List<KeyValuePair<string, string>>> popups, Transform t, List<string> rest, string item)
     {
         Ricimi.Popup p = Owner<Ricimi.Popup>(t);
-        if (p != null && popups.ContainsKey(p)) popups[p].Add(item);
-        else if (rest != null) rest.Add(item);
+        if (p == null || !popups.ContainsKey(p))
+        {
+            if (rest != null) rest.Add(item);
+            return;
+        }
+        Transform part = t;
+        while (part.parent != p.transform) part = part.parent;
+        popups[p].Add(new KeyValuePair<string, string>(part != t && part.childCount > 1 ? Clean(part.name) : null, item));
     }
 
     // The board by grid rows (bubble codes, '.' empty; odd rows sit half a bubble to the right), then shooter and next.
@@ -202,7 +224,7 @@ public static class Game
         BubbleManager bm = Object.FindObjectOfType<BubbleManager>();
         if (bm == null || bm._grid == null) return;
         HashSet<Bubble> seen = new HashSet<Bubble>();
-        sb.AppendLine("board (row, world y of the row: bubbles):");
+        sb.AppendLine("board (row, world y of the row: bubbles):" + (bm._grid.MaxRow < 0 ? " empty" : ""));
         for (int r = 0; r <= bm._grid.MaxRow; r++)
         {
             StringBuilder row = new StringBuilder(r % 2 == 1 ? "  " : "");
@@ -220,7 +242,7 @@ public static class Game
         if (bm._shooter != null) seen.Add(bm._shooter);
         if (bm._next != null) seen.Add(bm._next);
         List<string> loose = Object.FindObjectsOfType<Bubble>().Where(b => !seen.Contains(b)).Select(b => (int)b.type + P(b.transform.position)).ToList();
-        if (loose.Count > 0) sb.AppendLine("loose bubbles: " + string.Join(" ", loose.Take(12)) + (loose.Count > 12 ? " ... (" + loose.Count + ")" : ""));
+        if (loose.Count > 0) sb.AppendLine("other bubbles (clusters, monsters, falling): " + string.Join(" ", loose.Take(12)) + (loose.Count > 12 ? " ... (" + loose.Count + ")" : ""));
     }
 
     // Other sprites in the camera's view, by object and sprite name, the same ones counted.

@@ -8,6 +8,7 @@ using static Build;
 public static class Prefabs
 {
     // Prefabs the scenes' inspector fields point at (not loaded by name).
+    public static GameObject[] SpecialBalls;
     public static GameObject Ball, Trail, ScorePop, FallEffect, Dogbone, LineDot, Square, MonsterPoint, Effect, StarLeft, StarMiddle, StarRight, Friend;
     public static readonly string[] Goals = { "Goal: clear as much as you can before the time runs out", "Goal: clear the top row", "Goal: save the pets", "Goal: clear the rotating board", "Goal: drop the monsters", "Goal: drop the tigers" };
 
@@ -27,6 +28,9 @@ public static class Prefabs
             Txt("GuideText", Prefab("Panel_" + n, "PanelGuide/Panel_" + n), "Tutorial " + n);
         GameObject finger = Prefab("PanelFingerPopup", "Prefabs/PanelFingerPopup");
         UIFingerPanel fp = Add<UIFingerPanel>(finger);
+        TweenScale grow = finger.AddComponent<TweenScale>();
+        grow.from = Vector3.zero;
+        grow.duration = 0.3f;
         Img("Sprite", finger, "finger", 0, 60);
         fp.touch_obj = Go("TouchZone", finger, 0, 100, tag: "touchzone");
         fp.touch_obj.AddComponent<BoxCollider>().size = new Vector3(160, 160, 10);
@@ -241,7 +245,7 @@ public static class Prefabs
 
         UINoBubbles none = Popup<UINoBubbles>("NoBubblesPopup", out p);
         Add<Popup>(p);
-        Txt("Message", p, "Out of moves! " + G.price_bubbles + " coins for more?");
+        Txt("Message", p, "Out of bubbles or time: go on for " + G.price_bubbles + " coins?");
         Btn("BuyButton", p, none, "Plan_buy_bubbles", null, -100, -100);
         Btn("VideoButton", p, none, "BuyBubbleReward", null, 100, -100);
         Btn("CancelButton", p, none, "CancelPlanBuy", null, 0, -180);
@@ -254,7 +258,34 @@ public static class Prefabs
         Ball.tag = "poolBall";
         Add<Bubble>(Ball);
         Sprite(Ball, "_bubble_1");
-        Ball.AddComponent<CircleCollider2D>().radius = G.radius;
+        List<GameObject> special = new List<GameObject>();
+        foreach (int n in new[] { 53, 54, 59, 60 })
+        {
+            GameObject m = Special(special, "Ball" + n);
+            GameObject ac = Go("monsterAC", m);
+            ac.AddComponent<CircleCollider2D>().radius = 20;
+            Add<MonsterAnimMashineController>(ac).MonsterTag = n;
+        }
+        CreateBombControl bomb = Add<CreateBombControl>(Special(special, "Ball98"));
+        bomb.Center = Go("Center", bomb.gameObject).transform;
+        bomb.UpAni = (bomb.UP = Go("Up", bomb.Center, 0, 30).transform).gameObject.AddComponent<Animation>();
+        bomb.LeftAni = (bomb.Left = Go("Left", bomb.Center, -26, -15).transform).gameObject.AddComponent<Animation>();
+        bomb.RightAni = (bomb.Right = Go("Right", bomb.Center, 26, -15).transform).gameObject.AddComponent<Animation>();
+        CreateSplashControl splash = Add<CreateSplashControl>(Special(special, "Ball210"));
+        splash.Childs = new GameObject[3];
+        for (int i = 0; i < 3; i++) splash.Childs[i] = Go("Stage" + i, splash.gameObject, 0, 0, false);
+        for (int n = 73; n <= 78; n++)
+        {
+            EnergyMoveControl e = Add<EnergyMoveControl>(Special(special, "Ball" + n));
+            e.ForceEable = true;
+            e.Size = 40;
+            e.leftTrack = n % 2 == 0;
+            e.moveCenter = Go("Center", e.gameObject).transform;
+            e.moveUp = Go("Up", e.gameObject, 0, 40).transform;
+        }
+        Add<LaserControl>(Special(special, "Ball_21_26")).gameObject.AddComponent<CircleCollider2D>().radius = G.radius;
+        Special(special, "BounceBall");
+        SpecialBalls = special.ToArray();
         Trail = Prefab("tuowei");
         FallEffect = Prefab("ballFallEffect");
         ScorePop = Prefab("ScorePop");
@@ -280,6 +311,16 @@ public static class Prefabs
         Go("Number", Friend).AddComponent<UILabel>();
         Go("Icon", Friend).AddComponent<UITexture>();
         Go("name", Friend).AddComponent<UILabel>();
+    }
+
+    // A bubble with its own prefab (not pooled), named as BubbleManager looks it up.
+    static GameObject Special(List<GameObject> list, string name)
+    {
+        GameObject p = Prefab(name);
+        Add<Bubble>(p);
+        Sprite(p, name.Replace("Ball", "_bubble_").Replace("Bounce_bubble_", "_bubble_70"));
+        list.Add(p);
+        return p;
     }
 
     // A flying star: a parent the star destroys at the end, and the star with its path to its slot on the HUD.

@@ -6,27 +6,30 @@ using UnityEngine;
 public static class Program
 {
     // Arguments: [--prefs FILE] (kept between runs; default a fresh file in the temp folder)
-    //            [--server URL-or-port] (the server stand-in) [--start-server PORT] (start it here too).
+    //            [--seed N] (Random's seed, default 1) [--server URL-or-port] (the server stand-in)
+    //            [--start-server PORT] (start it here too).
     public static int Main(string[] args)
     {
         string prefs = null, server = null;
+        int seed = 1;
         for (int i = 0; i + 1 < args.Length; i += 2)
         {
             if (args[i] == "--prefs") prefs = args[i + 1];
             else if (args[i] == "--server") server = args[i + 1];
+            else if (args[i] == "--seed") seed = int.Parse(args[i + 1]);
             else if (args[i] == "--start-server")
             {
                 new GameServer().Start(int.Parse(args[i + 1]), null);
                 server = server ?? args[i + 1];
             }
-            else { Console.Error.WriteLine("usage: Play [--prefs FILE] [--server URL-or-port] [--start-server PORT] < actions.txt"); return 2; }
+            else { Console.Error.WriteLine("usage: Play [--prefs FILE] [--seed N] [--server URL-or-port] [--start-server PORT] < actions.txt"); return 2; }
         }
         if (prefs == null)
         {
             prefs = Path.Combine(Path.GetTempPath(), "bubblegame-play.prefs");
             File.Delete(prefs);
         }
-        Game.Boot(prefs);
+        Game.Boot(prefs, seed);
         if (server != null) Game.UseServer(server);
         Game.Load("MainStartScene");
         Console.Write(Game.Screen());

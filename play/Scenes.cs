@@ -74,6 +74,7 @@ public static class Scenes
         Btn("ExitYes", sg.panel_exit, sg, "GameExit", null, -100, -100);
         Btn("ExitNo", sg.panel_exit, sg, "ExitPanelClose", null, 100, -100);
         GameObject set = sg.panel_setting = Go("SettingPanel", ui, 0, 0, false);
+        Txt("Title", set, "Settings", 0, 200);
         Slider ms = Go("MusicSlider", set, 0, 100).AddComponent<Slider>();
         ms.value = 1;
         ms.onValueChanged.AddPersistentListener(Add<MusicManager>(ms.gameObject), "SwitchMusic");
@@ -111,7 +112,7 @@ public static class Scenes
 
         GameObject map = Root("Map");
         MapBubbtonTextureChange tex = Add<MapBubbtonTextureChange>(map);
-        tex.ButtonIcons = Sprites("type_icon", 5);
+        tex.ButtonIcons = new[] { Spr("icon_timed"), Spr("icon_top"), Spr("icon_save"), Spr("icon_wheel"), Spr("icon_drop") };
         tex.dogBoard = dog;
         MapMoveEvent move = Add<MapMoveEvent>(map);
         int segs = Mathf.Min(62, Prefabs.Levels / 10 + 2);
@@ -195,11 +196,11 @@ public static class Scenes
         bm.lineMesh = Root("lineMesh", 0, -300);
         bm.LineQiu = Prefabs.LineDot;
         bm.sprite_qiu = Sprites("dot", 8);
-        bm.bullbegin = Root("bullbegin", 0, -300);
+        bm.bullbegin = Root("bullbegin", -80, -350);
         bm.bullend = Go("bullend", bm.bullbegin);
         bullpath path = Add<bullpath>(bm.bullbegin);
-        path.path = new[] { new Vector3(-70, -340, 0), new Vector3(-35, -310, 0), new Vector3(0, -300, 0) };
-        path.path_back = new[] { new Vector3(0, -300, 0), new Vector3(-35, -310, 0), new Vector3(-70, -340, 0) };
+        path.path = new[] { new Vector3(-80, -350, 0), new Vector3(-40, -315, 0), new Vector3(0, -300, 0) };
+        path.path_back = new[] { new Vector3(0, -300, 0), new Vector3(-40, -315, 0), new Vector3(-80, -350, 0) };
         bm.underPressTrans = Root("underPress", 0, -260).transform;
         bm.pressLine = Root("pressLine", 0, -260);
         bm.TopParent = Root("TopParent", 0, 380);
@@ -209,6 +210,12 @@ public static class Scenes
         bm.monster_54 = Go("monster_54", bm.ball_parent, 0, 0, false);
         bm.thePrefab = Prefabs.Square;
         bm.ball = Prefabs.Ball;
+        bm.specialBallPrefabs = Prefabs.SpecialBalls;
+        bm.monsterC = Root("MonsterCatcher", 0, -430);
+        BoxCollider2D catcher = bm.monsterC.AddComponent<BoxCollider2D>();
+        catcher.size = new Vector2(600, 40);
+        catcher.isTrigger = true;
+        Add<monsterCollider>(bm.monsterC);
         bm.tuowei = Prefabs.Trail;
         bm.SavaAnimation_dogbone = bm.SavaAnimation_dogbone2 = Prefabs.Dogbone;
         bm.SavaAnimationEndPos = bd.TargetPoint;
@@ -220,9 +227,10 @@ public static class Scenes
                 f.SetValue(bm, e);
             }
         Root("HugePopFire1", 0, 200);
-        Root("-Ball");
-        Add<RoundedLevel>(Root("-Meshes"));
-        GameObject plane = Root("Plane_animation", -70, -340);
+        GameObject meshes = Root("-Meshes");
+        Add<RoundedLevel>(meshes);
+        Go("-Ball", meshes);
+        GameObject plane = Root("Plane_animation", 0, -340);
         Sprite(plane, "cannon");
         Add<Sprite_Animation>(plane);
         plane.AddComponent<Animator>();
@@ -247,7 +255,7 @@ public static class Scenes
         t.energy = Txt("EnergyTarget", goal, "Fill the energy", 0, 0, false).gameObject;
         bm.n_change = Add<numChanged>(goal);
         bm.n_change.score = Txt("TargetCount", goal, "", 0, -30).gameObject;
-        starManager stars = Add<starManager>(Go("StarManager", top));
+        starManager stars = bm.starSet = Add<starManager>(Go("StarManager", top));
         stars.starLeftMove = Prefabs.StarLeft;
         stars.starMiddleMove = Prefabs.StarMiddle;
         stars.starRightMove = Prefabs.StarRight;
@@ -256,6 +264,7 @@ public static class Scenes
         rp.ani = bm.reward_change.AddComponent<Animation>();
         rp.pro = bm.reward_change.AddComponent<UIProgressBar>();
         rp.progressTween = bm.reward_change.AddComponent<TweenScale>();
+        rp.progressTween.enabled = false;
         rp.spriteImage = Go("Streak", bm.reward_change).AddComponent<Animation>();
         rp.streakNumber = rp.spriteImage.gameObject.AddComponent<UISprite>();
         rp.foreSprite = Go("Fore", bm.reward_change).AddComponent<UISprite>();
@@ -282,7 +291,7 @@ public static class Scenes
         bm.p_clean = Booster("Image_clean", bottom, -170, ml, 11);
         bm.p_clour = Booster("Image_clour", bottom, 170, ml, 12);
         Btn("PauseButton", ui, ml, "gamepause", null, 200, 360);
-        Btn("SwapButton", ui, ml, "ExchangeBull", null, -70, -340);
+        Btn("SwapButton", ui, ml, "ExchangeBull", null, -80, -350);
     }
 
     // A booster counter on the HUD; a tap uses one (or opens the shop when none is left).

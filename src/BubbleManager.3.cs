@@ -62,6 +62,9 @@ public partial class BubbleManager : MonoBehaviour
             Target_quantity = Mathf.Min(Target_quantity, ball_monster_list.Count);
         if (type != 1 && type != 6)
             Commondata.current_target_quliity = Target_quantity;
+        // Later, as on the first load the label's own Start may not have run yet.
+        if (n_change != null)
+            n_change.Invoke("ChangeNumLabel", 0.5f);
         if (type == 3)
         {
             // A pet waits above each filled top cell and is saved when that cell is cleared.
@@ -452,8 +455,10 @@ public partial class BubbleManager : MonoBehaviour
         bool hit = IsCollidingOthers(pos, epsilon);
         if (Bounce)
         {
+            // Turned about the line from the bounce bubble to where the shot came from, and set
+            // back there, as a step of 22 may already have crossed the bubble's centre.
             Bounce = false;
-            Vector2 n = (Vector2)(pos - NearestBounceBubble(pos).transform.position);
+            Vector2 n = new Vector2(x, y) - (Vector2)NearestBounceBubble(pos).transform.position;
             Vector2 d = new Vector2(dx, dy);
             if (Vector2.Dot(d, n) < 0)
             {
@@ -463,7 +468,7 @@ public partial class BubbleManager : MonoBehaviour
                 if (sound)
                     Singleton<AudioManager>.Instance.PlaySound(reboundClip);
             }
-            return new ParkingStateInfo(false, nx, ny, dx, dy);
+            return new ParkingStateInfo(false, x, y, dx, dy);
         }
         if (!hit && ny >= _boundRect.top - G.radius)
         {
@@ -587,9 +592,13 @@ public partial class BubbleManager : MonoBehaviour
             shot.isShooter = false;
             shot.isCollision = false;
             shot.gameObject.layer = G.DefaultLayer;
+            // The physics a bounce, energy or scheme shot was given goes, as the board's own bubbles have none.
             Rigidbody2D body = shot.GetComponent<Rigidbody2D>();
             if (body)
                 Destroy(body);
+            CircleCollider2D circle = shot.GetComponent<CircleCollider2D>();
+            if (circle)
+                Destroy(circle);
             shot.transform.position = CellPosition(index);
             shot.transform.parent = IsRoundType() ? Meshes.transform : ball_parent.transform;
             _grid.Set(index, shot);

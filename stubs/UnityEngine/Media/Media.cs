@@ -5,7 +5,11 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     // Blank placeholders with a name (new Sprite { name = "..." } is stand-in-only: Unity makes these from assets).
-    public sealed class Sprite : Object { }
+    public sealed class Sprite : Object
+    {
+        public Texture2D texture;
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { name = texture.name, texture = texture }; }
+    }
     public sealed class AudioClip : Object { }
     public sealed class AnimationClip : Object { public float length; }
 

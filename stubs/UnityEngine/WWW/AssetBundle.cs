@@ -1,13 +1,14 @@
-// Stand-in for the Unity engine: AssetBundle, read from a plain text file, one asset a line (the first is mainAsset):
-//   text <name> <the text>        a TextAsset
-//   prefab <name> <resource path> the GameObject prefab the host registered with Resources.Register under that path
-//   texture <name>                a blank Texture2D (the name may hold spaces and commas)
+// Stand-in for the Unity engine: AssetBundle, read from a plain text file with one asset a line.
 using System;
 using System.Collections.Generic;
 using System.Text;
 
 namespace UnityEngine
 {
+    // File format, the first line being mainAsset:
+    //   text <name> <the text>        a TextAsset
+    //   prefab <name> <resource path> the GameObject prefab the host registered with Resources.Register under that path
+    //   texture <name>                a blank Texture2D (the name may hold spaces and commas)
     public sealed class AssetBundle : Object
     {
         readonly List<KeyValuePair<string, Object>> assets = new List<KeyValuePair<string, Object>>();
