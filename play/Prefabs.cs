@@ -9,7 +9,7 @@ public static class Prefabs
 {
     // Prefabs the scenes' inspector fields point at (not loaded by name).
     public static GameObject[] SpecialBalls;
-    public static GameObject Ball, Trail, ScorePop, FallEffect, Dogbone, LineDot, Square, MonsterPoint, Effect, StarLeft, StarMiddle, StarRight, Friend;
+    public static GameObject Ball, Trail, ScorePop, FallEffect, Dogbone, LineDot, Square, MonsterPoint, StarLeft, StarMiddle, StarRight, Friend;
     public static readonly string[] Goals = { "Goal: clear as much as you can before the time runs out", "Goal: clear the top row", "Goal: save the pets", "Goal: clear the rotating board", "Goal: drop the monsters", "Goal: drop the tigers" };
 
     public static int Levels;
@@ -302,8 +302,6 @@ public static class Prefabs
         Square.tag = "Mesh";
         MonsterPoint = Prefab("monsterPoint");
         Add<destroyByTime>(MonsterPoint);
-        Effect = Prefab("effect");
-        Add<destroyByTime>(Effect).DeatroyTime = 1f;
         StarLeft = Star<starmoveLeft>("starLeftMove", -60);
         StarMiddle = Star<starmoveMiddle>("starMiddleMove", 0);
         StarRight = Star<starmoveRight>("starRightMove", 60);
