@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -12,6 +13,7 @@ using Object = UnityEngine.Object;
 public static class Game
 {
     public const float Settle = 1f;
+    static Dictionary<FieldInfo, object> statics;
 
     // A fresh engine and game state, PlayerPrefs kept in prefsPath, the prefabs registered and the scenes built on
     // load; Random seeded so the same actions give the same game.
@@ -19,11 +21,23 @@ public static class Game
     {
         Engine.Reset();
         UnityEngine.Random.InitState(seed);
-        typeof(Commondata).TypeInitializer.Invoke(null, null);
-        typeof(G).TypeInitializer.Invoke(null, null);
+        // A new process: the game's static fields back to their first values (a type initializer does not run twice).
+        if (statics == null)
+        {
+            statics = new Dictionary<FieldInfo, object>();
+            foreach (Type t in typeof(Commondata).Assembly.GetTypes().Where(x => !x.ContainsGenericParameters))
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (!f.IsLiteral && !f.IsInitOnly) statics[f] = Copy(f.GetValue(null));
+        }
+        foreach (KeyValuePair<FieldInfo, object> s in statics) s.Key.SetValue(null, Copy(s.Value));
         PlayerPrefs.path = prefsPath;
         Prefabs.Register();
         Scenes.Subscribe();
+    }
+
+    static object Copy(object v)
+    {
+        return v is Array a ? a.Clone() : v is System.Collections.IList && v.GetType().IsGenericType ? Activator.CreateInstance(v.GetType(), v) : v;
     }
 
     // Points the game's two servers (G.save_server_url, G.ads_server_url) at the server stand-in: a port or a base URL.

@@ -225,7 +225,10 @@ public static class Prefabs
         for (int i = 0; i < 3; i++)
         {
             win.Stars[i] = Img("Star" + (i + 1), p, "star_empty", -60 + 60 * i, 80);
-            win.Stars[i].gameObject.AddComponent<Animation>();
+            // Each star's own animation, played by winStarEffect when that star is won.
+            Animation a = win.Stars[i].gameObject.AddComponent<Animation>();
+            a.clip = new AnimationClip { name = "winStar" };
+            a.playAutomatically = false;
         }
         stars.winStarLeft = win.Stars[0].gameObject;
         stars.winStarMiddle = win.Stars[1].gameObject;
@@ -264,6 +267,8 @@ public static class Prefabs
             GameObject m = Special(special, "Ball" + n);
             GameObject ac = Go("monsterAC", m);
             ac.AddComponent<CircleCollider2D>().radius = 20;
+            // The monster's animated body: its controller hears when it comes into view.
+            Sprite(ac, "monster" + n);
             Add<MonsterAnimMashineController>(ac).MonsterTag = n;
         }
         CreateBombControl bomb = Add<CreateBombControl>(Special(special, "Ball98"));

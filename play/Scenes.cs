@@ -94,7 +94,10 @@ public static class Scenes
         sw.enabledSprite = Spr(b.transform.parent.name + "_on");
         sw.disabledSprite = Spr(b.transform.parent.name + "_off");
         T t = Add<T>(b);
-        b.AddComponent<Button>().onClick.AddPersistentListener(t, "Toggle");
+        Button button = b.AddComponent<Button>();
+        // The pack's button: Toggle sets the flag, its SpriteSwapper shows it (two OnClick entries).
+        button.onClick.AddPersistentListener(t, "Toggle");
+        button.onClick.AddPersistentListener(sw, "SwapSprite");
         return t;
     }
 
@@ -229,6 +232,7 @@ public static class Scenes
         Root("HugePopFire1", 0, 200);
         GameObject meshes = Root("-Meshes");
         Add<RoundedLevel>(meshes);
+        meshes.AddComponent<HingeJoint2D>(); // the wheel's pin: its body turns in place
         Go("-Ball", meshes);
         GameObject plane = Root("Plane_animation", 0, -340);
         Sprite(plane, "cannon");

@@ -61,5 +61,8 @@ public class AudioManager : Singleton<AudioManager>
         if (Commondata.game_music == 0)
             return;
         Music.UnPause();
+        // A track stopped (by the music slider) starts again.
+        if (!Music.isPlaying)
+            Music.Play();
     }
 }

@@ -167,7 +167,8 @@ public class RunScript : MonoBehaviour
                 objs[i] = _sprite;
             }
 
-            yield return StartCoroutine(MoreApp.main.initList(objs));
+            // The bundle also holds the "list" prefab, which is no texture.
+            yield return StartCoroutine(MoreApp.main.initList(System.Array.FindAll(objs, t => t != null)));
             bundle.assetBundle.Unload(false);
         }
 

@@ -36,7 +36,8 @@ public class GameServer
             try { ctx = listener.GetContext(); }
             catch (Exception) { return; }
             try { Answer(ctx); }
-            catch (Exception e) { Send(ctx.Response, 500, "text/plain", Encoding.UTF8.GetBytes(e.Message)); }
+            // A client gone or the listener closed mid-answer must not end the process.
+            catch (Exception e) { try { Send(ctx.Response, 500, "text/plain", Encoding.UTF8.GetBytes(e.Message)); } catch (Exception) { } }
         }
     }
 
