@@ -633,7 +633,7 @@ public partial class BubbleManager : MonoBehaviour
         if (IsRoundType())
             _Meshes.GetComponent<RoundedLevel>().Rotate(position - new Vector3(_dx, _dy, 0) * 100f, position, _boundRect, _grid);
         if (InGrid(index) && _grid.Get(index) == shot)
-            _grid.BullShake(index);
+            _grid.BullShake(index, _boundRect);
         if (Commondata.current_game_addType == 0)
             current_max_rows = Mathf.Max(_grid.MaxRow, 0);
         ScrollBoard(false);

@@ -8,9 +8,9 @@ using DG.Tweening;
 /// </summary>
 public class MoveBubbleGrid : MonoBehaviour
 {
-    private Bubble[,] boxGrid;
-    private int _rows;
-    private int _cols;
+    protected Bubble[,] boxGrid;
+    protected int _rows;
+    protected int _cols;
     Vector3 SetPoint;
     Vector3 SetShark;
 
