@@ -6,7 +6,7 @@ using UnityEngine;
 public static class Program
 {
     // Arguments: [--prefs FILE] (kept between runs; default a fresh file in the temp folder)
-    //            [--seed N] (Random's seed, default 1) [--server URL-or-port] (the server stand-in)
+    //            [--seed N] (Random's seed, default 1) [--server URL-or-port] (the server stand-in; default port 5010 on 127.0.0.1)
     //            [--start-server PORT] (start it here too).
     public static int Main(string[] args)
     {
@@ -30,7 +30,7 @@ public static class Program
             File.Delete(prefs);
         }
         Game.Boot(prefs, seed);
-        if (server != null) Game.UseServer(server);
+        Game.UseServer(server ?? "5010");
         Game.Load("MainStartScene");
         Console.Write(Game.Screen());
         string line;

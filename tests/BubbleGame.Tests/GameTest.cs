@@ -13,6 +13,7 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Game.Boot(prefs);
+        Game.UseServer("5010"); // as play/ does: the game's servers on this machine, never the address the code names
     }
 
     public virtual void Dispose()
