@@ -27,10 +27,6 @@ public partial class BubbleManager : MonoBehaviour
     void initShotData()
     {
         haveEnergy = false;
-        _shooterEnergy = false;
-        _firedJudge = false;
-        AddCollider = false;
-        Bounce = false;
         is_first_loader = false;
         topCells.Clear();
         giftTypes.Clear();
@@ -251,7 +247,6 @@ public partial class BubbleManager : MonoBehaviour
         _fired = false;
         _firedJudge = false;
         AddCollider = false;
-        Bounce = false;
         _shooterEnergy = false;
         ball_is_move = true;
         if (_shooter != null)
@@ -287,7 +282,7 @@ public partial class BubbleManager : MonoBehaviour
 
     public void ExchangeBull()
     {
-        if (_shooter == null || _next == null || _fired)
+        if (_shooter == null || _next == null)
             return;
         Bubble one = _shooter;
         _shooter = _next;
@@ -302,14 +297,11 @@ public partial class BubbleManager : MonoBehaviour
     // one is made, as these shots are free.
     public void ExchangeShootBull(int tag)
     {
-        if (_fired)
-            return;
         Bubble.Type t = tag == 11 ? Bubble.Type.Color11 : Bubble.Type.Color12;
         if (_shooter == null)
             _shooter = GetOneBubbleAtPosition(GetShooterPosition(), t);
         else
             SetBubbleType(_shooter, t);
-        ball_is_move = true;
         Singleton<AudioManager>.Instance.PlaySound(tag == 11 ? cleanball : clourball);
         createEffect(tag == 11 ? G.effect_AppearProps1 : G.effect_AppearProps2, GetShooterPosition());
     }
@@ -372,9 +364,10 @@ public partial class BubbleManager : MonoBehaviour
         return IsCloseEnough(a, b, epsilon);
     }
 
+    // Odd rows are shifted right and hold one cell less.
     bool InGrid(Index i)
     {
-        return i.row >= 0 && i.row < G.rows && i.col >= 0 && i.col < G.cols;
+        return i.row >= 0 && i.row < G.rows && i.col >= 0 && i.col < G.cols - i.row % 2;
     }
 
     // Board position of a world point: types 4 and 7 undo the turn and shift of "-Meshes", whose
@@ -457,7 +450,6 @@ public partial class BubbleManager : MonoBehaviour
         {
             // Turned about the line from the bounce bubble to where the shot came from, and set
             // back there, as a step of 22 may already have crossed the bubble's centre.
-            Bounce = false;
             Vector2 n = new Vector2(x, y) - (Vector2)NearestBounceBubble(pos).transform.position;
             Vector2 d = new Vector2(dx, dy);
             if (Vector2.Dot(d, n) < 0)
@@ -560,13 +552,11 @@ public partial class BubbleManager : MonoBehaviour
         LoadShooterBubble();
     }
 
-    // Clears what the shot left on: the aim dots and its energy and bounce state.
+    // Clears what the shot left on: the aim dots.
     void RemoveHitEffect()
     {
         if (linearray.Count > 0)
             ClearLingArrayPoint();
-        _shooterEnergy = false;
-        Bounce = false;
     }
 
     // Snaps the shot into its cell and resolves it: pops, drops, score and combo, the creators'
@@ -578,33 +568,22 @@ public partial class BubbleManager : MonoBehaviour
         DespawnTrail();
         RemoveHitEffect();
         Index index = Misc.PositionToIndex(_boundRect, GridPosition(position));
-        park_index = index;
         Index hit = collider_ball != null ? new Index(collider_ball.row, collider_ball.col) : index;
-        int popped = 0;
-        if (!InGrid(index))
-        {
-            // Below the last row of a round board: the shot falls away.
-            shot.transform.parent = null;
-            shot.gameObject.AddComponent<FallEffect>();
-        }
-        else
-        {
-            shot.isShooter = false;
-            shot.isCollision = false;
-            shot.gameObject.layer = G.DefaultLayer;
-            // The physics a bounce, energy or scheme shot was given goes, as the board's own bubbles have none.
-            Rigidbody2D body = shot.GetComponent<Rigidbody2D>();
-            if (body)
-                Destroy(body);
-            CircleCollider2D circle = shot.GetComponent<CircleCollider2D>();
-            if (circle)
-                Destroy(circle);
-            shot.transform.position = CellPosition(index);
-            shot.transform.parent = IsRoundType() ? Meshes.transform : ball_parent.transform;
-            _grid.Set(index, shot);
-            placedCount++;
-            popped = ResolveShot(shot, index, hit);
-        }
+        shot.isShooter = false;
+        shot.isCollision = false;
+        shot.gameObject.layer = G.DefaultLayer;
+        // The physics a bounce, energy or scheme shot was given goes, as the board's own bubbles have none.
+        Rigidbody2D body = shot.GetComponent<Rigidbody2D>();
+        if (body)
+            Destroy(body);
+        CircleCollider2D circle = shot.GetComponent<CircleCollider2D>();
+        if (circle)
+            Destroy(circle);
+        shot.transform.position = CellPosition(index);
+        shot.transform.parent = IsRoundType() ? Meshes.transform : ball_parent.transform;
+        _grid.Set(index, shot);
+        placedCount++;
+        int popped = ResolveShot(shot, index, hit);
         if (popped > 0)
         {
             Commondata.Combo_number++;
@@ -632,7 +611,7 @@ public partial class BubbleManager : MonoBehaviour
         }
         if (IsRoundType())
             _Meshes.GetComponent<RoundedLevel>().Rotate(position - new Vector3(_dx, _dy, 0) * 100f, position, _boundRect, _grid);
-        if (InGrid(index) && _grid.Get(index) == shot)
+        if (_grid.Get(index) == shot)
             _grid.BullShake(index, _boundRect);
         if (Commondata.current_game_addType == 0)
             current_max_rows = Mathf.Max(_grid.MaxRow, 0);
@@ -1070,7 +1049,7 @@ public partial class BubbleManager : MonoBehaviour
     // shot left for a second opens the no-bubbles popup. Type 6 is lost by UpdateUnderpressure.
     public void WinOrLose()
     {
-        if (iswinorlose || Commondata.game_is_pause || _fired)
+        if (_fired)
             return;
         UpdateTarget();
         if (IsGoalReached())
@@ -1136,7 +1115,6 @@ public partial class BubbleManager : MonoBehaviour
         iswinorlose = true;
         Commondata.game_is_end = true;
         Commondata.game_win_or_lose = false;
-        Commondata.game_is_pause = false;
         sprite_animation.Shoot_faild();
         Singleton<GameDataManager>.Instance.SpawnPanel("FailedPopup");
     }

@@ -15,7 +15,7 @@ public class MoveRotateControl : CreateMesh
         Vector3 pos = checkBall.transform.position;
         Vector3 from = pos - new Vector3(bubble_manager._dx, bubble_manager._dy, 0f) * G.radius;
         // RoundedMoveLevel pops bubbles turned past the walls or below -top: the walls of the board,
-        // and the danger line as -top (the board's own rect has a negative top once scrolled).
+        // and the danger line as -top (the board's own top, 333 or more, would let them sink below the shooter).
         LBRect bounds = new LBRect(bubble_manager._boundRect.left, 0f, bubble_manager._boundRect.width, -bubble_manager.underPressTrans.position.y);
         GetComponent<RoundedMoveLevel>().RotateMove(from, pos, bounds, boxGrid);
         base.StopBubble();
