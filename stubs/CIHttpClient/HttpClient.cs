@@ -18,7 +18,6 @@ namespace CI.HttpClient
         public long ContentLength { get; set; }
         public long TotalContentRead { get; set; }
         public int PercentageComplete { get { return ContentLength > 0 ? (int)(TotalContentRead * 100 / ContentLength) : 0; } }
-        public Exception Exception { get; set; }
     }
 
     public class HttpClient
@@ -87,9 +86,9 @@ namespace CI.HttpClient
                         if (resp.IsSuccessStatusCode) r.Data = Encoding.UTF8.GetString(ms.ToArray());
                     }
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
-                    r = new HttpResponseMessage<string> { Exception = e };
+                    r = new HttpResponseMessage<string>();
                 }
                 d.Enqueue(() => { Interlocked.Decrement(ref pending); callback(r); });
             });

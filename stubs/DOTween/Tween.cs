@@ -6,11 +6,11 @@ using UnityEngine;
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public enum Ease { Unset, Linear, InOutSine, OutQuad, OutBack }
+    public enum Ease { Linear, InOutSine, OutQuad, OutBack }
     public enum LoopType { Restart, Yoyo }
     public enum PathType { Linear, CatmullRom }
-    public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
-    public enum RotateMode { Fast, FastBeyond360 }
+    public enum PathMode { Ignore, Full3D }
+    public enum RotateMode { Fast }
 
     public abstract class Tween
     {
@@ -23,8 +23,6 @@ namespace DG.Tweening
         internal TweenCallback onComplete, onStepComplete;
         internal Action startup;
         internal Action<float> apply;
-
-        public bool IsActive() { return active; }
 
         public void Kill(bool complete = false)
         {

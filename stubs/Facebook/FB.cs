@@ -17,7 +17,7 @@ namespace Facebook.Unity
         string RawResult { get; }
     }
 
-    public interface ILoginResult : IResult { AccessToken AccessToken { get; } }
+    public interface ILoginResult : IResult { }
     public interface IShareResult : IResult { string PostId { get; } }
     public interface IAppInviteResult : IResult { }
 
@@ -25,12 +25,10 @@ namespace Facebook.Unity
     {
         public static AccessToken CurrentAccessToken { get; set; }
         public string UserId { get; private set; }
-        public IEnumerable<string> Permissions { get; private set; }
 
         public AccessToken(string userId, IEnumerable<string> permissions)
         {
             UserId = userId;
-            Permissions = permissions;
         }
     }
 

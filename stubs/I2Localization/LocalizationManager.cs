@@ -1,5 +1,4 @@
 // Stand-in for I2 Localization core: LocalizationManager, reading languages and terms from Resources/I2Languages.txt.
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text.RegularExpressions;

@@ -7,7 +7,6 @@ namespace I2.Loc
     public class Localize : MonoBehaviour
     {
         public string mTerm;
-        public string Term { get { return mTerm; } set { mTerm = value; OnLocalize(true); } }
 
         void OnEnable()
         {

@@ -12,8 +12,6 @@ namespace PathologicalGames
     public class SpawnPool : MonoBehaviour
     {
         public string poolName = "";
-        // Stand-in only: the prefabs the pool holds, for Spawn(name); Spawn(prefab) takes any prefab.
-        public List<GameObject> prefabs = new List<GameObject>();
         readonly Dictionary<Transform, GameObject> spawned = new Dictionary<Transform, GameObject>();
         readonly Dictionary<GameObject, List<Transform>> despawned = new Dictionary<GameObject, List<Transform>>();
         int count;
@@ -28,12 +26,6 @@ namespace PathologicalGames
         {
             SpawnPool p;
             if (PoolManager.Pools.TryGetValue(poolName, out p) && ReferenceEquals(p, this)) PoolManager.Pools.Remove(poolName);
-        }
-
-        public Transform Spawn(string prefabName)
-        {
-            GameObject prefab = prefabs.Find(p => p != null && p.name == prefabName);
-            return prefab != null ? Spawn(prefab) : null;
         }
 
         public Transform Spawn(GameObject prefab)

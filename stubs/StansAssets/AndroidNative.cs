@@ -25,14 +25,12 @@ public class AndroidNotificationManager
     public void CancelAllLocalNotifications() { scheduled.Clear(); }
 }
 
-public enum AN_PlusBtnSize { SIZE_SMALL, SIZE_MEDIUM, SIZE_TALL, SIZE_STANDARD }
-public enum AN_PlusBtnAnnotation { ANNOTATION_NONE, ANNOTATION_BUBBLE, ANNOTATION_INLINE }
+public enum AN_PlusBtnSize { SIZE_STANDARD }
+public enum AN_PlusBtnAnnotation { ANNOTATION_NONE }
 
 public class AN_PlusButton
 {
     public string url;
-    public AN_PlusBtnSize size;
-    public AN_PlusBtnAnnotation annotation;
     public int x { get; private set; }
     public int y { get; private set; }
     public bool IsShowed { get; private set; } = true;
@@ -40,7 +38,7 @@ public class AN_PlusButton
 
     public AN_PlusButton(string url, AN_PlusBtnSize size, AN_PlusBtnAnnotation annotation)
     {
-        this.url = url; this.size = size; this.annotation = annotation;
+        this.url = url;
     }
 
     public void SetPosition(int x, int y) { this.x = x; this.y = y; }

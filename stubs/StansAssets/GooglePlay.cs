@@ -3,8 +3,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum GPConnectionState { STATE_UNCONFIGURED, STATE_DISCONNECTED, STATE_CONNECTING, STATE_CONNECTED }
-public enum GPAchievementState { STATE_UNLOCKED, STATE_REVEALED, STATE_HIDDEN }
+public enum GPConnectionState { STATE_DISCONNECTED, STATE_CONNECTING, STATE_CONNECTED }
+public enum GPAchievementState { STATE_UNLOCKED, STATE_REVEALED }
 
 public class GooglePlayResult
 {
@@ -15,14 +15,10 @@ public class GooglePlayResult
 
 public class GP_AchievementResult : GooglePlayResult
 {
-    public string achievementId;
-    public GP_AchievementResult(string id, bool succeeded, string message) : base(succeeded, message) { achievementId = id; }
+    public GP_AchievementResult(string id, bool succeeded, string message) : base(succeeded, message) { }
 }
 
-public class GooglePlayConnectionResult
-{
-    public bool IsSuccess;
-}
+public class GooglePlayConnectionResult { }
 
 public class GooglePlayerTemplate
 {
@@ -66,7 +62,7 @@ public class GooglePlayConnection
                 m.player = m.players[SignInPlayerId];
             }
             State = ok ? GPConnectionState.STATE_CONNECTED : GPConnectionState.STATE_DISCONNECTED;
-            ActionConnectionResultReceived(new GooglePlayConnectionResult { IsSuccess = ok });
+            ActionConnectionResultReceived(new GooglePlayConnectionResult());
             if (ok) ActionPlayerConnected();
         });
     }

@@ -6,10 +6,7 @@ namespace UnityEngine
         public bool orthographic = true;
         public float orthographicSize = 400f;
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f, farClipPlane = 1000f;
-        public float depth;
-        public Color backgroundColor = Color.black;
-        public int cullingMask = -1;
+        public float nearClipPlane = 0.3f;
 
         public static Camera main
         {
@@ -21,8 +18,6 @@ namespace UnityEngine
             }
         }
         public float aspect => Screen.height == 0 ? 1f : (float)Screen.width / Screen.height;
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
 
         // Half extents of the view at distance z from the camera.
         Vector2 Half(float z)
@@ -48,7 +43,6 @@ namespace UnityEngine
             var p = ScreenToWorldPoint(new Vector3(s.x, s.y, 1f));
             return new Ray(transform.position, p - transform.position);
         }
-        public Vector3 ViewportToWorldPoint(Vector3 v) => ScreenToWorldPoint(new Vector3(v.x * Screen.width, v.y * Screen.height, v.z));
         public Vector3 WorldToViewportPoint(Vector3 p) { var s = WorldToScreenPoint(p); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
     }
 }

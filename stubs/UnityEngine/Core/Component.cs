@@ -19,22 +19,12 @@ namespace UnityEngine
             get { return m_GameObject != null ? m_GameObject.name : m_Name; }
             set { if (m_GameObject != null) m_GameObject.name = value; else m_Name = value; }
         }
-        public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
         public bool CompareTag(string t) => m_GameObject.CompareTag(t);
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
         public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>() => m_GameObject.GetComponentInChildren<T>();
-        public T GetComponentInChildren<T>(bool includeInactive) => m_GameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => m_GameObject.GetComponentsInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
         public void SendMessage(string methodName) => m_GameObject.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => m_GameObject.SendMessage(methodName, value);
-        public void SendMessage(string methodName, SendMessageOptions options) => m_GameObject.SendMessage(methodName, options);
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => m_GameObject.SendMessage(methodName, value, options);
-        public void BroadcastMessage(string methodName) => m_GameObject.BroadcastMessage(methodName);
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options) => m_GameObject.BroadcastMessage(methodName, value, options);
     }
 
     public class Behaviour : Component
@@ -53,14 +43,8 @@ namespace UnityEngine
     {
         [NonSerialized] internal List<Coroutine> m_Routines = new List<Coroutine>();
 
-        public static void print(object message) => Debug.Log(message);
-
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1f);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
-        public void CancelInvoke() => Engine.invokes.ForEach(i => { if (i.owner == (object)this) i.cancelled = true; });
-        public void CancelInvoke(string methodName) => Engine.invokes.ForEach(i => { if (i.owner == (object)this && i.method == methodName) i.cancelled = true; });
-        public bool IsInvoking() => Engine.invokes.Exists(i => i.owner == (object)this && !i.cancelled);
-        public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => i.owner == (object)this && !i.cancelled && i.method == methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -70,7 +54,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = this, root = routine };
+            var co = new Coroutine { owner = this };
             co.stack.Push(routine);
             m_Routines.Add(co);
             Engine.routines.Add(co);
@@ -89,14 +73,8 @@ namespace UnityEngine
             IEnumerator e;
             try { e = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null); }
             catch (TargetInvocationException ex) { Engine.Report(ex, GetType().Name + "." + methodName); return null; }
-            var co = StartCoroutine(e);
-            if (co != null) co.method = methodName;
-            return co;
+            return StartCoroutine(e);
         }
-        public void StopCoroutine(IEnumerator routine) { foreach (var co in m_Routines.ToArray()) if (co.root == routine) Engine.StopRoutine(co); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == this) Engine.StopRoutine(routine); }
-        public void StopCoroutine(string methodName) { foreach (var co in m_Routines.ToArray()) if (co.method == methodName) Engine.StopRoutine(co); }
-        public void StopAllCoroutines() { foreach (var co in m_Routines.ToArray()) Engine.StopRoutine(co); }
     }
 
     public class YieldInstruction { }
@@ -120,8 +98,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
-        internal string method;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object wait;
         internal int readyFrame;

@@ -34,8 +34,7 @@ namespace UnityEngine
             try
             {
                 Time.frameCount++;
-                Time.s_Unscaled += dt;
-                Time.s_UDelta = dt; Time.s_Delta = dt * Time.timeScale;
+                Time.s_Delta = dt * Time.timeScale;
                 Time.s_Time += Time.s_Delta;
                 Input.BeginFrame();
                 foreach (var c in On()) if (c.m_On && !c.m_Started) { c.m_Started = true; Send(c, "Start", null, false); }
@@ -294,26 +293,20 @@ namespace UnityEngine
                 if (!g.m_Destroyed && ReferenceEquals(g.transform.m_Parent, null) && !g.m_Asset && !g.m_Kept) DestroyNow(g);
             objects.RemoveAll(x => x.m_Destroyed);
             components.RemoveAll(x => x.m_Destroyed);
-            Time.s_LevelStart = Time.s_Time;
             SceneManager.SetActive(name);
         }
     }
 
     public static class Time
     {
-        internal static double s_Time, s_Unscaled, s_FixedTime, s_LevelStart;
-        internal static float s_Delta, s_UDelta;
+        internal static double s_Time, s_FixedTime;
+        internal static float s_Delta;
         internal static bool inFixed;
         public static float time => (float)(inFixed ? s_FixedTime : s_Time);
         public static float deltaTime => inFixed ? fixedDeltaTime : s_Delta;
-        public static float unscaledTime => (float)s_Unscaled;
-        public static float unscaledDeltaTime => s_UDelta;
-        public static float fixedTime => (float)s_FixedTime;
         public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1f;
-        public static float realtimeSinceStartup => (float)s_Unscaled;
-        public static float timeSinceLevelLoad => (float)(s_Time - s_LevelStart);
         public static int frameCount { get; internal set; }
-        internal static void Reset() { s_Time = s_Unscaled = s_FixedTime = s_LevelStart = 0; s_Delta = 0; frameCount = 0; timeScale = 1f; fixedDeltaTime = 0.02f; }
+        internal static void Reset() { s_Time = s_FixedTime = 0; s_Delta = 0; frameCount = 0; timeScale = 1f; fixedDeltaTime = 0.02f; }
     }
 }

@@ -76,10 +76,8 @@ namespace UnityEngine
         public T GetComponent<T>() { foreach (var c in m_Components) if (c is T t) return t; return default(T); }
         public Component GetComponent(Type type) { foreach (var c in m_Components) if (type.IsInstanceOfType(c)) return c; return null; }
         public T[] GetComponents<T>() => m_Components.OfType<T>().ToArray();
-        public Component[] GetComponents(Type type) => m_Components.Where(type.IsInstanceOfType).ToArray();
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => InChildren<T>(includeInactive).FirstOrDefault();
-        public Component GetComponentInChildren(Type type) => InChildren<Component>(false).FirstOrDefault(type.IsInstanceOfType);
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => InChildren<T>(includeInactive).ToArray();
         public T GetComponentInParent<T>()
@@ -96,7 +94,6 @@ namespace UnityEngine
         }
 
         public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
@@ -104,15 +101,6 @@ namespace UnityEngine
             bool found = false;
             foreach (var c in m_Components.ToArray()) found |= Engine.Send(c, methodName, value, value != null);
             if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-        public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, object value) => BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-        {
-            if (!Engine.IsLive(this)) return;
-            bool found = false;
-            foreach (var c in InChildren<Component>(false).ToArray()) found |= Engine.Send(c, methodName, value, value != null);
-            if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
         }
 
         static IEnumerable<GameObject> Active() => Engine.objects.ToArray().Where(g => Engine.IsLive(g) && g.activeInHierarchy);

@@ -26,15 +26,9 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !Dead(o);
 
         public static Object Instantiate(Object original) => Clone(original, null, true, false, default, default);
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, false, default, default);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Clone(original, parent, instantiateInWorldSpace, false, default, default);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, true, true, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Clone(original, parent, true, true, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Instantiate((Object)original, parent, worldPositionStays);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Instantiate((Object)original, position, rotation, parent);
 
         public static void Destroy(Object obj) => Destroy(obj, 0f);
         public static void Destroy(Object obj, float t)
@@ -42,7 +36,6 @@ namespace UnityEngine
             if (Dead(obj) || IsAsset(obj)) return;
             Engine.destroyQueue.Add(new KeyValuePair<Object, double>(obj, Time.s_Time + Math.Max(0f, t)));
         }
-        public static void DestroyImmediate(Object obj) { if (!Dead(obj) && !IsAsset(obj)) Engine.DestroyNow(obj); }
         static bool IsAsset(Object o)
         {
             var g = o as GameObject ?? (o as Component)?.gameObject;
@@ -50,7 +43,6 @@ namespace UnityEngine
             Debug.LogError("Destroying assets is not permitted to avoid data loss.");
             return true;
         }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => DestroyImmediate(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {

@@ -4,32 +4,26 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Text.Json;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
-        public bool IsValid() => name != null;
     }
 
     public static class SceneManager
     {
-        public static string[] sceneNames = new string[0];
         static Scene s_Active;
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
         public static Scene GetActiveScene() => s_Active;
         public static void LoadScene(string sceneName) => Engine.LoadScene(sceneName);
-        public static void LoadScene(int sceneBuildIndex) => Engine.LoadScene(sceneNames[sceneBuildIndex]);
         internal static void SetActive(string name)
         {
-            s_Active = new Scene { name = name, buildIndex = Array.IndexOf(sceneNames, name) };
+            s_Active = new Scene { name = name };
             if (sceneLoaded == null) return;
             foreach (Action<Scene, LoadSceneMode> h in sceneLoaded.GetInvocationList())
                 try { h(s_Active, LoadSceneMode.Single); } catch (Exception e) { Engine.Report(e, "sceneLoaded"); }
@@ -46,15 +40,10 @@ namespace UnityEngine
         public TextAsset() : this("") { }
         public TextAsset(string text) { m_Text = text; }
         public string text => m_Text;
-        public byte[] bytes => Encoding.UTF8.GetBytes(m_Text);
         public override string ToString() => m_Text;
     }
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-        public static ScriptableObject CreateInstance(Type t) => (ScriptableObject)Activator.CreateInstance(t, true);
-    }
+    public class ScriptableObject : Object { }
 
     public static class Resources
     {
@@ -70,11 +59,6 @@ namespace UnityEngine
             var file = Path.Combine(root, path + ".txt");
             if (!File.Exists(file)) return null;
             return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
-        }
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            var p = path.TrimEnd('/') + "/";
-            return s_Assets.Where(kv => (path.Length == 0 || kv.Key.StartsWith(p)) && kv.Value is T).Select(kv => (T)kv.Value).ToArray();
         }
         public static void UnloadUnusedAssets() { }
         internal static void Reset() => s_Assets.Clear();
@@ -104,14 +88,10 @@ namespace UnityEngine
         public static int GetInt(string key) => Get(key, 0);
         public static int GetInt(string key, int defaultValue) => Get(key, defaultValue);
         public static void SetInt(string key, int value) => Set(key, value);
-        public static float GetFloat(string key) => Get(key, 0f);
-        public static float GetFloat(string key, float defaultValue) => Get(key, defaultValue);
-        public static void SetFloat(string key, float value) => Set(key, value);
         public static string GetString(string key) => Get(key, "");
         public static string GetString(string key, string defaultValue) => Get(key, defaultValue);
         public static void SetString(string key, string value) => Set(key, value ?? "");
         public static bool HasKey(string key) => s_Values.ContainsKey(key);
-        public static void DeleteKey(string key) { if (s_Values.Remove(key)) s_Dirty = true; }
         public static void DeleteAll() { s_Values.Clear(); s_Dirty = true; }
         public static void Save()
         {
@@ -131,58 +111,33 @@ namespace UnityEngine
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
-        public float deltaTime { get; set; }
     }
 
-    public enum KeyCode
-    {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow, Menu = 319, Mouse0 = 323, Mouse1, Mouse2
-    }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {
         static Touch[] s_Touches = new Touch[0];
         static Vector3 s_Mouse;
-        static bool s_Held, s_PendDown, s_PendUp, s_Down, s_Up;
-        static HashSet<KeyCode> s_Pending = new HashSet<KeyCode>(), s_Keys = new HashSet<KeyCode>(), s_KeysUp = new HashSet<KeyCode>();
+        static HashSet<KeyCode> s_Pending = new HashSet<KeyCode>(), s_Keys = new HashSet<KeyCode>();
 
         public static void SetTouches(params Touch[] touches) { s_Touches = touches ?? new Touch[0]; }
-        public static void SetMouse(Vector3 position, bool held)
-        {
-            s_Mouse = position;
-            if (held && !s_Held) s_PendDown = true;
-            if (!held && s_Held) s_PendUp = true;
-            s_Held = held;
-        }
+        public static void SetMouse(Vector3 position, bool held) { s_Mouse = position; }
         public static void PressKey(KeyCode key) { s_Pending.Add(key); }
         internal static void BeginFrame()
         {
-            s_Down = s_PendDown; s_Up = s_PendUp; s_PendDown = s_PendUp = false;
-            s_KeysUp = s_Keys; s_Keys = s_Pending; s_Pending = new HashSet<KeyCode>();
+            s_Keys = s_Pending; s_Pending = new HashSet<KeyCode>();
         }
         internal static void Reset()
         {
-            s_Touches = new Touch[0]; s_Mouse = Vector3.zero; s_Held = s_PendDown = s_PendUp = s_Down = s_Up = false;
-            s_Pending.Clear(); s_Keys.Clear(); s_KeysUp.Clear();
+            s_Touches = new Touch[0]; s_Mouse = Vector3.zero;
+            s_Pending.Clear(); s_Keys.Clear();
         }
 
-        public static bool multiTouchEnabled { get; set; } = true;
         public static int touchCount => s_Touches.Length;
         public static Touch GetTouch(int index) => s_Touches[index];
-        public static Touch[] touches => (Touch[])s_Touches.Clone();
         public static Vector3 mousePosition => s_Mouse;
-        public static bool GetMouseButton(int button) => button == 0 && (s_Held || s_Down);
-        public static bool GetMouseButtonDown(int button) => button == 0 && s_Down;
-        public static bool GetMouseButtonUp(int button) => button == 0 && s_Up;
         public static bool GetKey(KeyCode key) => s_Keys.Contains(key);
-        public static bool GetKeyDown(KeyCode key) => s_Keys.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => s_KeysUp.Contains(key) && !s_Keys.Contains(key);
-        public static bool anyKey => s_Keys.Count > 0 || GetMouseButton(0);
-        public static bool anyKeyDown => s_Keys.Count > 0 || s_Down;
         public static float GetAxis(string axisName) => 0f;
     }
 
@@ -190,7 +145,6 @@ namespace UnityEngine
     {
         public static int width { get; set; } = 480;
         public static int height { get; set; } = 800;
-        public static float dpi { get; set; } = 160f;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
     }
 
@@ -200,22 +154,14 @@ namespace UnityEngine
         public const int SystemSetting = -2;
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-
     public static class Application
     {
         public static readonly List<string> openedURLs = new List<string>();
         public static bool quitCalled;
         public static string identifier { get; set; } = "com.example.bubblegame";
         public static string productName { get; set; } = "BubbleGame";
-        public static string version { get; set; } = "1.0";
         public static string dataPath { get; set; } = AppContext.BaseDirectory.TrimEnd('/', '\\');
-        public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "BubbleGame");
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
         public static bool isMobilePlatform { get; set; }
-        public static bool isEditor => false;
-        public static bool isPlaying => true;
-        public static int targetFrameRate { get; set; } = -1;
         public static void OpenURL(string url) => openedURLs.Add(url);
         public static void Quit() { quitCalled = true; PlayerPrefs.Save(); }
     }
@@ -225,19 +171,10 @@ namespace UnityEngine
         public static bool enabled;
         static void Write(string kind, object m) { Console.Error.WriteLine(kind + m); }
         public static void Log(object message) { if (enabled) Write("", message); }
-        public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) { if (enabled) Write("Warning: ", message); }
-        public static void LogWarning(object message, Object context) => LogWarning(message);
-        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
         public static void LogError(object message) => Write("Error: ", message);
-        public static void LogError(object message, Object context) => LogError(message);
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
-        public static void LogException(Exception e) => Engine.Report(e, "LogException");
         public static void Break() { }
         public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
     }
 
     public static class Random
@@ -246,19 +183,13 @@ namespace UnityEngine
         public static void InitState(int seed) { s_Rng = new System.Random(seed); }
         public static int Range(int min, int max) => max <= min ? min : s_Rng.Next(min, max);
         public static float Range(float min, float max) => min + (max - min) * (float)(s_Rng.Next(0, (1 << 24) + 1) / (double)(1 << 24));
-        public static float value => Range(0f, 1f);
-        public static Vector2 insideUnitCircle
-        {
-            get { double a = s_Rng.NextDouble() * 2 * Math.PI, r = Math.Sqrt(s_Rng.NextDouble()); return new Vector2((float)(r * Math.Cos(a)), (float)(r * Math.Sin(a))); }
-        }
     }
 
     [Serializable]
     public struct Keyframe
     {
-        public float time, value, inTangent, outTangent;
-        public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
-        public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
+        public float time, value;
+        public Keyframe(float time, float value) { this.time = time; this.value = value; }
     }
 
     [Serializable]
@@ -266,9 +197,7 @@ namespace UnityEngine
     {
         public Keyframe[] keys;
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
-        public int length => keys.Length;
         public static AnimationCurve Linear(float t0, float v0, float t1, float v1) => new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
-        public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) => Linear(t0, v0, t1, v1);
         public float Evaluate(float t)
         {
             if (keys.Length == 0) return 0;
@@ -278,12 +207,5 @@ namespace UnityEngine
                 if (t <= k[i].time) return Mathf.LerpUnclamped(k[i - 1].value, k[i].value, (t - k[i - 1].time) / (k[i].time - k[i - 1].time));
             return k[k.Length - 1].value;
         }
-    }
-
-    public struct LayerMask
-    {
-        public int value;
-        public static implicit operator int(LayerMask m) => m.value;
-        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
     }
 }

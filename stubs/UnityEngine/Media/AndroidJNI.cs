@@ -5,16 +5,10 @@ namespace UnityEngine
 {
     public class AndroidJavaObject : IDisposable
     {
-        public readonly string className;
-        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+        public AndroidJavaObject(string className, params object[] args) { }
         public void Call(string methodName, params object[] args) { }
-        public T Call<T>(string methodName, params object[] args) => Make<T>(methodName);
-        public void CallStatic(string methodName, params object[] args) { }
         public T CallStatic<T>(string methodName, params object[] args) => Make<T>(methodName);
-        public T Get<T>(string fieldName) => Make<T>(fieldName);
         public T GetStatic<T>(string fieldName) => Make<T>(fieldName);
-        public void Set<T>(string fieldName, T value) { }
-        public void SetStatic<T>(string fieldName, T value) { }
         public void Dispose() { }
 
         static T Make<T>(string name)

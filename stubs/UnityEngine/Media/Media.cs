@@ -11,7 +11,7 @@ namespace UnityEngine
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { name = texture.name, texture = texture }; }
     }
     public sealed class AudioClip : Object { }
-    public sealed class AnimationClip : Object { public float length; }
+    public sealed class AnimationClip : Object { }
 
     public class Texture : Object
     {
@@ -28,7 +28,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop, mute, playOnAwake = true;
-        public float volume = 1f, pitch = 1f;
+        public float volume = 1f;
         [NonSerialized] bool playing, paused;
         // Stand-in-only: every clip given to PlayOneShot, in order.
         public readonly List<AudioClip> oneShots = new List<AudioClip>();
@@ -51,16 +51,9 @@ namespace UnityEngine
         public string playedState { get; private set; }
 
         public void Play(string stateName) => Play(stateName, -1, float.NegativeInfinity);
-        public void Play(string stateName, int layer) => Play(stateName, layer, float.NegativeInfinity);
         public void Play(string stateName, int layer, float normalizedTime) { playedState = stateName; }
-        public void SetTrigger(string name) { parameters[name] = 1; }
-        public void ResetTrigger(string name) { parameters[name] = 0; }
-        public void SetBool(string name, bool value) { parameters[name] = value ? 1 : 0; }
-        public bool GetBool(string name) => Get(name) != 0;
         public void SetInteger(string name, int value) { parameters[name] = value; }
         public int GetInteger(string name) => (int)Get(name);
-        public void SetFloat(string name, float value) { parameters[name] = value; }
-        public float GetFloat(string name) => Get(name);
         float Get(string name) { parameters.TryGetValue(name, out var v); return v; }
     }
 
@@ -68,9 +61,8 @@ namespace UnityEngine
     public class AnimationState
     {
         public string name;
-        public float speed = 1f, time, length;
+        public float speed = 1f;
         public bool enabled;
-        public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
     }
 
     // States are made on first use by name (the clips are not loaded); Play marks a state playing, nothing moves.
@@ -87,34 +79,27 @@ namespace UnityEngine
             get
             {
                 var s = states.Find(x => x.name == name);
-                if (s == null) states.Add(s = new AnimationState { name = name, length = clip != null && clip.name == name ? clip.length : 0 });
+                if (s == null) states.Add(s = new AnimationState { name = name });
                 return s;
             }
         }
-        public bool isPlaying => states.Exists(s => s.enabled);
-        public bool IsPlaying(string name) => states.Exists(s => s.enabled && s.name == name);
         public bool Play() => clip != null && Play(clip.name);
         public bool Play(string animation)
         {
             var s = this[animation];
             foreach (var o in states) if (o != s) o.enabled = false;
-            if (!s.enabled) s.time = s.speed < 0 ? s.length : 0;
             s.enabled = true;
             lastPlayed = animation;
             return true;
         }
-        public void Stop() { foreach (var s in states) { s.enabled = false; s.time = 0; } }
-        public void Stop(string name) { var s = states.Find(x => x.name == name); if (s != null) { s.enabled = false; s.time = 0; } }
+        public void Stop() { foreach (var s in states) s.enabled = false; }
         void OnEnable() { if (playAutomatically && clip != null) Play(); }
     }
 
     public class Renderer : Component
     {
         public bool enabled = true;
-        public int sortingOrder;
-        public string sortingLayerName = "Default";
         [NonSerialized] bool visible;
-        public bool isVisible => visible;
         static bool hooked;
         static readonly HashSet<Renderer> shown = new HashSet<Renderer>();
 
@@ -147,7 +132,5 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
-        public Color color = Color.white;
-        public bool flipX, flipY;
     }
 }

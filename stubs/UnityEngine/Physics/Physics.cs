@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public class Collider : Component
     {
-        public bool enabled = true, isTrigger;
+        public bool enabled = true;
     }
 
     public class BoxCollider : Collider
@@ -23,16 +23,10 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point, normal;
-        public float distance;
-        public Transform transform => collider != null ? collider.transform : null;
+        public Vector3 point;
     }
 
-    public struct ParticleCollisionEvent
-    {
-        public Vector3 intersection, normal, velocity;
-        public Component colliderComponent;
-    }
+    public struct ParticleCollisionEvent { }
 
     public static class Physics
     {
@@ -56,7 +50,6 @@ namespace UnityEngine
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers);
         // Boxes are tested as axis-aligned boxes (world centre, size scaled by lossyScale); the nearest hit wins.
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
@@ -67,7 +60,6 @@ namespace UnityEngine
                 if (!box.enabled || (layerMask & (1 << box.gameObject.layer)) == 0) continue;
                 Vector3 c = box.transform.TransformPoint(box.center), s = Vector3.Scale(box.size, box.transform.lossyScale);
                 float near = 0, far = float.PositiveInfinity;
-                int axis = -1;
                 bool miss = false;
                 for (int i = 0; i < 3 && !miss; i++)
                 {
@@ -75,15 +67,13 @@ namespace UnityEngine
                     if (Math.Abs(d) < 1e-9f) { miss = o < lo || o > hi; continue; }
                     float t1 = (lo - o) / d, t2 = (hi - o) / d;
                     if (t1 > t2) { var x = t1; t1 = t2; t2 = x; }
-                    if (t1 > near) { near = t1; axis = i; }
+                    if (t1 > near) near = t1;
                     far = Math.Min(far, t2);
                     miss = near > far;
                 }
                 if (miss || near > best) continue;
                 best = near;
-                var n = Vector3.zero;
-                if (axis >= 0) n[axis] = ray.direction[axis] > 0 ? -1 : 1;
-                hitInfo = new RaycastHit { collider = box, point = ray.GetPoint(near), normal = n, distance = near };
+                hitInfo = new RaycastHit { collider = box, point = ray.GetPoint(near) };
             }
             return hitInfo.collider != null;
         }

@@ -71,8 +71,8 @@ namespace UnityEngine
 
     public class Collision2D
     {
-        public Collider2D collider, otherCollider;
-        public Rigidbody2D rigidbody, otherRigidbody;
+        public Collider2D collider;
+        public Rigidbody2D rigidbody;
         public ContactPoint2D[] contacts;
         public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
         public Transform transform => gameObject.transform;
@@ -182,7 +182,7 @@ namespace UnityEngine
             object arg = other;
             if (!trigger)
             {
-                var c = new Collision2D { collider = other, otherCollider = self, rigidbody = ro, otherRigidbody = rs };
+                var c = new Collision2D { collider = other, rigidbody = ro };
                 c.contacts = msg.EndsWith("Exit2D") ? new ContactPoint2D[0] : new[] { new ContactPoint2D { point = p, normal = n } };
                 arg = c;
             }

@@ -7,14 +7,8 @@ using UnityEngine.EventSystems;
 namespace UnityEngine
 {
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
-    public sealed class Canvas : Behaviour
-    {
-        public RenderMode renderMode;
-        public Camera worldCamera;
-        public int sortingOrder;
-    }
+    public sealed class Canvas : Behaviour { }
 }
 
 namespace UnityEngine.EventSystems
@@ -22,13 +16,6 @@ namespace UnityEngine.EventSystems
     public abstract class UIBehaviour : MonoBehaviour
     {
         public virtual bool IsActive() => isActiveAndEnabled;
-    }
-
-    public class EventSystem : UIBehaviour
-    {
-        public static EventSystem current { get; set; }
-        void OnEnable() { current = this; }
-        void OnDisable() { if (current == this) current = null; }
     }
 }
 
@@ -77,7 +64,6 @@ namespace UnityEngine.UI
         public ToggleEvent onValueChanged = new ToggleEvent();
         bool m_IsOn;
         public bool isOn { get { return m_IsOn; } set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); } }
-        public void Click() { if (Tappable()) Tap(() => isOn = !isOn); }
     }
 
     public class Slider : Selectable
@@ -108,7 +94,6 @@ namespace UnityEngine.UI
         public class OptionData
         {
             public string text;
-            public Sprite image;
             public OptionData() { }
             public OptionData(string text) { this.text = text; }
         }
@@ -132,15 +117,12 @@ namespace UnityEngine.UI
             if (captionText != null) captionText.text = m_Value >= 0 && m_Value < options.Count ? options[m_Value].text ?? "" : "";
         }
         public void AddOptions(List<string> names) { foreach (var n in names) options.Add(new OptionData(n)); RefreshShownValue(); }
-        public void AddOptions(List<OptionData> list) { options.AddRange(list); RefreshShownValue(); }
         public void ClearOptions() { options.Clear(); m_Value = 0; RefreshShownValue(); }
     }
 
     public class ScrollRect : UIBehaviour
     {
-        public RectTransform content;
         public Vector2 velocity;
-        public float verticalNormalizedPosition, horizontalNormalizedPosition;
         public void StopMovement() { velocity = Vector2.zero; }
     }
 }

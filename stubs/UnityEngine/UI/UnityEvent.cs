@@ -51,9 +51,6 @@ namespace UnityEngine.Events
 
         public void AddPersistentListener(Object target, string methodName, object argument = null)
             => persistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
-        public int GetPersistentEventCount() => persistentCalls.Count;
-        public string GetPersistentMethodName(int index) => persistentCalls[index].methodName;
-        public Object GetPersistentTarget(int index) => persistentCalls[index].target;
         protected void InvokePersistent(object arg, bool hasArg) { foreach (var c in persistentCalls.ToArray()) c.Invoke(arg, hasArg); }
     }
 
@@ -61,9 +58,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         UnityAction calls;
-        public void AddListener(UnityAction call) { calls += call; }
-        public void RemoveListener(UnityAction call) { calls -= call; }
-        public void RemoveAllListeners() { calls = null; }
         public void Invoke() { InvokePersistent(null, false); calls?.Invoke(); }
     }
 
@@ -73,7 +67,6 @@ namespace UnityEngine.Events
         UnityAction<T0> calls;
         public void AddListener(UnityAction<T0> call) { calls += call; }
         public void RemoveListener(UnityAction<T0> call) { calls -= call; }
-        public void RemoveAllListeners() { calls = null; }
         public void Invoke(T0 arg0) { InvokePersistent(arg0, true); calls?.Invoke(arg0); }
     }
 }

@@ -44,7 +44,6 @@ namespace UnityEngine
 
         public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url, version); }
 
-        public bool isDone { get { return done; } }
         public override bool keepWaiting { get { return !done; } }
         public string error { get { return done ? err : null; } }
 
