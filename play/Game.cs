@@ -105,40 +105,35 @@ public static class Game
         else UIEventListener.Get(go).Click();
     }
 
-    static void Touch(Vector2 p, Vector2 delta, TouchPhase phase)
+    static void Touch(Vector2 p, TouchPhase phase)
     {
-        Input.SetTouches(new Touch { position = p, deltaPosition = delta, phase = phase, fingerId = 0 });
-        Input.SetMouse(p, true);
+        Input.SetTouches(new Touch { position = p, phase = phase });
+        Input.SetMouse(p);
         Engine.Frame();
     }
 
     static void Release(Vector2 p)
     {
         Input.SetTouches();
-        Input.SetMouse(p, false);
+        Input.SetMouse(p);
         Engine.Frame();
     }
 
     public static void Tap(float x, float y)
     {
         Vector2 p = new Vector2(x, y);
-        Touch(p, Vector2.zero, TouchPhase.Began);
-        for (int i = 0; i < 3; i++) Touch(p, Vector2.zero, TouchPhase.Stationary);
-        Touch(p, Vector2.zero, TouchPhase.Ended);
+        Touch(p, TouchPhase.Began);
+        for (int i = 0; i < 3; i++) Touch(p, TouchPhase.Stationary);
+        Touch(p, TouchPhase.Ended);
         Release(p);
     }
 
     public static void Drag(float x1, float y1, float x2, float y2)
     {
-        Vector2 a = new Vector2(x1, y1), b = new Vector2(x2, y2), last = a;
-        Touch(a, Vector2.zero, TouchPhase.Began);
-        for (int i = 1; i <= 10; i++)
-        {
-            Vector2 p = Vector2.Lerp(a, b, i / 10f);
-            Touch(p, p - last, TouchPhase.Moved);
-            last = p;
-        }
-        Touch(b, Vector2.zero, TouchPhase.Ended);
+        Vector2 a = new Vector2(x1, y1), b = new Vector2(x2, y2);
+        Touch(a, TouchPhase.Began);
+        for (int i = 1; i <= 10; i++) Touch(Vector2.Lerp(a, b, i / 10f), TouchPhase.Moved);
+        Touch(b, TouchPhase.Ended);
         Release(b);
     }
 

@@ -27,13 +27,12 @@ public static class Prefabs
         foreach (int n in new[] { 21, 22, 23, 24, 25, 26, 28, 29, 30, 31, 33, 34, 35 })
             Txt("GuideText", Prefab("Panel_" + n, "PanelGuide/Panel_" + n), "Tutorial " + n);
         GameObject finger = Prefab("PanelFingerPopup", "Prefabs/PanelFingerPopup");
-        UIFingerPanel fp = Add<UIFingerPanel>(finger);
+        Add<UIFingerPanel>(finger);
         TweenScale grow = finger.AddComponent<TweenScale>();
         grow.from = Vector3.zero;
         grow.duration = 0.3f;
         Img("Sprite", finger, "finger", 0, 60);
-        fp.touch_obj = Go("TouchZone", finger, 0, 100, tag: "touchzone");
-        fp.touch_obj.AddComponent<BoxCollider>().size = new Vector3(160, 160, 10);
+        Go("TouchZone", finger, 0, 100, tag: "touchzone").AddComponent<BoxCollider>().size = new Vector3(160, 160, 10);
         GameObject hinge = Prefab("HingeSet", "PlaySpecial/HingeSet");
         Go("chainlast", hinge, 0, 40).AddComponent<HingeJoint2D>();
         GameObject move = Prefab("MoveRotateParent", "MoveRotate/MoveRotateParent");

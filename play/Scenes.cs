@@ -35,14 +35,13 @@ public static class Scenes
         return go;
     }
 
-    static Camera Cam(string name, string tag = null)
+    static void Cam(string name, string tag = null)
     {
         GameObject go = Root(name, 0, 0, tag);
         go.transform.position = new Vector3(0, 0, -10);
         Camera c = go.AddComponent<Camera>();
         c.orthographic = true;
         c.orthographicSize = 400;
-        return c;
     }
 
     static GameObject Canvas()
@@ -87,7 +86,7 @@ public static class Scenes
         Btn("CloseButton", set, set, "SetActive", false, 180, 200);
     }
 
-    static T Toggler<T>(GameObject b) where T : MonoBehaviour
+    static void Toggler<T>(GameObject b) where T : MonoBehaviour
     {
         b.AddComponent<Image>().sprite = Spr(b.transform.parent.name + "_on");
         SpriteSwapper sw = b.AddComponent<SpriteSwapper>();
@@ -98,7 +97,6 @@ public static class Scenes
         // The pack's button: Toggle sets the flag, its SpriteSwapper shows it (two OnClick entries).
         button.onClick.AddPersistentListener(t, "Toggle");
         button.onClick.AddPersistentListener(sw, "SwapSprite");
-        return t;
     }
 
     static void Menu()
@@ -123,8 +121,6 @@ public static class Scenes
         for (int k = 0; k < segs; k++)
         {
             buttonImageSet seg = Add<buttonImageSet>(Go("Segment" + k, map, 0, 720 * k, false));
-            seg.startLevel = 10 * k + 1;
-            seg.endLevel = 10 * k + 10;
             seg.mapControl = tex;
             seg.prefabName = "Map/Image" + k;
             seg.prefabNameButtons = "Map/Buttons" + k;
@@ -144,8 +140,7 @@ public static class Scenes
         Add<TaskNumber>(quests).LabelEdit = Txt("QuestBadge", quests, "", 20, 20);
         Btn("FacebookButton", ui, menu, "openFaceBookPanel", null, 200, -300);
         Btn("FriendsButton", ui, menu, "openGoogleFriendPanel", null, 200, -230);
-        GameObject gb = menu.GoogleBtn = Go("GoogleButton", ui, 200, -160);
-        gb.AddComponent<Image>();
+        GameObject gb = Go("GoogleButton", ui, 200, -160);
         gb.AddComponent<Button>().onClick.AddPersistentListener(Add<GoogleLogin>(gb), "LoginGoogle");
 
         GameObject fb = menu.FaceBookPanel = Go("FaceBookPanel", ui, 0, 0, false);
@@ -173,8 +168,7 @@ public static class Scenes
     static void Play()
     {
         Cam("Main Camera", "MainCamera");
-        Camera cc = Cam("CanvasCamera");
-        Go("Sprite", cc.gameObject);
+        Cam("CanvasCamera");
         GameObject ui = Canvas();
 
         GameObject poolGo = Root("poolBall");
@@ -198,9 +192,7 @@ public static class Scenes
         bm.shoot_point = Root("shoot_point", 0, -300);
         bm.lineMesh = Root("lineMesh", 0, -300);
         bm.LineQiu = Prefabs.LineDot;
-        bm.sprite_qiu = Sprites("dot", 8);
         bm.bullbegin = Root("bullbegin", -80, -350);
-        bm.bullend = Go("bullend", bm.bullbegin);
         bullpath path = Add<bullpath>(bm.bullbegin);
         path.path = new[] { new Vector3(-80, -350, 0), new Vector3(-40, -315, 0), new Vector3(0, -300, 0) };
         path.path_back = new[] { new Vector3(0, -300, 0), new Vector3(-40, -315, 0), new Vector3(-80, -350, 0) };
@@ -214,13 +206,13 @@ public static class Scenes
         bm.thePrefab = Prefabs.Square;
         bm.ball = Prefabs.Ball;
         bm.specialBallPrefabs = Prefabs.SpecialBalls;
-        bm.monsterC = Root("MonsterCatcher", 0, -430);
-        BoxCollider2D catcher = bm.monsterC.AddComponent<BoxCollider2D>();
+        GameObject mc = Root("MonsterCatcher", 0, -430);
+        BoxCollider2D catcher = mc.AddComponent<BoxCollider2D>();
         catcher.size = new Vector2(600, 40);
         catcher.isTrigger = true;
-        Add<monsterCollider>(bm.monsterC);
+        Add<monsterCollider>(mc);
         bm.tuowei = Prefabs.Trail;
-        bm.SavaAnimation_dogbone = bm.SavaAnimation_dogbone2 = Prefabs.Dogbone;
+        bm.SavaAnimation_dogbone = Prefabs.Dogbone;
         bm.SavaAnimationEndPos = bd.TargetPoint;
         foreach (FieldInfo f in typeof(BubbleManager).GetFields())
             if (f.FieldType == typeof(GameObject) && f.Name.StartsWith("effect"))
@@ -237,7 +229,6 @@ public static class Scenes
         GameObject plane = Root("Plane_animation", 0, -340);
         Sprite(plane, "cannon");
         Add<Sprite_Animation>(plane);
-        plane.AddComponent<Animator>();
 
         // The HUD.
         GameObject top = Go("TopBar", ui, 0, 360);

@@ -14,11 +14,9 @@ public class EffectsTests : GameTest
 
     void Play(int level)
     {
-        Commondata.level_number = level;
-        Load("MainPlayScene");
+        bm = Level(level, false);
         Engine.Step(3);
-        if (Game.Find("YesButton") != null) Game.Do("click YesButton");
-        bm = Find<BubbleManager>("Controller");
+        if (Shown("YesButton")) Game.Do("click YesButton");
     }
 
     static List<string> Sounds() => Singleton<AudioManager>.Instance.GetComponents<AudioSource>().SelectMany(s => s.oneShots).Select(c => c.name).ToList();
@@ -101,11 +99,11 @@ public class EffectsTests : GameTest
     {
         Play(level);
         Assert.Equal(new[] { timer, shots, shots }, new[] { "TimeShow", "Shots", "TargetCount" }.Select(n => Game.Find(n) != null));
-        if (timer) Assert.Equal("60", Find<Text>("TimeLeft").text);
+        if (timer) Assert.Equal("60", Text("TimeLeft"));
         if (shots)
         {
             bm.setTargetCurNum(1);
-            Assert.Equal("01/04", Find<Text>("TargetCount").text);
+            Assert.Equal("01/04", Text("TargetCount"));
         }
         // A model panel's scale tween hides it; the top panel's last animation event removes it.
         GameObject model = Go("ModelTime"), top = Go("Topmodel");

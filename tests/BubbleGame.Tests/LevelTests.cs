@@ -14,10 +14,7 @@ public class LevelTests : GameTest
     // The map sets the level and opens the scene (guides seen unless fresh); the goal popup closes after 3 s.
     void Open(int level, bool guidesSeen = true, float wait = 3f)
     {
-        if (guidesSeen) for (int k = 1; k <= 20; k++) PlayerPrefs.SetInt("guide_Panel_" + k + "_edit", 1);
-        Commondata.level_number = level;
-        Load("MainPlayScene");
-        bm = Find<BubbleManager>("Controller");
+        bm = Level(level, guidesSeen);
         Engine.Step(wait);
     }
 
@@ -28,9 +25,6 @@ public class LevelTests : GameTest
         Engine.Step(1);
     }
 
-    static string Text(string name) => Find<Text>(name).text;
-    static bool Shown(string name) => Game.Find(name) != null;
-    static void Do(string action) => Assert.Null(Game.Do(action));
     static string Scene => SceneManager.GetActiveScene().name;
     int Code(int r, int c) { Bubble b = bm._grid.Get(r, c); return b == null ? 0 : (int)b.type; }
 

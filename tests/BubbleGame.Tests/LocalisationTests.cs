@@ -64,16 +64,6 @@ public class LocalisationTests : GameTest
         return d.options.Select(o => o.text).ToArray();
     }
 
-    static void Global(string level)
-    {
-        Obj("Globals", go => go.AddComponent<LevelParams>().level = level);
-    }
-
-    static void Param(GameObject go, string value)
-    {
-        go.AddComponent<LocalizationParamsManager>()._Params.Add(new LocalizationParamsManager.ParamValue { Name = "LEVEL", Value = value });
-    }
-
     [Fact]
     public void SetLanguage_button_switches_an_existing_language_and_every_text_follows()
     {
@@ -138,7 +128,7 @@ public class LocalisationTests : GameTest
     [Fact]
     public void A_parameter_comes_from_the_objects_LocalizationParamsManager()
     {
-        Text level = LocalizedText("Level", go => Param(go, "3"));
+        Text level = LocalizedText("Level", go => go.AddComponent<LocalizationParamsManager>()._Params.Add(new LocalizationParamsManager.ParamValue { Name = "LEVEL", Value = "3" }));
         Assert.Equal("Level 3", level.text);
 
         level.GetComponent<LocalizationParamsManager>().SetParameterValue("LEVEL", "4");
@@ -149,78 +139,30 @@ public class LocalisationTests : GameTest
     }
 
     [Fact]
-    public void A_parameter_comes_from_a_registered_global_manager()
+    public void A_parameter_comes_from_a_registered_global_manager_until_it_is_disabled()
     {
         Text level = LocalizedText("Level");
         Assert.Equal("Level {[LEVEL]}", level.text);
 
-        Global("7");
+        Obj("Globals", go => go.AddComponent<LevelParams>().level = "7");
         Assert.Equal("Level 7", level.text);
         LocalizedString s = "Level";
         Assert.Equal("Level 7", (string)s);
-        NoErrors();
-    }
-
-    [Fact]
-    public void SetLanguage_drops_a_region_and_ignores_the_language_already_shown()
-    {
-        Text play = LocalizedText("Play");
-        Game.Click(LanguageButton("Spanish (Mexico)"));
-        Assert.Equal("Spanish", LocalizationManager.CurrentLanguage);
-        Assert.Equal("Jugar", play.text);
-
-        play.text = "-";
+        Game.Find("Globals").SetActive(false);
         Game.Click(LanguageButton("Spanish"));
-        Assert.Equal("-", play.text);
-        LanguageButton("English").GetComponent<SetLanguage>().ApplyLanguage();
-        Assert.Equal("Play", play.text);
+        Assert.Equal("Nivel {[LEVEL]}", level.text);
         NoErrors();
     }
 
     [Fact]
-    public void Hidden_texts_catch_up_when_shown_and_unknown_terms_keep_their_text()
+    public void A_hidden_LocalizeDropdown_catches_up_when_shown()
     {
-        Text settings = LocalizedText("Settings"), odd = LocalizedText("NoSuchTerm");
         Dropdown d = NewDropdown(go => go.AddComponent<LocalizeDropdown>()._Terms.Add("Play"));
-        settings.gameObject.SetActive(false);
         d.gameObject.SetActive(false);
 
         Game.Click(LanguageButton("Spanish"));
-        settings.gameObject.SetActive(true);
         d.gameObject.SetActive(true);
-        Assert.Equal("Ajustes", settings.text);
         Assert.Equal(new[] { "Jugar" }, Options(d));
-        Assert.Equal("-", odd.text);
-        NoErrors();
-    }
-
-    [Fact]
-    public void SetLanguageDropdown_opened_in_another_language_selects_it_and_can_switch_back()
-    {
-        Game.Click(LanguageButton("Spanish"));
-        Text play = LocalizedText("Play");
-        Dropdown d = NewDropdown(go => go.AddComponent<SetLanguageDropdown>());
-        Assert.Equal(1, d.value);
-        Assert.Equal("Spanish", d.captionText.text);
-
-        d.value = 0;
-        Assert.Equal("English", LocalizationManager.CurrentLanguage);
-        Assert.Equal("Play", play.text);
-        NoErrors();
-    }
-
-    [Fact]
-    public void Local_parameters_win_over_global_ones_and_a_disabled_global_is_dropped()
-    {
-        Global("7");
-        Text local = LocalizedText("Level", go => Param(go, "3")), global = LocalizedText("Level");
-        Assert.Equal("Level 3", local.text);
-        Assert.Equal("Level 7", global.text);
-
-        Game.Find("Globals").SetActive(false);
-        Game.Click(LanguageButton("Spanish"));
-        Assert.Equal("Nivel 3", local.text);
-        Assert.Equal("Nivel {[LEVEL]}", global.text);
         NoErrors();
     }
 

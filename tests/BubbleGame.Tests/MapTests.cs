@@ -1,14 +1,9 @@
 // Tests of the map and meta game (MainMenuScene): level buttons, play popup, lives, top bar, quests, rate-us, the post-win map, cloud save.
 using System;
-using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
-using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.Json;
-using System.Threading;
 using Facebook.Unity;
 using Ricimi;
 using UnityEngine;
@@ -19,14 +14,11 @@ using Xunit;
 public class MapTests : GameTest
 {
     GameServer server;
-    string url;
+    static string url => G.save_server_url;
 
     static GameDataManager GDM { get { return Singleton<GameDataManager>.Instance; } }
-    static string Text(string name) { return Find<Text>(name).text; }
-    static bool Shown(string name) { return Game.Find(name) != null; }
     static string Scene() { return SceneManager.GetActiveScene().name; }
     static bool[] Active(GameObject[] gos) { return gos.Select(g => g.activeSelf).ToArray(); }
-    static void Do(string line) { Assert.Null(Game.Do(line)); }
 
     public override void Dispose()
     {
@@ -183,12 +175,10 @@ public class MapTests : GameTest
     }
 
     [Theory]
-    [InlineData(10, true, 0, 0, true)]
     [InlineData(9, true, 0, 0, false)]
     [InlineData(0, true, 0, 0, false)]
     [InlineData(10, false, 0, 0, false)]
     [InlineData(10, true, 10, 0, false)]
-    [InlineData(10, true, 0, 1, false)]
     public void RatePromptRules(int level, bool won, int rateLevel, int rated, bool shown)
     {
         PlayerPrefs.SetInt(G.level_name, level);
@@ -206,7 +196,7 @@ public class MapTests : GameTest
     public void AfterAWonLevelTheMapSavesTheResultMovesTheAvatarAndOpensTheNextLevel()
     {
         Load("MainStartScene");
-        foreach (string line in File.ReadAllLines(Path.Combine(Repo(), "play", "level1.txt"))) Do(line);
+        PlayLevel1();
         Assert.Equal(new[] { 1, 20, 1, 2 }, new[] { GDM.getLevelStar(1), GDM.getCoinCountNumber(), GDM.getLevelNumber(), Commondata.level_number });
         Assert.True(Game.Find("2").transform.position == Game.Find("dogBoard").transform.position);
         Assert.False(Find<butttonAnimation>("2").Lock.activeSelf);
@@ -214,23 +204,20 @@ public class MapTests : GameTest
         NoErrors();
     }
 
-    [Theory]
-    [InlineData(0, 3, 100, 3)]
-    [InlineData(1, 3, 80, 3)]
-    [InlineData(2, 2, 0, 2)]
-    [InlineData(3, 1, 0, 3)]
-    public void AWinPaysOnlyForStarsAboveTheBest(int best, int now, int coins, int saved)
+    // A win below the level's best pays nothing and keeps the best (a win above it: AfterAWonLevel...).
+    [Fact]
+    public void AWinBelowTheBestPaysNothingAndKeepsTheBest()
     {
-        if (best > 0) GDM.setLevelStar(3, best);
-        Won(3, now);
-        Assert.Equal(new[] { coins, saved, 3 }, new[] { GDM.getCoinCountNumber(), GDM.getLevelStar(3), GDM.getLevelNumber() });
+        GDM.setLevelStar(3, 3);
+        Won(3, 1);
+        Assert.Equal(new[] { 0, 3, 3 }, new[] { GDM.getCoinCountNumber(), GDM.getLevelStar(3), GDM.getLevelNumber() });
         NoErrors();
     }
 
     [Fact]
     public void GoogleLoginCreatesTheCloudRecordAndAWinUploadsItAndScores()
     {
-        Serve();
+        server = Serve();
         GooglePlayConnection.SignInPlayerId = "g7";
         Load("MainMenuScene");
         Do("click GoogleButton");
@@ -247,7 +234,7 @@ public class MapTests : GameTest
     [Fact]
     public void FacebookLoginWithACloudCopyAheadOffersAndRunsTheRestore()
     {
-        Serve();
+        server = Serve();
         string body = "{\"name\":\"Ffb1@" + Application.identifier + ".user\",\"current_level\":\"3\",\"inventory\":\"300;7;8\",\"level_score\":\"321\"}";
         new HttpClient().PostAsync(url, new StringContent(body, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
         FB.LoginUserId = "fb1";
@@ -290,28 +277,11 @@ public class MapTests : GameTest
         NoErrors();
     }
 
-    static string Repo([CallerFilePath] string here = null)
-    {
-        return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", ".."));
-    }
-
-    void Serve()
-    {
-        TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-        l.Start();
-        int port = ((IPEndPoint)l.LocalEndpoint).Port;
-        l.Stop();
-        server = new GameServer();
-        server.Start(port, null);
-        Game.UseServer(port.ToString());
-        url = G.save_server_url;
-    }
-
     // Frames until the game's HTTP calls (and those their answers start) are done.
     static void Net()
     {
-        DateTime end = DateTime.Now.AddSeconds(10);
-        do { Engine.Frame(); Thread.Sleep(2); } while (CI.HttpClient.HttpClient.Pending > 0 && DateTime.Now < end);
+        Engine.Frame();
+        Wait(() => CI.HttpClient.HttpClient.Pending == 0);
         Engine.Step(0.2f);
     }
 

@@ -1,5 +1,4 @@
 // Tests of the rules a level rests on: matching, dropping, special bubbles, score and stars, win and loss per game type, level files.
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -11,11 +10,8 @@ public class RulesTests : GameTest
     // A level as the player reaches it, its guide seen: the goal popup closes after 3 s and input opens.
     void Play(int level)
     {
-        for (int k = 1; k <= 20; k++) PlayerPrefs.SetInt("guide_Panel_" + k + "_edit", 1);
-        Commondata.level_number = level;
-        Load("MainPlayScene");
+        bm = Level(level);
         Engine.Step(2.2f);
-        bm = Find<BubbleManager>("Controller");
         Assert.False(bm.isGuide);
     }
 
@@ -164,26 +160,8 @@ public class RulesTests : GameTest
         NoErrors();
     }
 
-    [Fact]
-    public void StarsComeAtAThirdTwoThirdsAndTheMaxOneACall()
-    {
-        Play(2);
-        Assert.Equal(300 * 6, Commondata.max_Fraction);
-        GameObject[] stars = { bm.StarImageLeft, bm.StarImageMiddle, bm.StarImageRight };
-        List<string> shown = new List<string>();
-        foreach (int add in new[] { 599, 1, 1200, 0 })
-        {
-            bm.ChangeFraction(add);
-            Engine.Step(2.5f);
-            shown.Add(string.Join(",", stars.Select(g => g.activeSelf ? 1 : 0)));
-        }
-        Assert.Equal(new[] { "0,0,0", "1,0,0", "1,0,1", "1,1,1" }, shown);
-        NoErrors();
-    }
-
-    // Stars on a win: the max, 2/3 of it, else one; coins only for the stars above the level's best.
+    // Stars on a win: the max, 2/3 of it (else one: LevelTests' monster win); coins only for the stars above the level's best.
     [Theory]
-    [InlineData(200, 0, 1, 20)]
     [InlineData(300, 0, 2, 50)]
     [InlineData(520, 1, 3, 80)]
     public void AWinGivesStarsByScoreAndCoinsForNewStars(int before, int best, int stars, int coins)

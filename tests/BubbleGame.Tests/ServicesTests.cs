@@ -3,12 +3,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 using Analytics;
 using Facebook.Unity;
@@ -17,7 +13,7 @@ using Xunit;
 
 public class ServicesTests : GameTest
 {
-    readonly GameServer server = new GameServer();
+    readonly GameServer server;
     readonly string ads = Directory.CreateTempSubdirectory().FullName;
     static GooglePlayManager GP => GooglePlayManager.Instance;
     static string Ach(int i) => PushUserData.googleAchievementId[i];
@@ -41,12 +37,7 @@ public class ServicesTests : GameTest
         foreach (string f in Directory.GetFiles(GameServer.DefaultAdsFolder)) File.Copy(f, Path.Combine(ads, Path.GetFileName(f)));
         // The server's ads match the app's copy (version 0) unless a test says otherwise.
         File.WriteAllText(Version, "text version 0\n");
-        TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-        l.Start();
-        int port = ((IPEndPoint)l.LocalEndpoint).Port;
-        l.Stop();
-        server.Start(port, ads);
-        Game.UseServer(port.ToString());
+        server = Serve(ads);
     }
 
     public override void Dispose()
@@ -56,14 +47,6 @@ public class ServicesTests : GameTest
         server.Stop();
         Directory.Delete(ads, true);
         base.Dispose();
-    }
-
-    // Frames until the condition holds (HTTP answers come from other threads), at most 10 s.
-    static bool Wait(Func<bool> done)
-    {
-        Stopwatch w = Stopwatch.StartNew();
-        while (!done() && w.ElapsedMilliseconds < 10000) { Engine.Frame(); Thread.Sleep(1); }
-        return done();
     }
 
     static void Until(Func<bool> done) => Assert.True(Wait(done), "timed out");
@@ -77,7 +60,7 @@ public class ServicesTests : GameTest
 
     static string Label(string name) => Find<UILabel>(name).text;
 
-    static string Shown(string ad) => Game.Find(ad).transform.Cast<Transform>().Single(c => c.gameObject.activeSelf && c.name != "CloseButton").name;
+    static string Showing(string ad) => Game.Find(ad).transform.Cast<Transform>().Single(c => c.gameObject.activeSelf && c.name != "CloseButton").name;
 
     // A slow network: the server answers the ads version check only on Release (its version file is a pipe).
     bool held;
@@ -107,15 +90,6 @@ public class ServicesTests : GameTest
     {
         Load("MainStartScene");
         Game.Do("click StartButton");
-    }
-
-    static string Here([CallerFilePath] string file = null) => Path.GetDirectoryName(file);
-
-    // Level 1 as play/level1.txt plays it from the map, up to the line given.
-    static void PlayLevel1(string until = null)
-    {
-        foreach (string line in File.ReadAllLines(Path.Combine(Here(), "../../play/level1.txt")).SkipWhile(l => l != "click 1").TakeWhile(l => l != until))
-            Assert.Null(Game.Do(line));
     }
 
     static void StartLevel(int level)
@@ -211,7 +185,7 @@ public class ServicesTests : GameTest
         Assert.Null(Game.Find("full"));
         Assert.NotNull(Game.Find("EventSystem"));
         Game.Do("click ShowBannerAds");
-        Assert.Equal(400, Game.Find(Shown("banner")).transform.localPosition.y);
+        Assert.Equal(400, Game.Find(Showing("banner")).transform.localPosition.y);
         Game.Do("click CloseBannerAds");
         Assert.Null(Game.Find("banner"));
         Game.Do("click ShowNativeAds");
@@ -222,7 +196,7 @@ public class ServicesTests : GameTest
         Game.Do("click ShowBannerLowerAdsFromWeb");
         Until(() => Game.Find("banner") != null);
         Assert.Contains(G.ads_server_url + "banner.assetbundle", WWW.fetched);
-        Assert.Equal(-340, Game.Find(Shown("banner")).transform.localPosition.y);
+        Assert.Equal(-340, Game.Find(Showing("banner")).transform.localPosition.y);
         Done();
     }
 
@@ -254,7 +228,7 @@ public class ServicesTests : GameTest
             for (int i = 0; i < 4; i++)
             {
                 Game.Do(ad == "native" ? "click ShowNativeAds" : "click ShowFullAds");
-                seen += Shown(ad).Last();
+                seen += Showing(ad).Last();
                 Game.Do("click " + ad + "/CloseButton");
             }
             Assert.Contains(seen, "012012");
@@ -295,7 +269,7 @@ public class ServicesTests : GameTest
         Assert.Equal("https://play.google.com/store/apps/details?id=com.laugh.halloween.bubble", FB.shares.Single()[0]);
         Game.Do("click FacebookInvite");
         Assert.Equal("https://fb.me/YOUR_APP_LINK_ID", FB.invites.Single().ToString());
-        PlayLevel1("click NextButton");
+        PlayLevel1("click 1", "click NextButton");
         Game.Do("click WinPopup/ShareButton");
         Assert.Equal("https://play.google.com/store/apps/details?id=com.example.halloween.bubble", FB.shares.Last()[0]);
         Assert.Empty(AndroidSocialGate.shares);
@@ -340,7 +314,7 @@ public class ServicesTests : GameTest
         Assert.Same(GP.players["f1"].icon, rows[0].Find("Icon").GetComponent<UITexture>().mainTexture);
         Game.Do("click AchievementsButton");
         Assert.Equal(1, GP.achievementsUIShown);
-        PlayLevel1();
+        PlayLevel1("click 1");
         Assert.Equal(1, GP.scores[PushUserData.googleLoaderBoardId[0]]);
         Assert.Equal(GPAchievementState.STATE_UNLOCKED, GP.serviceAchievements[Ach(1)].State);
         Assert.Equal(1, GP.serviceAchievements[Ach(2)].CurrentSteps);

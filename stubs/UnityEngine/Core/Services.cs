@@ -107,9 +107,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -122,7 +120,7 @@ namespace UnityEngine
         static HashSet<KeyCode> s_Pending = new HashSet<KeyCode>(), s_Keys = new HashSet<KeyCode>();
 
         public static void SetTouches(params Touch[] touches) { s_Touches = touches ?? new Touch[0]; }
-        public static void SetMouse(Vector3 position, bool held) { s_Mouse = position; }
+        public static void SetMouse(Vector3 position) { s_Mouse = position; }
         public static void PressKey(KeyCode key) { s_Pending.Add(key); }
         internal static void BeginFrame()
         {
