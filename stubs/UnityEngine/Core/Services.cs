@@ -166,10 +166,9 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool enabled;
         static void Write(string kind, object m) { Console.Error.WriteLine(kind + m); }
-        public static void Log(object message) { if (enabled) Write("", message); }
-        public static void LogWarning(object message) { if (enabled) Write("Warning: ", message); }
+        public static void Log(object message) => Write("", message);
+        public static void LogWarning(object message) => Write("Warning: ", message);
         public static void LogError(object message) => Write("Error: ", message);
         public static void Break() { }
         public static void DrawLine(Vector3 start, Vector3 end) { }
