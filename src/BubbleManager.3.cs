@@ -351,7 +351,7 @@ public partial class BubbleManager : MonoBehaviour
     #endregion
 
     #region flight and parking
-    bool IsCloseEnough(Vector3 a, Vector3 b, float epsilon)
+    public bool IsCloseEnough(Vector3 a, Vector3 b, float epsilon)
     {
         float dx = a.x - b.x;
         float dy = a.y - b.y;

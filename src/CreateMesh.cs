@@ -230,13 +230,12 @@ public class CreateMesh : MonoBehaviour
     public bool IsCollidingOthers(Vector3 position, float epsilon)
     {
         BubbleGrid grid = bubble_manager._grid;
-        float d = 2f * G.radius * epsilon;
         for (int i = grid.MaxRow; i >= 0; i--)
         {
             for (int j = 0; j < G.cols; j++)
             {
                 Bubble one = grid.Get(i, j);
-                if (one != null && (one.transform.position - position).sqrMagnitude <= d * d)
+                if (one != null && bubble_manager.IsCloseEnough(one.transform.position, position, epsilon))
                     return true;
             }
         }
