@@ -6,13 +6,12 @@ public class NativeNotification : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        // Cancels first so that starting again does not stack duplicate reminders, and switching them off cancels them.
+        AndroidNotificationManager.Instance.CancelAllLocalNotifications();
         // A stored value of 1 turns all scheduling off.
         if (PlayerPrefs.GetInt("NativeNotification", 0) == 1)
             return;
 
-
-        // Cancels first so that starting again does not stack duplicate reminders.
-        AndroidNotificationManager.Instance.CancelAllLocalNotifications();
 
         // Only i from 1 to 3 schedule anything: days 1, 2 and 3, as i*86400 seconds, then days 10
         // and 14 below.

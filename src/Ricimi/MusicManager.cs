@@ -36,11 +36,11 @@ namespace Ricimi
 		}
 
 		/// <summary>
-		/// The button sprite flips on every call, even when the slider value is neither end.
+		/// The button sprite flips only when the slider's end changes the setting, not when OnEnable matches the slider to it.
 		/// </summary>
 		public void SwitchMusic()
 		{
-			if(m_musicButton != null)
+			if(m_musicButton != null && m_musicSlider.value == 1 - Commondata.game_music)
 			{
 				m_musicButton.GetComponent<MusicButton>().ToggleSprite();
 			}

@@ -35,7 +35,7 @@ namespace Ricimi
 
 		public void SwitchSound()
 		{
-			if(m_soundButton != null)
+			if(m_soundButton != null && m_soundSlider.value == 1 - Commondata.game_sound)
 			{
 				m_soundButton.GetComponent<SoundButton>().ToggleSprite();
 			}

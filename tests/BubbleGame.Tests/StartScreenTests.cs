@@ -121,6 +121,23 @@ public class StartScreenTests : GameTest
         NoErrors();
     }
 
+    // Opening the settings panel changes neither the buttons' sprites nor the settings.
+    [Fact]
+    public void OpeningSettingsKeepsTheButtonSpritesAndTheSettings()
+    {
+        Load("MainStartScene");
+        Do("click SettingButton");
+        Do("click CloseButton");
+        Do("click MusicButton/Button");
+        Do("click SoundButton/Button");
+        Do("click SettingButton");
+        Assert.Equal(new[] { "MusicButton_off", "SoundButton_off" }, new[] { Sprite("MusicButton"), Sprite("SoundButton") });
+        Do("click CloseButton");
+        Do("click SoundButton/Button");
+        Assert.Equal(1, Commondata.game_sound);
+        NoErrors();
+    }
+
     [Fact]
     public void NotificationToggleShowsAndSavesTheSettingAndSchedulesTheReminders()
     {
@@ -139,6 +156,18 @@ public class StartScreenTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("NativeNotification", 1));
         Restart();
         Assert.Equal(5, AndroidNotificationManager.Instance.scheduled.Count);
+        NoErrors();
+    }
+
+    // Switched off, the reminders already scheduled are cancelled when the start screen starts.
+    [Fact]
+    public void RemindersSwitchedOffAreCancelled()
+    {
+        Load("MainStartScene");
+        Do("click SettingButton");
+        Do("click NotificationToggle");
+        Load("MainStartScene");
+        Assert.Empty(AndroidNotificationManager.Instance.scheduled);
         NoErrors();
     }
 
