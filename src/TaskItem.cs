@@ -553,8 +553,9 @@ public class TaskItem : MonoBehaviour {
 			break;
 		}
 		
-		// Redraws the row so it shows the next tier or the finished state.
+		// Redraws the row so it shows the next tier or the finished state, and the map's quest badge.
 		selectTask();
+		FindObjectOfType<TaskNumber>().SetTaskNumber();
 	}
 	
 	private int getStarNumber()

@@ -20,15 +20,12 @@ public class UIRatePanel : MonoBehaviour {
     }
 
     public void Close_rete_panel() {
-        // The rating popup is closed here, and the play popup spawned, only when all three flags
-        // are set. In every other case the popup is left open and only the loading flag is
-        // cleared.
+        // The rating popup always closes; the play popup is spawned only when all three flags are set.
+        PopSet.Close ();
         if (Commondata.rate_is_loading && Commondata.isNext && Commondata.rate_can_loading)  {
-            PopSet.Close ();
             Singleton<GameDataManager>.Instance.SpawnPanel ("PlayGamePopup");
         }
-        // Cleared whether or not the panel closed, so a later close call will never spawn the play
-        // popup again.
+        // Cleared so a later close call will never spawn the play popup again.
         Commondata.rate_is_loading = false;
     }
 }

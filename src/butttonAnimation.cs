@@ -97,9 +97,9 @@ public class butttonAnimation : MonoBehaviour {
 			stars[5].SetActive (false);
 		}
 
-		// Buttons past nextLevel keep their locked look. Unlocked buttons get the blue sprite,
-		// except the current level, which gets the red sprite and the marker.
-		if(nextLevel<ButtonLevel){
+		// Buttons past the saved progress + 1 keep their locked look. Unlocked buttons get the blue
+		// sprite, except the current level, which gets the red sprite and the marker.
+		if(Singleton<GameDataManager>.Instance.getLevelNumber()+1<ButtonLevel){
 
 		}else{
 

@@ -149,6 +149,7 @@ public class MapTests : GameTest
         Find<TaskItem>("Task5").onButtonClick(5);
         Assert.Equal(160, GDM.getCoinCountNumber());
         Assert.False(Shown("Claim5"));
+        Assert.Equal("0", Text("QuestBadge"));
         Load("MainMenuScene");
         Assert.Equal("0", Text("QuestBadge"));
         PlayerPrefs.SetInt(G.level_name, 10);
@@ -171,6 +172,19 @@ public class MapTests : GameTest
         Assert.Equal(new[] { 1, 10 }, new[] { PlayerPrefs.GetInt("rate"), GDM.GetRateLevel() });
         Load("MainMenuScene");
         Assert.False(Shown("RatePopup"));
+        NoErrors();
+    }
+
+    // Later closes the prompt also before the avatar arrives; the next level's popup then opens.
+    [Fact]
+    public void RateLaterBeforeTheAvatarArrivesClosesThePrompt()
+    {
+        PlayerPrefs.SetInt(G.level_name, 10);
+        Load("MainStartScene");
+        PlayLevel1(until: "# Back on the map the avatar walks to level 2, the star and coins are saved and level 2's popup opens.");
+        Do("click LaterButton");
+        Assert.False(Shown("RatePopup"));
+        Assert.Equal("2", Text("Stage"));
         NoErrors();
     }
 
@@ -201,6 +215,16 @@ public class MapTests : GameTest
         Assert.True(Game.Find("2").transform.position == Game.Find("dogBoard").transform.position);
         Assert.False(Find<butttonAnimation>("2").Lock.activeSelf);
         Assert.Equal("2", Text("Stage"));
+        NoErrors();
+    }
+
+    // After replaying an older level the locks follow the saved progress.
+    [Fact]
+    public void AfterReplayingAnOlderLevelTheClearedLevelsStayUnlocked()
+    {
+        PlayerPrefs.SetInt(G.level_name, 10);
+        Won(1, 1);
+        Assert.False(Find<butttonAnimation>("3").Lock.activeSelf || Find<butttonAnimation>("11").Lock.activeSelf);
         NoErrors();
     }
 
