@@ -117,7 +117,6 @@ public static class Prefabs
     static void Popups()
     {
         GameObject p;
-        Popup pop;
 
         UITargetPanel target = Popup<UITargetPanel>("TargetPopup", out p);
         target.PopSet = Add<Popup>(p);
@@ -158,9 +157,11 @@ public static class Prefabs
             UINoCoinPanel nocoin = Popup<UINoCoinPanel>(name, out p);
             nocoin.PopSet = Add<Popup>(p);
             Txt("Message", p, "Not enough coins");
-            Btn("OkButton", p, nocoin, "ClickEvent", null, -100, -100);
-            Btn("WatchButton", p, nocoin, "WatchTv", null, 100, -100);
-            Btn("CloseButton", p, nocoin, "Close", null, 180, 200);
+            // The simple one (from the booster shop, the level already resumed) only closes; out of bubbles, closing ends the level as OK does.
+            bool simple = name == "NoCoinPopupSimple";
+            if (!simple) Btn("OkButton", p, nocoin, "ClickEvent", null, -100, -100);
+            if (!simple) Btn("WatchButton", p, nocoin, "WatchTv", null, 100, -100);
+            Btn("CloseButton", p, nocoin, simple ? "Close" : "ClickEvent", null, 180, 200);
         }
 
         ShopLives lives = Popup<ShopLives>("LivesPopup", out p);
@@ -171,9 +172,11 @@ public static class Prefabs
         Btn("BuyButton", p, lives, "BuyLife", null, 0, -100);
         Btn("CloseButton", p, lives, "Close", null, 180, 200);
 
-        pop = Popup<Popup>("AdsPopup", out p);
-        Txt("Message", p, "Watch a video for free coins");
-        Btn("CloseButton", p, pop, "Close", null, 180, 200);
+        // Opened from the map's shop and from NoCoinPopup's Watch: closing only closes on the map and ends the level in it.
+        UINoCoinPanel ads = Popup<UINoCoinPanel>("AdsPopup", out p);
+        ads.PopSet = Add<Popup>(p);
+        Txt("Message", p, "No video to watch now");
+        Btn("CloseButton", p, ads, "ClickEvent", null, 180, 200);
 
         UIQuests quests = Popup<UIQuests>("QuestsPopup", out p);
         quests.popSet = Add<Popup>(p);
@@ -242,7 +245,9 @@ public static class Prefabs
         failed.Blood = p.AddComponent<AudioSource>();
         failed.LevelText = Txt("Level", p, "", 0, 150);
         failed.ScoreText = Txt("Score", p, "", 0, 0);
-        Btn("RetryButton", p, failed, "Retry", null, -100, -150);
+        // Its second OnClick entry reloads the level (Commondata.level_number is still this one).
+        Button retry = Btn("RetryButton", p, failed, "Retry", null, -100, -150);
+        retry.onClick.AddPersistentListener(To(retry.gameObject, "MainPlayScene"), "PerformTransition");
         Btn("MenuButton", p, failed, "BackToMenu", null, 100, -150);
 
         UINoBubbles none = Popup<UINoBubbles>("NoBubblesPopup", out p);

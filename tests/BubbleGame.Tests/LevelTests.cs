@@ -163,11 +163,27 @@ public class LevelTests : GameTest
         RunOutOfShots();
         Do("click BuyButton");
         Assert.False(Shown("NoBubblesPopup"));
-        Do("click NoCoinPopup/OkButton");
+        Do("click NoCoinPopup/CloseButton");
         Assert.Equal("Level 2", Text("FailedPopup/Level"));
         Do("click MenuButton");
         Assert.Equal("MainMenuScene", Scene);
         Assert.Equal(0, Data.getLevelStar(2));
+        NoErrors();
+    }
+
+    [Fact]
+    public void WithoutCoinsClosingTheAdsPopupLosesTheLevelAndRetryStartsItAgain()
+    {
+        Open(2);
+        RunOutOfShots();
+        Do("click BuyButton");
+        Do("click WatchButton");
+        Assert.Equal("No video to watch now", Text("AdsPopup/Message"));
+        Do("click AdsPopup/CloseButton");
+        Assert.True(Shown("FailedPopup"));
+        Do("click RetryButton");
+        Assert.False(Shown("FailedPopup") || Commondata.game_is_end);
+        Assert.Equal("2 0 5", Commondata.level_number + " " + Text("levelScore") + " " + Text("ShootBallNumber"));
         NoErrors();
     }
 
@@ -240,7 +256,9 @@ public class LevelTests : GameTest
         Assert.False(Shown("ItemShopResult") || Commondata.game_is_pause);
         Do("click Image_clour");
         Do("click BuyColorButton");
-        Assert.True(Shown("NoCoinPopupSimple") && Data.getNumClourBull() == 0);
+        Assert.True(Shown("NoCoinPopupSimple") && !Shown("NoCoinPopupSimple/OkButton") && Data.getNumClourBull() == 0);
+        Do("click NoCoinPopupSimple/CloseButton");
+        Assert.False(Shown("NoCoinPopupSimple") || Shown("FailedPopup") || Commondata.game_is_pause);
         NoErrors();
     }
 
