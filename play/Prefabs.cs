@@ -66,6 +66,16 @@ public static class Prefabs
         item.icon = Go("Icon", more.itemPrefab, -100).AddComponent<UI2DSprite>();
         item.appLabel = Go("Name", more.itemPrefab).AddComponent<UILabel>();
         item.installbutton = Go("Install", more.itemPrefab, 100);
+        // The grid as its author filled it: a row per icon in the app's copy of the list bundle, which the demo shows (texture "icon,<name>,<package>").
+        foreach (string line in System.IO.File.ReadLines(System.IO.Path.Combine(WWW.apkAssetsFolder, "list.assetbundle")))
+            if (line.StartsWith("texture "))
+            {
+                string[] app = line.Split(',');
+                ListItem row = NGUITools.AddChild(more.listview.gameObject, more.itemPrefab).GetComponent<ListItem>();
+                row.name = row.appname = app[app.Length - 2];
+                row.packagename = app[app.Length - 1];
+                row.iconSprite = Spr(line.Substring(8));
+            }
         Btn("CloseButton", list, more, "CloseButton", null, 180, 350);
     }
 

@@ -191,7 +191,11 @@ public class ServicesTests : GameTest
         Game.Do("click ShowNativeAds");
         Assert.NotNull(Game.Find("native"));
         Game.Do("click ShowListAds");
-        Assert.NotNull(Game.Find("list"));
+        ListItem[] apps = Game.Find("list").GetComponentsInChildren<ListItem>();
+        Assert.Equal(new[] { "Bubble Pets", "Candy Match" }, apps.Select(i => i.appLabel.text));
+        Assert.Equal("icon,Candy Match,com.example.game2", apps[1].icon.sprite2D.name);
+        Game.Do("click Candy Match/Install");
+        Assert.Equal("https://play.google.com/store/apps/details?id=com.example.game2", Application.openedURLs.Last());
         // The older loader takes its banner from the server.
         Game.Do("click ShowBannerLowerAdsFromWeb");
         Until(() => Game.Find("banner") != null);
@@ -244,10 +248,11 @@ public class ServicesTests : GameTest
         Until(() => RunScript.Instance.IsListAdsLoaded());
         Assert.False(RunScript.Instance.IsFullAdsLoaded());
         RunScript.Instance.LoadAssetImage();
-        Until(() => MoreApp.main.listview.transform.childCount == 2);
+        // The prefab's own two rows, then the two the loader adds from the bundle's icons.
+        Until(() => MoreApp.main.listview.transform.childCount == 4);
         RunScript.Instance.ShowListAds();
         Engine.Frame();
-        ListItem[] items = MoreApp.main.GetComponentsInChildren<ListItem>();
+        ListItem[] items = MoreApp.main.GetComponentsInChildren<ListItem>().Skip(2).ToArray();
         Assert.Equal(new[] { "Bubble Pets", "Candy Match" }, items.Select(i => i.appLabel.text));
         Assert.Equal("icon,Bubble Pets,com.example.game1", items[0].icon.sprite2D.name);
         Game.Click(items[1].installbutton);
