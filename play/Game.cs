@@ -54,7 +54,7 @@ public static class Game
         Engine.Step(Settle);
     }
 
-    // One action line: click <object name or path> | touch x y | drag x1 y1 x2 y2 | key <KeyCode> | wait <seconds>.
+    // One action line: click <object name or path> | pick <dropdown> <item> | touch x y | drag x1 y1 x2 y2 | key <KeyCode> | wait <seconds>.
     // Returns null when done, else what went wrong.
     public static string Do(string line)
     {
@@ -68,6 +68,14 @@ public static class Game
                 GameObject go = Find(path);
                 if (go == null) return "nothing named " + path + " on screen";
                 Click(go);
+                break;
+            case "pick":
+                string item = string.Join(" ", a.Skip(2));
+                Dropdown d = item.Length > 0 && Find(a[1]) != null ? Find(a[1]).GetComponent<Dropdown>() : null;
+                if (d == null) return "pick <dropdown> <item>";
+                int index = d.options.FindIndex(o => o.text == item);
+                if (index < 0) return "no item " + item + " in " + a[1];
+                d.value = index;
                 break;
             case "touch":
                 if (n.Length != 2 || n.Any(float.IsNaN)) return "touch x y";

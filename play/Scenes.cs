@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Ricimi;
+using I2.Loc;
 using static Build;
 
 public static class Scenes
@@ -59,9 +60,12 @@ public static class Scenes
         StartGameScripte sg = Add<StartGameScripte>(go);
         Add<InitialPlayerPrefs>(go);
         Add<NativeNotification>(go);
+        Add<AutoChangeCultureInfo>(go);
         Txt("Title", ui, "Bubble Shooter", 0, 250);
-        Btn("StartButton", ui, sg, "StartButton", null, 0, 0);
-        Btn("SettingButton", ui, sg, "ShowSetting", null, -150, -300);
+        LocalizationParamsManager level = Term("Level", ui, "Level", 0, 200).gameObject.AddComponent<LocalizationParamsManager>();
+        level._Params.Add(new LocalizationParamsManager.ParamValue { Name = "LEVEL", Value = "1" });
+        Term("PlayLabel", Btn("StartButton", ui, sg, "StartButton", null, 0, 0).gameObject, "Play");
+        Term("SettingsLabel", Btn("SettingButton", ui, sg, "ShowSetting", null, -150, -300).gameObject, "Settings");
         Btn("ShareButton", ui, sg, "Share", null, 0, -300);
         Btn("MoreButton", ui, sg, "ShowMore", null, 150, -300);
         GameObject music = Go("MusicButton", ui, -150, -200);
@@ -70,10 +74,10 @@ public static class Scenes
         Toggler<SoundButton>(Go("Button", sound));
         sg.panel_exit = Go("ExitPanel", ui, 0, 0, false);
         Txt("Message", sg.panel_exit, "Quit the game?");
-        Btn("ExitYes", sg.panel_exit, sg, "GameExit", null, -100, -100);
+        Term("QuitLabel", Btn("ExitYes", sg.panel_exit, sg, "GameExit", null, -100, -100).gameObject, "Quit");
         Btn("ExitNo", sg.panel_exit, sg, "ExitPanelClose", null, 100, -100);
         GameObject set = sg.panel_setting = Go("SettingPanel", ui, 0, 0, false);
-        Txt("Title", set, "Settings", 0, 200);
+        Term("Title", set, "Settings", 0, 200);
         Slider ms = Go("MusicSlider", set, 0, 100).AddComponent<Slider>();
         ms.value = 1;
         ms.onValueChanged.AddPersistentListener(Add<MusicManager>(ms.gameObject), "SwitchMusic");
@@ -84,6 +88,26 @@ public static class Scenes
         sg.nitiToggle.isOn = true;
         sg.nitiToggle.onValueChanged.AddPersistentListener(sg, "Notification");
         Btn("CloseButton", set, set, "SetActive", false, 180, 200);
+        // A SetLanguage button for each language of the file, and the language dropdown.
+        List<string> langs = LocalizationManager.GetAllLanguages();
+        for (int i = 0; i < langs.Count; i++)
+        {
+            Button b = Btn(langs[i], set, null, null, null, 100 * i - 50, -200);
+            SetLanguage l = b.gameObject.AddComponent<SetLanguage>();
+            l._Language = langs[i];
+            b.onClick.AddPersistentListener(l, "ApplyLanguage");
+        }
+        GameObject dd = Go("LanguageDropdown", set, 0, -280);
+        dd.AddComponent<Dropdown>().captionText = Txt("Language", dd);
+        dd.AddComponent<SetLanguageDropdown>();
+    }
+
+    // A text showing a term of the language file through I2's Localize.
+    static Text Term(string name, GameObject parent, string term, float x = 0, float y = 0)
+    {
+        Text t = Txt(name, parent, term, x, y);
+        t.gameObject.AddComponent<Localize>().mTerm = term;
+        return t;
     }
 
     static void Toggler<T>(GameObject b) where T : MonoBehaviour
