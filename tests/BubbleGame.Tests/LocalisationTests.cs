@@ -1,4 +1,4 @@
-// Tests of the localisation scene components (issue 14): language buttons and dropdowns, localised texts and parameters.
+// Tests of the localisation (issues 14, 22): the start screen's language settings, and the I2 components no scene holds.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -18,16 +18,9 @@ public class LocalisationTests : GameTest
         public override string GetParameterValue(string name) { return name == "LEVEL" ? level : null; }
     }
 
-    public LocalisationTests()
-    {
-        LocalizationManager.CurrentLanguage = "English";
-    }
-
-    // I2's state is static and outlives Engine.Reset: put the language and culture back.
+    // The culture outlives a boot: put it back.
     public override void Dispose()
     {
-        LocalizationManager.EnableChangingCultureInfo(false);
-        LocalizationManager.CurrentLanguage = "English";
         CultureInfo.CurrentCulture = culture;
         base.Dispose();
     }
@@ -64,37 +57,25 @@ public class LocalisationTests : GameTest
         return d.options.Select(o => o.text).ToArray();
     }
 
+    static string Labels() => string.Join(" ", Text("PlayLabel"), Text("SettingsLabel"), Text("Level"), CultureInfo.CurrentCulture.TwoLetterISOLanguageName);
+
     [Fact]
-    public void SetLanguage_button_switches_an_existing_language_and_every_text_follows()
+    public void A_player_switches_the_language_in_the_settings_and_the_choice_holds_after_a_restart()
     {
-        Text play = LocalizedText("Play");
-        UILabel quit = Obj("Quit", go => { go.AddComponent<UILabel>(); go.AddComponent<Localize>().mTerm = "Quit"; }).GetComponent<UILabel>();
-        Assert.Equal("Play", play.text);
-        Assert.Equal("Quit", quit.text);
-
-        Game.Click(LanguageButton("Klingon"));
-        Assert.Equal("English", LocalizationManager.CurrentLanguage);
-        Assert.Equal("Play", play.text);
-
-        Game.Click(LanguageButton("Spanish"));
-        Assert.Equal("Spanish", LocalizationManager.CurrentLanguage);
-        Assert.Equal("Jugar", play.text);
-        Assert.Equal("Salir", quit.text);
-        Assert.Equal("Spanish", PlayerPrefs.GetString("I2 Language"));
+        Load("MainStartScene");
+        Do("click SettingButton");
+        Assert.Equal(new[] { "English", "Spanish" }, Options(Find<Dropdown>("LanguageDropdown")));
+        Do("pick LanguageDropdown Spanish");
+        Assert.Equal("Jugar Ajustes Nivel 1 es", Labels());
+        Do("key Escape");
+        Assert.Equal("Salir", Text("QuitLabel"));
+        Do("click English");
+        Assert.Equal("Play Settings Level 1 en", Labels());
+        Do("click Spanish");
         NoErrors();
-    }
-
-    [Fact]
-    public void SetLanguageDropdown_lists_the_languages_and_a_selection_switches_the_language()
-    {
-        Text play = LocalizedText("Play");
-        Dropdown d = NewDropdown(go => go.AddComponent<SetLanguageDropdown>());
-        Assert.Equal(new[] { "English", "Spanish" }, Options(d));
-        Assert.Equal("English", d.captionText.text);
-
-        d.value = 1;
-        Assert.Equal("Spanish", LocalizationManager.CurrentLanguage);
-        Assert.Equal("Jugar", play.text);
+        Game.Boot(prefs);
+        Load("MainStartScene");
+        Assert.Equal("Jugar Ajustes Nivel 1 es", Labels());
         NoErrors();
     }
 
@@ -126,15 +107,11 @@ public class LocalisationTests : GameTest
     }
 
     [Fact]
-    public void A_parameter_comes_from_the_objects_LocalizationParamsManager()
+    public void Setting_the_objects_parameter_shows_it()
     {
-        Text level = LocalizedText("Level", go => go.AddComponent<LocalizationParamsManager>()._Params.Add(new LocalizationParamsManager.ParamValue { Name = "LEVEL", Value = "3" }));
-        Assert.Equal("Level 3", level.text);
-
-        level.GetComponent<LocalizationParamsManager>().SetParameterValue("LEVEL", "4");
-        Assert.Equal("Level 4", level.text);
-        Game.Click(LanguageButton("Spanish"));
-        Assert.Equal("Nivel 4", level.text);
+        Load("MainStartScene");
+        Find<LocalizationParamsManager>("Level").SetParameterValue("LEVEL", "4");
+        Assert.Equal("Level 4", Text("Level"));
         NoErrors();
     }
 
@@ -163,16 +140,6 @@ public class LocalisationTests : GameTest
         Game.Click(LanguageButton("Spanish"));
         d.gameObject.SetActive(true);
         Assert.Equal(new[] { "Jugar" }, Options(d));
-        NoErrors();
-    }
-
-    [Fact]
-    public void AutoChangeCultureInfo_makes_the_culture_follow_the_language()
-    {
-        Obj("Culture", go => go.AddComponent<AutoChangeCultureInfo>());
-        Assert.Equal("en", CultureInfo.CurrentCulture.TwoLetterISOLanguageName);
-        Game.Click(LanguageButton("Spanish"));
-        Assert.Equal("es", CultureInfo.CurrentCulture.TwoLetterISOLanguageName);
         NoErrors();
     }
 }
