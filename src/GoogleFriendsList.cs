@@ -10,6 +10,7 @@ public class GoogleFriendsList : MonoBehaviour {
 	// Use this for initialization
 	void OnEnable () {
 		GooglePlayConnection.ActionConnectionResultReceived += ActionConnectionResultReceived;
+		GooglePlayManager.ActionFriendsListLoaded -= OnFriendListLoaded;
 		GooglePlayManager.ActionFriendsListLoaded += OnFriendListLoaded;
 		GooglePlayManager.Instance.LoadFriends();
 

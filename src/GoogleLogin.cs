@@ -25,6 +25,7 @@ public class GoogleLogin : MonoBehaviour {
 			GooglePlayManager.Instance.LoadLeaderBoards ();
 			GooglePlayManager.Instance.ShowLeaderBoardsUI();
 		} else  {
+			GooglePlayConnection.ActionPlayerConnected -= OnPlayerConnected;
 			GooglePlayConnection.ActionPlayerConnected += OnPlayerConnected;
 			GooglePlayConnection.Instance.Connect ();
 		}

@@ -307,6 +307,9 @@ public class ServicesTests : GameTest
         Assert.Equal("g1", Singleton<UserSaveController>.Instance.UserIDGoogle);
         Game.Do("click GoogleButton");
         Assert.Equal(2, GP.leaderBoardsUIShown);
+        // Opened twice before the list loads: each friend shows once.
+        Game.Click(Game.Find("FriendsButton"));
+        Game.Click(Game.Find("GoogleFriendPanel/CloseButton"));
         Game.Do("click FriendsButton");
         Assert.Equal("2", Label("FriendCount"));
         Transform[] rows = Game.Find("Grid").transform.Cast<Transform>().ToArray();
@@ -337,6 +340,7 @@ public class ServicesTests : GameTest
         Assert.Equal(0, GP.serviceAchievements[Ach(22)].CurrentSteps);
         GooglePlayConnection.SignInPlayerId = "g1";
         Game.Do("click GoogleButton");
+        Assert.Equal(1, GP.leaderBoardsUIShown); // the cancelled tap's handler does not run again
         gdm.setLevelNumber(3);
         gdm.setShootNumber();
         Assert.Equal(0, GP.serviceAchievements[Ach(1)].CurrentSteps);
