@@ -355,8 +355,7 @@ public class ServicesTests : GameTest
     public void ThePlusOneButtonShowsAndHides()
     {
         Menu();
-        GoogleAddBtn plus = Game.Find("GoogleButton").AddComponent<GoogleAddBtn>();
-        Engine.Frame();
+        GoogleAddBtn plus = Find<GoogleAddBtn>("GoogleAddBtn");
         AN_PlusButton b = (AN_PlusButton)typeof(GoogleAddBtn).GetField("PlusButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(plus);
         Assert.StartsWith("https://play.google.com/store/apps/details?id=", b.url);
         plus.HideButton();
