@@ -5,7 +5,9 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using Facebook.Unity;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
@@ -178,6 +180,7 @@ public static class Game
     {
         StringBuilder sb = new StringBuilder();
         sb.AppendLine("=== " + SceneManager.GetActiveScene().name + "  t=" + Time.time.ToString("0.0", CultureInfo.InvariantCulture) + "s");
+        Happened(sb);
         Dictionary<Ricimi.Popup, List<KeyValuePair<string, string>>> popups = new Dictionary<Ricimi.Popup, List<KeyValuePair<string, string>>>();
         foreach (Ricimi.Popup p in Object.FindObjectsOfType<Ricimi.Popup>())
             if (p.transform.parent != null && p.transform.parent.GetComponent<Canvas>() != null) popups[p] = new List<KeyValuePair<string, string>>();
@@ -268,5 +271,86 @@ public static class Game
         }
         if (items.Count > 0)
             sb.AppendLine("sprites: " + string.Join("  ", items.GroupBy(s => s.Substring(0, s.IndexOf('('))).Select(g => g.Count() > 2 ? g.Key + " x" + g.Count() : string.Join("  ", g))));
+    }
+
+    // What the music, links and services did since the last screen, from what the stand-ins record: a line per kind, when any.
+    static readonly Dictionary<string, string> last = new Dictionary<string, string>();
+    static readonly Dictionary<string, int> counts = new Dictionary<string, int>();
+    static readonly List<AN_PlusButton> plusButtons = new List<AN_PlusButton>();
+    static HashSet<int> reminders = new HashSet<int>();
+
+    static void Happened(StringBuilder sb)
+    {
+        Changed(sb, "music", string.Join(" ", Object.FindObjectsOfType<AudioSource>().Where(a => a.loop && a.isPlaying).Select(a => "playing " + a.clip.name)), "stopped");
+        Line(sb, "URLs opened", Added("url", Application.openedURLs));
+        Line(sb, "share intents", Added("intent", AndroidSocialGate.shares).Concat(Added("share", UM_ShareUtility.shares)).Select(i => i[0] + ": " + i[1]));
+        List<LocalNotificationTemplate> sch = AndroidNotificationManager.Instance.scheduled;
+        Line(sb, "reminders scheduled", sch.Where(n => !reminders.Contains(n.id)).Select(n => n.title + " in " + n.delaySeconds + "s"));
+        Line(sb, "reminders cancelled", reminders.Where(id => !sch.Any(n => n.id == id)).Select(id => "#" + id));
+        reminders = new HashSet<int>(sch.Select(n => n.id));
+        Changed(sb, "app", Application.quitCalled ? "quit" : "", "");
+        GoogleMobileAdBanner banner = GoogleMobileAd.banners.LastOrDefault(b => b.IsOnScreen);
+        Changed(sb, "banner", banner == null ? "hidden" : "shown at " + banner.anchor, "hidden");
+        Count(sb, "interstitials shown", GoogleMobileAd.interstitialsShown);
+        Line(sb, "rewarded videos shown", Added("video", Advertisement.shown));
+        Changed(sb, "facebook", FB.IsLoggedIn && AccessToken.CurrentAccessToken != null ? "logged in as " + AccessToken.CurrentAccessToken.UserId : "logged out", "logged out");
+        Line(sb, "facebook shares", Added("fbshare", FB.shares).Select(i => i[0]));
+        Line(sb, "facebook invites", Added("invite", FB.invites).Select(u => u.ToString()));
+        GooglePlayManager gp = GooglePlayManager.Instance;
+        Changed(sb, "google", GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED && gp.player != null ? "signed in as " + gp.player.playerId : "signed out", "signed out");
+        Count(sb, "google leaderboards shown", gp.leaderBoardsUIShown);
+        Count(sb, "google achievements shown", gp.achievementsUIShown);
+        Line(sb, "scores submitted", gp.scores.Where(kv => Differs("score " + kv.Key, kv.Value.ToString(), "")).Select(kv => kv.Key + "=" + kv.Value));
+        Line(sb, "achievement steps", gp.serviceAchievements.Values.Select(a => a.Name + " " + a.CurrentSteps + "/" + a.TotalSteps + (a.State == GPAchievementState.STATE_UNLOCKED ? " unlocked" : ""))
+            .Where(a => Differs("achievement " + a.Split(' ')[0], a, null)));
+        FieldInfo plus = typeof(GoogleAddBtn).GetField("PlusButton", BindingFlags.Instance | BindingFlags.NonPublic);
+        foreach (GoogleAddBtn g in Object.FindObjectsOfType<GoogleAddBtn>())
+            if (plus.GetValue(g) is AN_PlusButton b && !plusButtons.Contains(b)) plusButtons.Add(b);
+        AN_PlusButton on = plusButtons.LastOrDefault(b => b.IsShowed);
+        plusButtons.RemoveAll(b => !b.IsShowed);
+        Changed(sb, "+1 button", on == null ? "hidden" : "shown at screen (" + on.x + "," + on.y + ")", "hidden");
+        Analytics.Flurry flurry = Object.FindObjectOfType<Analytics.Flurry>();
+        if (flurry != null)
+            Line(sb, "analytics events", Added("flurry", flurry.loggedEvents).Select(e => e.name + "(" + string.Join(",", e.parameters.Select(p => p.Key + "=" + p.Value)) + ")"));
+    }
+
+    // The entries added to a stand-in's record since the last screen (all of them once it was cleared).
+    static List<T> Added<T>(string kind, List<T> record)
+    {
+        return record.Skip(record.Count - More(kind, record.Count)).ToList();
+    }
+
+    // How much a stand-in's count grew since the last screen (all of it once it was reset).
+    static int More(string kind, int now)
+    {
+        counts.TryGetValue(kind, out int n);
+        counts[kind] = now;
+        return now >= n ? now - n : now;
+    }
+
+    static void Count(StringBuilder sb, string kind, int now)
+    {
+        int n = More(kind, now);
+        if (n > 0) sb.AppendLine(kind + ": " + n);
+    }
+
+    // Whether a state differs from the last screen's (or, first seen, from `first`; null: first seen is no change).
+    static bool Differs(string key, string state, string first)
+    {
+        if (!last.TryGetValue(key, out string was)) was = first ?? state;
+        last[key] = state;
+        return state != was;
+    }
+
+    static void Changed(StringBuilder sb, string kind, string state, string first)
+    {
+        if (state.Length == 0) state = first;
+        if (Differs(kind, state, first)) sb.AppendLine(kind + ": " + state);
+    }
+
+    static void Line(StringBuilder sb, string kind, IEnumerable<string> items)
+    {
+        string s = string.Join(", ", items);
+        if (s.Length > 0) sb.AppendLine(kind + ": " + s);
     }
 }
