@@ -1,4 +1,4 @@
-// Stand-in for NGUI: UITweener and the position/rotation/scale tweens, advanced in Update while enabled.
+// Stand-in for NGUI: UITweener and the position/rotation/scale tweens, advanced in Update while enabled; a finished tween calls its receiver's method by name.
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
@@ -7,6 +7,8 @@ public abstract class UITweener : MonoBehaviour
     public Style style = Style.Once;
     public float duration = 1f;
     public float tweenFactor;
+    public GameObject eventReceiver;
+    public string callWhenFinished;
     float direction = 1f;
 
     protected void Update()
@@ -24,6 +26,7 @@ public abstract class UITweener : MonoBehaviour
             enabled = false;
         }
         OnUpdate(tweenFactor);
+        if (!enabled && eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished)) eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
     }
 
     protected abstract void OnUpdate(float factor);

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: sprites, textures, audio, Animator/Animation (state remembered, nothing animated), renderers with visibility messages.
+// Stand-in for the Unity engine: sprites, textures, audio, Animator/Animation (state remembered, nothing animated; a clip's events fire on time), renderers with visibility messages.
 using System;
 using System.Collections.Generic;
 
@@ -11,7 +11,18 @@ namespace UnityEngine
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { name = texture.name, texture = texture }; }
     }
     public sealed class AudioClip : Object { }
-    public sealed class AnimationClip : Object { }
+    public sealed class AnimationClip : Object
+    {
+        // Stand-in-only setter: Unity takes the length from the clip's curves.
+        public float length { get; set; }
+        public AnimationEvent[] events = new AnimationEvent[0];
+        public void AddEvent(AnimationEvent evt) { Array.Resize(ref events, events.Length + 1); events[events.Length - 1] = evt; }
+    }
+    public sealed class AnimationEvent
+    {
+        public string functionName;
+        public float time;
+    }
 
     public class Texture : Object
     {
@@ -66,6 +77,7 @@ namespace UnityEngine
     }
 
     // States are made on first use by name (the clips are not loaded); Play marks a state playing, nothing moves.
+    // The state of `clip` runs for the clip's length, sending each event's function to the object as its time passes.
     public class Animation : Behaviour
     {
         public AnimationClip clip;
@@ -73,6 +85,7 @@ namespace UnityEngine
         public List<AnimationState> states = new List<AnimationState>();
         // Stand-in-only: the name of the state last played (null until then).
         public string lastPlayed { get; private set; }
+        [NonSerialized] float time;
 
         public AnimationState this[string name]
         {
@@ -90,10 +103,20 @@ namespace UnityEngine
             foreach (var o in states) if (o != s) o.enabled = false;
             s.enabled = true;
             lastPlayed = animation;
+            time = 0f;
             return true;
         }
         public void Stop() { foreach (var s in states) s.enabled = false; }
         void OnEnable() { if (playAutomatically && clip != null) Play(); }
+        void Update()
+        {
+            if (clip == null || !this[clip.name].enabled) return;
+            float t0 = time;
+            time = Mathf.Min(time + Time.deltaTime, clip.length);
+            foreach (var e in clip.events)
+                if (e.time >= t0 && (e.time < time || time >= clip.length && t0 < time)) gameObject.SendMessage(e.functionName);
+            if (time >= clip.length) this[clip.name].enabled = false;
+        }
     }
 
     public class Renderer : Component
