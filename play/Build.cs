@@ -97,4 +97,14 @@ public static class Build
         if (target != null) b.onClick.AddPersistentListener(target, method, arg);
         return b;
     }
+
+    // A legacy Animation playing its clip when enabled; the clip's event at its end calls the named method (an Animation Event).
+    public static Animation Anim(GameObject go, string clip, float length, string endEvent)
+    {
+        AnimationClip c = new AnimationClip { name = clip, length = length };
+        c.AddEvent(new AnimationEvent { functionName = endEvent, time = length });
+        Animation a = go.AddComponent<Animation>();
+        a.clip = c;
+        return a;
+    }
 }

@@ -254,7 +254,7 @@ public static class Game
         if (loose.Count > 0) sb.AppendLine("other bubbles (clusters, monsters, falling): " + string.Join(" ", loose.Take(12)) + (loose.Count > 12 ? " ... (" + loose.Count + ")" : ""));
     }
 
-    // Other sprites in the camera's view, by object and sprite name, the same ones counted.
+    // Other sprites in the camera's view, by object and sprite name (and angle when turned), the same ones counted.
     static void Sprites(StringBuilder sb)
     {
         Camera cam = Camera.main;
@@ -264,7 +264,8 @@ public static class Game
             if (!r.enabled || r.sprite == null || Owner<Bubble>(r.transform) != null) continue;
             Vector3 p = r.transform.position;
             if (cam != null && (Mathf.Abs(p.x - cam.transform.position.x) > 300 || Mathf.Abs(p.y - cam.transform.position.y) > 450)) continue;
-            items.Add(Clean(r.name) + (Clean(r.name) == r.sprite.name ? "" : ":" + r.sprite.name) + P(p));
+            int z = (Mathf.RoundToInt(r.transform.eulerAngles.z) + 180) % 360 - 180;
+            items.Add(Clean(r.name) + (Clean(r.name) == r.sprite.name ? "" : ":" + r.sprite.name) + P(p) + (z != 0 ? "@" + z : ""));
         }
         if (items.Count > 0)
             sb.AppendLine("sprites: " + string.Join("  ", items.GroupBy(s => s.Substring(0, s.IndexOf('('))).Select(g => g.Count() > 2 ? g.Key + " x" + g.Count() : string.Join("  ", g))));

@@ -84,6 +84,11 @@ public static class Scenes
         sg.nitiToggle.isOn = true;
         sg.nitiToggle.onValueChanged.AddPersistentListener(sg, "Notification");
         Btn("CloseButton", set, set, "SetActive", false, 180, 200);
+
+        // A decoration: the mascot cycling its frames.
+        GameObject mascot = Root("Mascot", 0, 140);
+        Sprite(mascot, "mascot0");
+        Add<SpriteSwitcher>(mascot).SpriteFrames = new List<Sprite>(Sprites("mascot", 3));
     }
 
     static void Toggler<T>(GameObject b) where T : MonoBehaviour
@@ -163,6 +168,33 @@ public static class Scenes
         Txt("Message", rec, "Restore your saved progress?");
         Btn("RecoverButton", rec, menu, "RecoverStart", null, -100, -100);
         Btn("CloseButton", rec, menu, "HideRecoverPanel", null, 100, -100);
+
+        // Decorations over the map: a swinging flower on it, the bees and the owl flying their paths.
+        GameObject flower = Go("Flower", map, 170, -200);
+        Sprite(flower, "flower");
+        Add<LevelEffect>(flower);
+        TheBeesPath bees = Add<TheBeesPath>(Flyer("Bees", -200, 250, 95, "bee"));
+        bees.path_one = new[] { new Vector3(-100, 300, 0), new Vector3(100, 200, 0), new Vector3(200, 100, 0) };
+        bees.path_two = new[] { new Vector3(100, 0, 0), new Vector3(-100, -50, 0) };
+        bees.path_three = new[] { new Vector3(-150, 50, 0) };
+        bees.path_four = new[] { new Vector3(0, 150, 0), new Vector3(150, 250, 0) };
+        bees.path_five = new[] { new Vector3(-200, 250, 0) };
+        TheowlPath owl = Add<TheowlPath>(Flyer("Owl", 150, -100, 35, "owl"));
+        owl.path_one = new[] { new Vector3(50, 0, 0), new Vector3(-100, 50, 0) };
+        owl.path_two = new[] { new Vector3(-150, -50, 0) };
+        owl.path_three = new[] { new Vector3(0, -150, 0), new Vector3(150, -150, 0) };
+        owl.path_four = new[] { new Vector3(150, -100, 0) };
+    }
+
+    // A flying animal at its scale, its body ("shenti") with the blink animator.
+    static GameObject Flyer(string name, float x, float y, float scale, string sprite)
+    {
+        GameObject go = Root(name, x, y);
+        go.transform.localScale = new Vector3(scale, scale, 1);
+        GameObject body = Go("shenti", go);
+        Sprite(body, sprite);
+        body.AddComponent<Animator>();
+        return go;
     }
 
     static void Play()
@@ -287,6 +319,37 @@ public static class Scenes
         bm.p_clour = Booster("Image_clour", bottom, 170, ml, 12);
         Btn("PauseButton", ui, ml, "gamepause", null, 200, 360);
         Btn("SwapButton", ui, ml, "ExchangeBull", null, -80, -350);
+
+        // The time-mode banner, hidden when its scale tween ends; the top-mode banner, removed by its animation's end event.
+        GameObject banner = Txt("TimeModel", model.time_gameobj, "Time mode", 0, 100).gameObject;
+        TweenScale shrink = banner.AddComponent<TweenScale>();
+        (shrink.to, shrink.duration, shrink.eventReceiver, shrink.callWhenFinished) = (Vector3.zero, 2, banner, "TweenScalcomplete");
+        Add<ModelTime>(banner);
+        GameObject topBanner = Txt("TopModel", t.topTarget, "Clear the top row!", 0, -80).gameObject;
+        Add<Topmodel>(topBanner);
+        Anim(topBanner, "top_model", 2, "complete");
+        // The wheel in the bottom bar, spun by a tap.
+        GameObject wheel = Go("SpinWheel", bottom, -220, 0);
+        Sprite(wheel, "wheel");
+        SpinWheel spin = Add<SpinWheel>(wheel);
+        spin.AnimationCurve = AnimationCurve.Linear(0, 0, 1, 1);
+        wheel.AddComponent<Button>().onClick.AddPersistentListener(spin, "Spin");
+        // The pet chick: its show animation ends in playPartical (a puff, then it flies beside the cannon); a tap
+        // calls GiveBubble, whose number flies to the shot counter and adds a shot on arrival.
+        GameObject chick = Root("PetChick", 180, -220);
+        Sprite(chick, "chick");
+        PetChickControl pet = Add<PetChickControl>(chick);
+        pet.anima = chick.AddComponent<Animator>();
+        pet.path = new[] { new Vector3(150, -290, 0), new Vector3(100, -330, 0) };
+        pet.prefabPar = Prefab("chickParticle");
+        Sprite(pet.prefabPar, "puff");
+        Anim(chick, "chick_show", 0.5f, "playPartical");
+        chick.AddComponent<Button>().onClick.AddPersistentListener(pet, "GiveBubble");
+        pet.numberChick = Go("numberChick", chick, 0, 40, false);
+        Sprite(pet.numberChick, "plus1");
+        DG.Tweening.DOTweenPath fly = pet.numberChick.AddComponent<DG.Tweening.DOTweenPath>();
+        fly.wps.Add(bm.ShootBallNumber.transform.position);
+        fly.onComplete.AddPersistentListener(Add<NumberChick>(pet.numberChick), "setNumber");
     }
 
     // A booster counter on the HUD; a tap uses one (or opens the shop when none is left).
