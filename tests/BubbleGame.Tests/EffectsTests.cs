@@ -105,12 +105,6 @@ public class EffectsTests : GameTest
             bm.setTargetCurNum(1);
             Assert.Equal("01/04", Text("TargetCount"));
         }
-        // A model panel's scale tween hides it; the top panel's last animation event removes it.
-        GameObject model = Go("ModelTime"), top = Go("Topmodel");
-        Add<ModelTime>(model).TweenScalcomplete();
-        Add<Topmodel>(top).SendMessage("complete");
-        Engine.Frame();
-        Assert.True(!model.activeSelf && top == null);
         NoErrors();
     }
 
@@ -118,26 +112,18 @@ public class EffectsTests : GameTest
     public void PetChickAndPlusThreePopUpRefillTheEmptyShooter()
     {
         Play(2);
-        for (int i = 0; i < 5; i++) { Game.Drag(240, 150, 20, 300); Engine.Step(1); }
-        Assert.True(Commondata.current_bull_number == 0 && bm._shooter == null);
-        PetChickControl chick = Add<PetChickControl>(Go("PetChick", (Transform)null, 150, -300));
-        chick.anima = chick.gameObject.AddComponent<Animator>();
-        Add<NumberChick>(chick.numberChick = Prefab("numberChick"));
-        chick.prefabPar = Prefab("chickParticle");
-        chick.path = new[] { new Vector3(100, -200, 0), new Vector3(0, -200, 0) };
-        Engine.Frame();
-        for (int i = 0; i < 20 && Object.FindObjectOfType<NumberChick>() == null; i++) chick.GiveBubble();
+        for (int i = 0; i < 5; i++) { Engine.Step(1); Game.Drag(240, 150, 20, 300); }
+        // The last shot away, taps on the chick until it gives a number; the number flies to the counter and adds a shot there.
+        PetChickControl chick = Find<PetChickControl>("PetChick");
+        for (int i = 0; i < 20 && Object.FindObjectOfType<NumberChick>() == null; i++) Game.Click(chick.gameObject);
         NumberChick number = Object.FindObjectOfType<NumberChick>();
         Assert.Equal(1, chick.anima.GetInteger("ani_tag"));
         Engine.Step(0.6f);
-        number.setNumber();
-        chick.playPartical();
-        Assert.True(chick.anima.GetInteger("ani_tag") == 0 && Game.Find("chickParticle") != null);
+        Assert.True(chick.anima.GetInteger("ani_tag") == 0 && Commondata.current_bull_number == 0);
+        Engine.Step(0.5f);
         Assert.True(bm._shooter != null && bm._next == null && bm.ShootBallNumber.text == "1");
-        Engine.Step(1.1f);
-        Assert.True(number == null && Game.Find("chickParticle") == null);
         Engine.Step(1f);
-        Near(0, -200, chick.transform.position);
+        Assert.True(number == null);
         // That shot spent, a "+3 bubbles" pop-up flies to the counter and loads the shooter and the next.
         Game.Drag(240, 150, 20, 300);
         Engine.Step(1);
@@ -248,6 +234,9 @@ public class EffectsTests : GameTest
         Engine.Step(2);
         Assert.True(Game.Find("Ball54_move") == null && Sounds().Contains("moveToPoint") && Commondata.current_game_star == 2 && !Commondata.UI_win_isvisble);
         Assert.Equal(new[] { true, true, false }, new[] { 1, 2, 3 }.Select(i => Find<Animation>("WinPopup/Star" + i).lastPlayed != null));
+        Assert.True(Shown("WinPopup/AnimationPanel"));
+        Engine.Step(1.5f);
+        Assert.False(Shown("WinPopup/AnimationPanel"));
         NoErrors();
     }
 
@@ -263,62 +252,49 @@ public class EffectsTests : GameTest
         NoErrors();
     }
 
+    // The scenes' decorations from the start: the mascot's frames, the flower's swing, the bees and the owl looping
+    // their paths, the chick's arrival, the top and time banners going, the wheel spun by taps.
     [Fact]
-    public void BeesAndOwlFlyTheirPathsInALoop()
+    public void DecorationsRunWhereTheScenesPlaceThem()
     {
+        Load("MainStartScene");
+        SpriteRenderer mascot = Find<SpriteRenderer>("Mascot");
+        List<string> seen = new List<string> { mascot.sprite.name };
+        for (int i = 0; i < 3; i++) { Engine.Step(0.26f); seen.Add(mascot.sprite.name); }
+        Assert.Equal(new[] { "mascot1", "mascot2", "mascot0", "mascot1" }, seen);
+        Find<SpriteSwitcher>("Mascot").SpriteFrames.Clear();
+        Engine.Step(0.26f);
+        Assert.Null(mascot.sprite);
         Load("MainMenuScene");
-        Vector3[] P(float x) => new[] { new Vector3(x, 0, 0) };
-        GameObject bees = Go("bees"), owl = Go("owl");
-        Animator beeEyes = Go("shenti", bees).AddComponent<Animator>(), owlEyes = Go("shenti", owl).AddComponent<Animator>();
-        TheBeesPath b = bees.AddComponent<TheBeesPath>();
-        (b.path_one, b.path_two, b.path_three, b.path_four, b.path_five) = (P(100), P(200), P(300), P(400), P(500));
-        TheowlPath w = owl.AddComponent<TheowlPath>();
-        (w.path_one, w.path_two, w.path_three, w.path_four) = (P(-100), P(-200), P(-300), P(-400));
-        Engine.Step(4.98f);
-        Near(-100, 0, owl.transform.position);
+        Transform bees = Game.Find("Bees").transform, owl = Game.Find("Owl").transform;
+        Engine.Step(3.98f);
+        Near(-100, 50, owl.position);
+        float z = Game.Find("Flower").transform.localEulerAngles.z;
+        Assert.True(z != 0 && (z <= 45.1f || z >= 314.9f), "angle " + z);
         Engine.Step(2f);
-        Near(100, 0, bees.transform.position);
+        Near(200, 100, bees.position);
         Engine.Step(7.6f);
-        Assert.True(owl.transform.localScale.x == -35f && bees.transform.localScale.x == -95f);
+        Assert.True(owl.localScale.x == -35f && bees.localScale.x == -95f);
         // The owl loops at 15.5 s, the bees at 22.5 s: unmirrored, flying from their first path again.
         Engine.Step(7f);
-        Assert.True(owl.transform.localScale.x == 35f && owl.transform.position.x > -200 && bees.transform.localScale.x == -95f);
+        Assert.True(owl.localScale.x == 35f && bees.localScale.x == -95f);
         Engine.Step(2f);
-        Assert.True(bees.transform.localScale.x == 95f && bees.transform.position.x < 500);
-        Assert.True(beeEyes.playedState == "mifeng_zhayan_Animation" && owlEyes.playedState == "maotouying_zhayan_Animation");
-        NoErrors();
-    }
-
-    [Fact]
-    public void SpriteSwitcherCyclesLevelEffectSwingsAndWheelSpins()
-    {
-        Load("MainMenuScene");
-        SpriteRenderer r = Sprite(Go("Switcher"), "f0");
-        SpriteSwitcher sw = r.gameObject.AddComponent<SpriteSwitcher>();
-        sw.SpriteFrames = Sprites("f", 3).ToList();
-        LevelEffect swing = Go("Swing").AddComponent<LevelEffect>();
-        Ricimi.SpinWheel wheel = Go("Wheel").AddComponent<Ricimi.SpinWheel>();
-        wheel.AnimationCurve = AnimationCurve.Linear(0, 0, 1, 1);
-        wheel.transform.eulerAngles = new Vector3(0, 0, 30);
-        Engine.Frame();
-        TweenRotation tr = swing.GetComponent<TweenRotation>();
-        Assert.False(tr.enabled);
-        List<string> seen = new List<string> { r.sprite.name };
-        for (int i = 0; i < 3; i++) { Engine.Step(0.26f); seen.Add(r.sprite.name); }
-        Assert.Equal(new[] { "f1", "f2", "f0", "f1" }, seen);
-        sw.SpriteFrames.Clear();
-        wheel.Spin();
+        Assert.True(bees.localScale.x == 95f && bees.Find("shenti").GetComponent<Animator>().playedState == "mifeng_zhayan_Animation");
+        Assert.Equal("maotouying_zhayan_Animation", owl.Find("shenti").GetComponent<Animator>().playedState);
+        Level(2);
+        Assert.True(Shown("TopModel") && Shown("chickParticle"));
+        Engine.Step(2f);
+        Assert.True(!Shown("TopModel") && !Shown("chickParticle"));
+        Near(100, -330, Game.Find("PetChick").transform.position);
+        // A second tap while the wheel turns is ignored: it ends 270 degrees on.
+        Do("click SpinWheel");
+        Do("click SpinWheel");
+        Engine.Step(1.1f);
+        Assert.Equal(270f, Game.Find("SpinWheel").transform.eulerAngles.z, 1);
+        Level(1);
+        Assert.True(Shown("TimeModel"));
         Engine.Step(1.5f);
-        wheel.Spin();
-        Assert.Null(r.sprite);
-        Assert.InRange(wheel.transform.eulerAngles.z, 155f, 175f);
-        Engine.Step(1.6f);
-        Assert.Equal(300f, wheel.transform.eulerAngles.z, 1);
-        // The swing starts within 3 s, goes between -45 and 45 degrees for 4 s, then rests.
-        float z = swing.transform.localEulerAngles.z;
-        Assert.True(tr.enabled && (z <= 45.1f || z >= 314.9f), "angle " + z);
-        Engine.Step(4.1f);
-        Assert.False(tr.enabled);
+        Assert.False(Shown("TimeModel"));
         NoErrors();
     }
 
