@@ -427,7 +427,7 @@ public partial class BubbleManager : MonoBehaviour
 
     // One step of the shot: reflect off the side walls, turn off a bounce bubble, stop on touching
     // a bubble or at the top, in the free cell beside it (not one held by a pass-through bubble or a
-    // monster). A shot sent down past the shooter is lost.
+    // monster). A shot sent down past the shooter, or on a round board one that touches nothing, is lost.
     ParkingStateInfo IsFinalParkingIndex(float speed, float epsilon, float x, float y, float dx, float dy, bool sound)
     {
         float nx = x + dx * speed;
@@ -462,14 +462,14 @@ public partial class BubbleManager : MonoBehaviour
             }
             return new ParkingStateInfo(false, x, y, dx, dy);
         }
-        if (!hit && ny >= _boundRect.top - G.radius)
+        if (!hit && ny >= _boundRect.top - G.radius && !IsRoundType())
         {
             ny = _boundRect.top - G.radius;
             hit = true;
         }
         if (!hit)
         {
-            if (ny < GetShooterPosition().y - 4 * G.radius)
+            if (ny < GetShooterPosition().y - 4 * G.radius || ny >= _boundRect.top - G.radius)
             {
                 LoseShot();
                 return new ParkingStateInfo(false, x, y, dx, dy);
@@ -963,7 +963,7 @@ public partial class BubbleManager : MonoBehaviour
     #endregion
 
     #region score and goal
-    // Adds to the score and hands out the next star it has reached.
+    // Adds to the score and hands out every star it has reached.
     public void ChangeFraction(int number)
     {
         Commondata.current_Fraction += number;

@@ -28,9 +28,8 @@ public class starManager : MonoBehaviour
     }
 
 	/// <summary>
-	/// At most one star per call, the highest first, at 1/3, 2/3 and all of max_Fraction. With a
-	/// max of 900 that means 300, 600 and 900. A score that jumps past several thresholds gets the
-	/// rest on later calls.
+	/// Every star whose threshold the score has passed, the highest first, at 1/3, 2/3 and all of
+	/// max_Fraction. With a max of 900 that means 300, 600 and 900.
 	/// </summary>
 	public void GiveStar()
 	{
@@ -42,12 +41,12 @@ public class starManager : MonoBehaviour
             rightobj = true;
             Instantiate(starRightMove, Vector3.zero, Quaternion.identity);
         }
-        else if(!middleobj && currentFraction >= (maxFraction*2)/3)
+        if(!middleobj && currentFraction >= (maxFraction*2)/3)
         {
             middleobj = true;
             Instantiate(starMiddleMove, Vector3.zero, Quaternion.identity);
         }
-        else if (!leftobj && currentFraction >= maxFraction / 3)
+        if (!leftobj && currentFraction >= maxFraction / 3)
         {
             leftobj = true;
             Instantiate(starLeftMove, Vector3.zero, Quaternion.identity);

@@ -44,11 +44,9 @@ public class EffectsTests : GameTest
         Near(-60, 360, Game.Find("starLeftMove/star").transform.position);
         Engine.Step(1f);
         Assert.True(bm.StarImageLeft.activeSelf && Game.Find("starLeftMove") == null);
-        // All of the max at once: the right star first, the middle one on the next score.
+        // All of the max at once: the right star and the middle one.
         bm.ChangeFraction(2 * third);
-        Assert.True(Game.Find("starRightMove") != null && Game.Find("starMiddleMove") == null);
-        bm.ChangeFraction(0);
-        Assert.NotNull(Game.Find("starMiddleMove"));
+        Assert.True(Game.Find("starRightMove") != null && Game.Find("starMiddleMove") != null);
         Engine.Step(2.2f);
         Assert.True(bm.StarImageMiddle.activeSelf && bm.StarImageRight.activeSelf && Game.Find("starMiddleMove") == null && Game.Find("starRightMove") == null);
         NoErrors();

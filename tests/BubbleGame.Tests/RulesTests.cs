@@ -62,12 +62,15 @@ public class RulesTests : GameTest
     }
 
     [Fact]
-    public void ARoundBoardHoldsToItsCentreNotToRowZero()
+    public void ARoundBoardHoldsToItsCentreNotToRowZeroAndLosesAShotThatTouchesNothing()
     {
         Play("9|type 4|target 99", "-", "-", "- - - - - 2", "- - - - - 2", "- - - - - 3", "- - - - - 1", "- - - - - 1 4");
         Shoot(1, At(6, 5));
         Assert.Equal(new[] { 2, 2, 3, 0, 0, 0 }, new[] { Code(2, 5), Code(3, 5), Code(4, 5), Code(5, 5), Code(6, 5), Code(6, 6) });
         Assert.Equal(3, bm._grid.Count);
+        float score = Commondata.current_Fraction;
+        Shoot(1, new Vector3(-200, 380, 0), 3f);
+        Assert.Equal(score, Commondata.current_Fraction);
         NoErrors();
     }
 
