@@ -179,9 +179,9 @@ public class G
 	public static float bubbleSpeed = 22f; //发射泡泡的速度
 	public static float bubbleotherSpeed = 30f; //发射泡泡的速度
 	/// <summary>
-	/// The last playable level; Dogpath never moves past it and clamps level_number to it.
+	/// The last playable level, the last that ships; Dogpath never moves past it and clamps level_number to it.
 	/// </summary>
-	public static int GameMaxLevel = 150; //当前游戏的最大级别 
+	public static int GameMaxLevel = 11; //当前游戏的最大级别 
 	public static int DefaultLayer = 0; //界面图层0
 	/// <summary>
 	/// Physics layer numbers; they must match the layers set in the Unity project settings.

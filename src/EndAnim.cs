@@ -131,7 +131,7 @@ public class endanim : MonoBehaviour {
 					else
 						manager.isGuide = false;
 					break;
-				// Cases above G.GameMaxLevel (150), such as 201 through 561, are reached only if
+				// Cases above G.GameMaxLevel (11), such as 201 through 561, are reached only if
 				// level_number goes past that maximum.
 				case 201:
 					if (PlayerPrefs.GetInt(G.guide_21, G.close) == G.close)

@@ -28,15 +28,12 @@ public class LevelTests : GameTest
     static string Scene => SceneManager.GetActiveScene().name;
     int Code(int r, int c) { Bubble b = bm._grid.Get(r, c); return b == null ? 0 : (int)b.type; }
 
-    // Level 150, the last, played with level 1's files, has the last range's music and background.
     [Theory]
+    [InlineData(1, "Goal0", "TimeLeft", "60", "ball_parent", 21, "BG2", "gamebgclip1")]
     [InlineData(2, "Goal1", "ShootBallNumber", "5 00/04", "ball_parent", 6, "BG2", "gamebgclip1")]
     [InlineData(4, "Goal3", "ShootBallNumber", "6 00/07", "-Ball", 7, "BG2", "gamebgclip1")]
-    [InlineData(150, "Goal0", "TimeLeft", "60", "ball_parent", 21, "BG4", "gamebgclip5")]
     public void LoadsTheLevelFromItsFiles(int level, string goal, string counter, string count, string parent, int bubbles, string bg, string music)
     {
-        if (level > Prefabs.Levels)
-            foreach (string f in new[] { "leveldatashoot", "leveldata" }) Resources.Register(f + level, Resources.Load<TextAsset>(f + "1"));
         Open(level, true, 0.5f);
         Assert.Equal(goal, Find<UITargetPanel>("TargetPopup").target.Single(t => t.activeSelf).name);
         Assert.Equal(bubbles, Game.Find(parent).GetComponentsInChildren<Bubble>().Count(b => b != bm._shooter && b != bm._next));
@@ -44,7 +41,7 @@ public class LevelTests : GameTest
         Assert.Equal(music, Singleton<AudioManager>.Instance.GetComponents<AudioSource>().Single(s => s.clip != null).clip.name);
         Engine.Step(2.7f);
         Assert.False(Shown("TargetPopup") || bm.isGuide);
-        Assert.Equal(count, Text(counter) + (level < 5 ? " " + Text("TargetCount") : ""));
+        Assert.Equal(count, Text(counter) + (level > 1 ? " " + Text("TargetCount") : ""));
         NoErrors();
     }
 
@@ -126,6 +123,25 @@ public class LevelTests : GameTest
         Engine.Step(1);
         Assert.Equal(new[] { 1, 20, 5 }, new[] { Data.getLevelStar(5), Data.getCoinCountNumber(), Data.getLevelNumber() });
         Assert.Equal("6", Text("PlayGamePopup/Stage"));
+        NoErrors();
+    }
+
+    // The last level that ships (11): its win is saved on the map and no next level opens.
+    [Fact]
+    public void WinningTheLastLevelIsSavedWithNoNextLevel()
+    {
+        Data.setLevelNumber(10);
+        Open(11);
+        foreach (float x in new[] { 22f, 458f })
+        {
+            bm._shooter.type = Bubble.Type.Color1;
+            Shoot(x, 785);
+        }
+        Engine.Step(1);
+        Do("click NextButton");
+        Engine.Step(1);
+        Assert.Equal(new[] { 1, 11 }, new[] { Data.getLevelStar(11), Data.getLevelNumber() });
+        Assert.False(Shown("PlayGamePopup"));
         NoErrors();
     }
 
