@@ -239,9 +239,9 @@ public partial class BubbleManager : MonoBehaviour
         return one;
     }
 
-    // The next bubble becomes the shooter and a new next is made. Nothing is loaded once a
-    // shot-limited level has no shots left, and no next while only one shot is left. Also clears
-    // the flags of the last shot so the next one can be aimed and fired.
+    // The next bubble travels up to the shooter along bullpath's path and a new next is made.
+    // Nothing is loaded once a shot-limited level has no shots left, and no next while only one
+    // shot is left. Also clears the flags of the last shot so the next one can be aimed and fired.
     public void LoadShooterBubble()
     {
         _fired = false;
@@ -258,7 +258,7 @@ public partial class BubbleManager : MonoBehaviour
         {
             _shooter = _next;
             _next = null;
-            _shooter.transform.position = GetShooterPosition();
+            bull_path.move(_shooter.gameObject, 1);
             // A colour picked earlier may have left the board since.
             List<Bubble.Type> types = BoardColors();
             if (IsPlain(_shooter.type) && types.Count > 0 && !types.Contains(_shooter.type))
@@ -287,8 +287,8 @@ public partial class BubbleManager : MonoBehaviour
         Bubble one = _shooter;
         _shooter = _next;
         _next = one;
-        _shooter.transform.position = GetShooterPosition();
-        _next.transform.position = GetNextPosition();
+        bull_path.move(_shooter.gameObject, 1);
+        bull_path.move(_next.gameObject, 2);
         Singleton<AudioManager>.Instance.PlaySound(exchange);
         Singleton<GameDataManager>.Instance.setExchangeNumber();
     }
@@ -332,6 +332,8 @@ public partial class BubbleManager : MonoBehaviour
     {
         if (_shooter == null || _fired || ball_is_fire)
             return;
+        // A shooter still on its way up from the next place is put at the cannon.
+        _shooter.transform.DOKill(true);
         ResetLineArrayPoint(f);
         HandleTouchCanceled(f);
         ball_is_fire = true;

@@ -228,8 +228,13 @@ public class LevelTests : GameTest
     {
         Open(2);
         Bubble shooter = bm._shooter, next = bm._next;
-        Do("click SwapButton");
+        Game.Click(Game.Find("SwapButton"));
+        Engine.Step(0.25f);
+        // Both travel the bullpath's ways between the cannon (x 0) and the next place (x -80).
+        Assert.True(new[] { shooter, next }.All(b => b.transform.position.x > -70 && b.transform.position.x < -10));
+        Engine.Step(0.5f);
         Assert.True(bm._shooter == next && bm._next == shooter && Data.getExchangeNumber() == 1);
+        Assert.Equal(new Vector3(-80, -350, 0), shooter.transform.position);
         Do("click Image_clean");
         Assert.Equal(Bubble.Type.Color11, bm._shooter.type);
         Do("click Image_clour");
