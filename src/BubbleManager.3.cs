@@ -366,9 +366,11 @@ public partial class BubbleManager : MonoBehaviour
         return IsCloseEnough(a, b, epsilon);
     }
 
-    // Odd rows are shifted right and hold one cell less.
-    bool InGrid(Index i)
+    // Odd rows are shifted right and hold one cell less; a cluster's grid is G.moverows by G.movecols.
+    bool InGrid(Index i, MoveBubbleGrid grid = null)
     {
+        if (grid != null && grid != _grid)
+            return i.row >= 0 && i.row < G.moverows && i.col >= 0 && i.col < G.movecols;
         return i.row >= 0 && i.row < G.rows && i.col >= 0 && i.col < G.cols - i.row % 2;
     }
 
@@ -585,7 +587,7 @@ public partial class BubbleManager : MonoBehaviour
         shot.transform.parent = IsRoundType() ? Meshes.transform : ball_parent.transform;
         _grid.Set(index, shot);
         placedCount++;
-        int popped = ResolveShot(shot, index, hit);
+        int popped = ResolveShot(shot, index);
         if (popped > 0)
         {
             Commondata.Combo_number++;
@@ -621,17 +623,36 @@ public partial class BubbleManager : MonoBehaviour
         LoadShooterBubble();
     }
 
-    // What the parked shot removes: clean (11) the row it hit, rainbow (12) takes the touched
-    // colour, bomb (13) the ring around it, splash (14) two rings, a plain colour its group of 3 or
-    // more. 37/38 touched or beside a removed bubble lose a hit. Then the unattached bubbles and
-    // monsters drop. Returns the number popped.
-    int ResolveShot(Bubble shot, Index index, Index hit)
+    // The parked shot pops what it removes (ShotRemoval), then the unattached bubbles and monsters
+    // drop. Returns the number popped.
+    int ResolveShot(Bubble shot, Index index)
     {
+        List<Index> remove = ShotRemoval(_grid, shot, index);
+        if (remove.Count > 0)
+        {
+            Singleton<AudioManager>.Instance.PlaySound(destroyGroupClip);
+            RemoveBubbles(remove, RemoveType.ChainRemoval);
+        }
+        else
+        {
+            Singleton<AudioManager>.Instance.PlaySound(stickClip);
+        }
+        OnUnlink();
+        return remove.Count;
+    }
+
+    // What a shot at index removes from grid, the board or a cluster it docked in: clean (11) the
+    // row it hit, rainbow (12) takes the touched colour, bomb (13) the ring around it, splash (14)
+    // two rings, a plain colour its group of 3 or more. 37/38 touched or beside a removed bubble
+    // lose a hit.
+    public List<Index> ShotRemoval(MoveBubbleGrid grid, Bubble shot, Index index)
+    {
+        Index hit = collider_ball != null ? new Index(collider_ball.row, collider_ball.col) : index;
         List<Index> remove = new List<Index>();
         Bubble.Type t = shot.type;
         if (t == Bubble.Type.Color12)
         {
-            Bubble.Type c = TouchedColor(index);
+            Bubble.Type c = TouchedColor(grid, index);
             if (c != Bubble.Type.None)
             {
                 SetBubbleType(shot, c);
@@ -648,7 +669,7 @@ public partial class BubbleManager : MonoBehaviour
         {
             for (int j = 0; j < G.cols; j++)
             {
-                if (_grid.Get(hit.row, j) != null)
+                if (grid.Get(hit.row, j) != null)
                     remove.Add(new Index(hit.row, j));
             }
             if (!remove.Contains(index))
@@ -658,50 +679,40 @@ public partial class BubbleManager : MonoBehaviour
         }
         else if (t == Bubble.Type.Color13 || t == Bubble.Type.Color14)
         {
-            remove = Around(index, t == Bubble.Type.Color13 ? 1 : 2);
+            remove = Around(grid, index, t == Bubble.Type.Color13 ? 1 : 2);
             Singleton<AudioManager>.Instance.PlaySound(boom_blast);
         }
         else if (IsPlain(t))
         {
-            List<Index> chain = FindChain(index, t);
+            List<Index> chain = FindChain(grid, index, t);
             if (chain.Count >= 3)
                 remove = chain;
         }
-        HitHardBubbles(remove, hit);
-        if (remove.Count > 0)
-        {
-            Singleton<AudioManager>.Instance.PlaySound(destroyGroupClip);
-            RemoveBubbles(remove, RemoveType.ChainRemoval);
-        }
-        else
-        {
-            Singleton<AudioManager>.Instance.PlaySound(stickClip);
-        }
-        OnUnlink();
-        return remove.Count;
+        HitHardBubbles(grid, remove, hit);
+        return remove;
     }
 
-    Bubble.Type TouchedColor(Index index)
+    Bubble.Type TouchedColor(MoveBubbleGrid grid, Index index)
     {
         if (collider_ball != null && IsPlain(collider_ball.type))
             return collider_ball.type;
         foreach (Index n in Misc.GetNeighbours(index))
         {
-            if (InGrid(n) && _grid.Get(n) != null && IsPlain(_grid.Get(n).type))
-                return _grid.Get(n).type;
+            if (InGrid(n, grid) && grid.Get(n) != null && IsPlain(grid.Get(n).type))
+                return grid.Get(n).type;
         }
         return Bubble.Type.None;
     }
 
     // The group of cells of type t joined to start.
-    List<Index> FindChain(Index start, Bubble.Type t)
+    List<Index> FindChain(MoveBubbleGrid grid, Index start, Bubble.Type t)
     {
         List<Index> chain = new List<Index> { start };
         for (int i = 0; i < chain.Count; i++)
         {
             foreach (Index n in Misc.GetNeighbours(chain[i]))
             {
-                if (InGrid(n) && !chain.Contains(n) && _grid.Get(n) != null && _grid.Get(n).type == t)
+                if (InGrid(n, grid) && !chain.Contains(n) && grid.Get(n) != null && grid.Get(n).type == t)
                     chain.Add(n);
             }
         }
@@ -709,7 +720,7 @@ public partial class BubbleManager : MonoBehaviour
     }
 
     // The filled cells within rings steps of center, center included.
-    List<Index> Around(Index center, int rings)
+    List<Index> Around(MoveBubbleGrid grid, Index center, int rings)
     {
         List<Index> area = new List<Index> { center };
         int start = 0;
@@ -720,18 +731,18 @@ public partial class BubbleManager : MonoBehaviour
             {
                 foreach (Index n in Misc.GetNeighbours(area[i]))
                 {
-                    if (InGrid(n) && !area.Contains(n))
+                    if (InGrid(n, grid) && !area.Contains(n))
                         area.Add(n);
                 }
             }
             start = end;
         }
-        return area.FindAll(i => _grid.Get(i) != null);
+        return area.FindAll(i => grid.Get(i) != null);
     }
 
     // Each 37/38 touched by the shot or beside a removed cell loses one hit (once per shot); at
     // none left it joins the removal, otherwise 38 shows its cracked sprite.
-    void HitHardBubbles(List<Index> remove, Index hit)
+    void HitHardBubbles(MoveBubbleGrid grid, List<Index> remove, Index hit)
     {
         List<Index> cells = new List<Index> { hit };
         foreach (Index i in remove)
@@ -739,7 +750,7 @@ public partial class BubbleManager : MonoBehaviour
         List<Bubble> done = new List<Bubble>();
         foreach (Index i in cells)
         {
-            Bubble b = InGrid(i) ? _grid.Get(i) : null;
+            Bubble b = InGrid(i, grid) ? grid.Get(i) : null;
             if (b == null || done.Contains(b) || remove.Contains(i) || (b.type != Bubble.Type.Color37 && b.type != Bubble.Type.Color38))
                 continue;
             done.Add(b);

@@ -113,40 +113,20 @@ public class CreateMesh : MonoBehaviour
         return squares[row, col];
     }
 
-    // The docked shot (checkBall, row/col set) pops with 3 or more of its type, what is left
-    // unattached drops, and the next shooter is loaded.
+    // The docked shot (checkBall, row/col set) pops what it would on the board (its group of 3 or
+    // more, the clean and rainbow rules: BubbleManager.ShotRemoval), what is left unattached
+    // drops, and the next shooter is loaded.
     public virtual void StopBubble()
     {
-        List<Index> chain = GetChain(new Index(checkBall.row, checkBall.col));
-        if (chain.Count >= 3)
+        List<Index> remove = bubble_manager.ShotRemoval(boxGrid, checkBall, new Index(checkBall.row, checkBall.col));
+        if (remove.Count > 0)
         {
-            RemoveBubbles(chain, RemoveType.ChainRemoval);
+            RemoveBubbles(remove, RemoveType.ChainRemoval);
             RemoveBubbles(GetUnlinkedRotate(), RemoveType.UnlinkRemoval);
         }
         bubble_manager._shooter = null;
         bubble_manager._fired = false;
         bubble_manager.LoadShooterBubble();
-    }
-
-    List<Index> GetChain(Index start)
-    {
-        Bubble.Type type = boxGrid.Get(start).type;
-        bool[,] seen = new bool[G.moverows, G.movecols];
-        seen[start.row, start.col] = true;
-        List<Index> chain = new List<Index> { start };
-        for (int k = 0; k < chain.Count; k++)
-        {
-            foreach (Index n in Neighbours(chain[k]))
-            {
-                Bubble b = boxGrid.Get(n);
-                if (!seen[n.row, n.col] && b != null && b.type == type)
-                {
-                    seen[n.row, n.col] = true;
-                    chain.Add(n);
-                }
-            }
-        }
-        return chain;
     }
 
     List<Index> Neighbours(Index index)

@@ -109,6 +109,20 @@ public class RulesTests : GameTest
         NoErrors();
     }
 
+    // Docked in a cluster, clean takes the cluster row it hit and rainbow the touched colour, as on the board.
+    [Theory]
+    [InlineData(10, "clean", 2, 4, 5)]
+    [InlineData(11, "clour", 1, 5, 1)]
+    public void CleanAndRainbowDockedInAClusterDoWhatTheyDoOnTheBoard(int level, string item, int r, int c, int left)
+    {
+        Play(level);
+        CreateMesh mesh = level == 10 ? bm.MoveControlList[0] : bm.createMesh;
+        Game.Do("click Image_" + item);
+        Shoot(0, mesh.boxGrid.Get(r, c).transform.position);
+        Assert.Equal(left, mesh.boxGrid.Count);
+        NoErrors();
+    }
+
     [Fact]
     public void CleanTakesTheRowItHitsRainbowTakesTheColourBothFree()
     {
