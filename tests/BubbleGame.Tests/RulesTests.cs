@@ -62,12 +62,15 @@ public class RulesTests : GameTest
     }
 
     [Fact]
-    public void ARoundBoardHoldsToItsCentreNotToRowZero()
+    public void ARoundBoardHoldsToItsCentreNotToRowZeroAndLosesAShotThatTouchesNothing()
     {
         Play("9|type 4|target 99", "-", "-", "- - - - - 2", "- - - - - 2", "- - - - - 3", "- - - - - 1", "- - - - - 1 4");
         Shoot(1, At(6, 5));
         Assert.Equal(new[] { 2, 2, 3, 0, 0, 0 }, new[] { Code(2, 5), Code(3, 5), Code(4, 5), Code(5, 5), Code(6, 5), Code(6, 6) });
         Assert.Equal(3, bm._grid.Count);
+        float score = Commondata.current_Fraction;
+        Shoot(1, new Vector3(-200, 380, 0), 3f);
+        Assert.Equal(score, Commondata.current_Fraction);
         NoErrors();
     }
 
@@ -103,6 +106,20 @@ public class RulesTests : GameTest
         Shoot((int)hit.type, docked.transform.position);
         Assert.Equal(count - 1, mesh.boxGrid.Count);
         Assert.True(Commondata.current_Fraction >= 3 * 60);
+        NoErrors();
+    }
+
+    // Docked in a cluster, clean takes the cluster row it hit and rainbow the touched colour, as on the board.
+    [Theory]
+    [InlineData(10, "clean", 2, 4, 5)]
+    [InlineData(11, "clour", 1, 5, 1)]
+    public void CleanAndRainbowDockedInAClusterDoWhatTheyDoOnTheBoard(int level, string item, int r, int c, int left)
+    {
+        Play(level);
+        CreateMesh mesh = level == 10 ? bm.MoveControlList[0] : bm.createMesh;
+        Game.Do("click Image_" + item);
+        Shoot(0, mesh.boxGrid.Get(r, c).transform.position);
+        Assert.Equal(left, mesh.boxGrid.Count);
         NoErrors();
     }
 
