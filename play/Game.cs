@@ -183,7 +183,21 @@ public static class Game
         return "(" + Mathf.RoundToInt(v.x) + "," + Mathf.RoundToInt(v.y) + ")";
     }
 
-    // What a player would see: the scene, the popups, texts, buttons, the board and the other sprites in view.
+    // An image's picture: its sprite, and its tint where not white (#RRGGBB, then alpha when not opaque).
+    static string Pic(Image i)
+    {
+        Color c = i.color;
+        return i.sprite.name + (c == Color.white ? "" : "#" + string.Concat(new[] { c.r, c.g, c.b, c.a }.Take(c.a == 1 ? 3 : 4).Select(v => Mathf.RoundToInt(v * 255).ToString("X2"))));
+    }
+
+    // Whether a point is within the camera's view (about it, as the screen's portrait frame).
+    static bool InView(Vector3 p)
+    {
+        Camera cam = Camera.main;
+        return cam == null || Mathf.Abs(p.x - cam.transform.position.x) <= 300 && Mathf.Abs(p.y - cam.transform.position.y) <= 450;
+    }
+
+    // What a player would see: the scene, the popups, texts, buttons, images, the board and the other sprites in view.
     public static string Screen()
     {
         StringBuilder sb = new StringBuilder();
@@ -192,20 +206,21 @@ public static class Game
         Dictionary<Ricimi.Popup, List<KeyValuePair<string, string>>> popups = new Dictionary<Ricimi.Popup, List<KeyValuePair<string, string>>>();
         foreach (Ricimi.Popup p in Object.FindObjectsOfType<Ricimi.Popup>())
             if (p.transform.parent != null && p.transform.parent.GetComponent<Canvas>() != null) popups[p] = new List<KeyValuePair<string, string>>();
-        List<string> texts = new List<string>(), buttons = new List<string>();
+        List<string> texts = new List<string>(), buttons = new List<string>(), images = new List<string>();
         foreach (Text t in Object.FindObjectsOfType<Text>())
             if (t.enabled && !string.IsNullOrEmpty(t.text)) Place(popups, t.transform, texts, t.name + "=" + t.text.Replace("\n", " "));
         foreach (UILabel l in Object.FindObjectsOfType<UILabel>())
             if (!string.IsNullOrEmpty(l.text)) Place(popups, l.transform, texts, l.name + "=" + l.text);
+        // Images off the Canvas (house ads, the map) are placed by scripts: their position follows.
         foreach (Image i in Object.FindObjectsOfType<Image>())
             if (i.enabled && i.sprite != null && i.GetComponent<Button>() == null && Owner<Button>(i.transform) == null)
-                Place(popups, i.transform, null, i.name + ":" + i.sprite.name);
+                Place(popups, i.transform, InView(i.transform.position) ? images : null, i.name + ":" + Pic(i) + (Owner<Canvas>(i.transform) == null ? P(i.transform.position) : ""));
         Button[] all = Object.FindObjectsOfType<Button>();
         foreach (Button b in all)
             if (b.interactable)
             {
-                // The images on a button (a level button's stars or lock) follow its name.
-                string marks = string.Join("+", b.GetComponentsInChildren<Image>().Where(i => i.gameObject != b.gameObject && i.enabled && i.sprite != null).Select(i => i.sprite.name));
+                // The images on a button (a level button's stars or lock) follow its name, led by its own where not named after it.
+                string marks = string.Join("+", b.GetComponentsInChildren<Image>().Where(i => i.enabled && i.sprite != null && (i.gameObject != b.gameObject || i.sprite.name != b.name)).Select(Pic));
                 string name = (all.Count(o => o.name == b.name) > 1 && b.transform.parent != null ? Clean(b.transform.parent.name) + "/" : "") + b.name;
                 Place(popups, b.transform, buttons, "[" + name + (marks.Length > 0 ? ":" + marks : "") + "]");
             }
@@ -220,6 +235,9 @@ public static class Game
         }
         if (texts.Count > 0) sb.AppendLine("texts: " + string.Join("  ", texts));
         if (buttons.Count > 0) sb.AppendLine("buttons: " + string.Join(" ", buttons));
+        // The same picture on more than two images counted (a timer's segments).
+        if (images.Count > 0)
+            sb.AppendLine("images: " + string.Join("  ", images.GroupBy(s => s.Substring(s.IndexOf(':') + 1)).Select(g => g.Count() > 2 ? g.Key + " x" + g.Count() : string.Join("  ", g))));
         Board(sb);
         Sprites(sb);
         return sb.ToString();
@@ -268,13 +286,12 @@ public static class Game
     // Other sprites in the camera's view, by object and sprite name (and angle when turned), the same ones counted.
     static void Sprites(StringBuilder sb)
     {
-        Camera cam = Camera.main;
         List<string> items = new List<string>();
         foreach (SpriteRenderer r in Object.FindObjectsOfType<SpriteRenderer>())
         {
             if (!r.enabled || r.sprite == null || Owner<Bubble>(r.transform) != null) continue;
             Vector3 p = r.transform.position;
-            if (cam != null && (Mathf.Abs(p.x - cam.transform.position.x) > 300 || Mathf.Abs(p.y - cam.transform.position.y) > 450)) continue;
+            if (!InView(p)) continue;
             int z = (Mathf.RoundToInt(r.transform.eulerAngles.z) + 180) % 360 - 180;
             items.Add(Clean(r.name) + (Clean(r.name) == r.sprite.name ? "" : ":" + r.sprite.name) + P(p) + (z != 0 ? "@" + z : ""));
         }
