@@ -80,7 +80,9 @@ public static class Scenes
         Term("Title", set, "Settings", 0, 200);
         Slider ms = Go("MusicSlider", set, 0, 100).AddComponent<Slider>();
         ms.value = 1;
-        ms.onValueChanged.AddPersistentListener(Add<MusicManager>(ms.gameObject), "SwitchMusic");
+        MusicManager mm = Add<MusicManager>(ms.gameObject);
+        mm.uiBg = sg.uibgclip;
+        ms.onValueChanged.AddPersistentListener(mm, "SwitchMusic");
         Slider ss = Go("SoundSlider", set, 0, 0).AddComponent<Slider>();
         ss.value = 1;
         ss.onValueChanged.AddPersistentListener(Add<SoundManager>(ss.gameObject), "SwitchSound");
@@ -359,9 +361,9 @@ public static class Scenes
         SpinWheel spin = Add<SpinWheel>(wheel);
         spin.AnimationCurve = AnimationCurve.Linear(0, 0, 1, 1);
         wheel.AddComponent<Button>().onClick.AddPersistentListener(spin, "Spin");
-        // The pet chick: its show animation ends in playPartical (a puff, then it flies beside the cannon); a tap
-        // calls GiveBubble, whose number flies to the shot counter and adds a shot on arrival.
-        GameObject chick = Root("PetChick", 180, -220);
+        // The pet chick, with the shot counter where shots count: its show animation ends in playPartical (a puff, then it
+        // flies beside the cannon); a tap calls GiveBubble, whose number flies to the shot counter and adds a shot on arrival.
+        GameObject chick = Go("PetChick", model.other_gamobj, 180, 140);
         Sprite(chick, "chick");
         PetChickControl pet = Add<PetChickControl>(chick);
         pet.anima = chick.AddComponent<Animator>();

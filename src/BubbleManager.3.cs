@@ -675,7 +675,7 @@ public partial class BubbleManager : MonoBehaviour
             if (!remove.Contains(index))
                 remove.Add(index);
             Singleton<AudioManager>.Instance.PlaySound(boom_clean);
-            createEffect(G.getlineboom, Misc.IndexToPosition(_boundRect, hit));
+            createEffect(G.getlineboom, grid == _grid ? Misc.IndexToPosition(_boundRect, hit) : grid.GetComponent<CreateMesh>().GetSquare(hit.row, hit.col).transform.position);
         }
         else if (t == Bubble.Type.Color13 || t == Bubble.Type.Color14)
         {
@@ -1103,7 +1103,7 @@ public partial class BubbleManager : MonoBehaviour
     }
 
     // Input stops at once; a second later, when the last dropped bubbles have scored, the stars
-    // (at least one) and the coin reward are set for the map and the win popup opens.
+    // (at least one) and the coin reward are set for the map, the cleared level is saved and the win popup opens.
     IEnumerator WinGame()
     {
         iswinorlose = true;
@@ -1116,6 +1116,8 @@ public partial class BubbleManager : MonoBehaviour
         Commondata.current_game_star = star;
         Commondata.current_level_add_coin = Singleton<GameDataManager>.Instance.getCanAddCoin(star, Singleton<GameDataManager>.Instance.getLevelStar(Commondata.level_number));
         Commondata.game_win_or_lose = true;
+        if (Commondata.level_number > Singleton<GameDataManager>.Instance.getLevelNumber())
+            Singleton<GameDataManager>.Instance.setLevelNumber(Commondata.level_number);
         Commondata.UI_win_isvisble = true;
         Commondata.dogcan_move = true;
         sprite_animation.Shoot_win();

@@ -131,6 +131,7 @@ public class LevelTests : GameTest
     public void WinningTheLastLevelIsSavedWithNoNextLevel()
     {
         Data.setLevelNumber(10);
+        Load("MainMenuScene");
         Open(11);
         foreach (float x in new[] { 22f, 458f })
         {

@@ -175,6 +175,26 @@ public class MapTests : GameTest
         NoErrors();
     }
 
+    // Winning level 10 saves it before the map opens, so the prompt shows at once.
+    [Fact]
+    public void WinningLevel10OpensRateUsOnTheMap()
+    {
+        PlayerPrefs.SetInt(G.level_name, 9);
+        Commondata.rate_is_first_loading = true;
+        BubbleManager bm = Level(10);
+        Engine.Step(3);
+        foreach (float x in new[] { 22f, 120f })
+        {
+            bm._shooter.type = x < 100 ? Bubble.Type.Color1 : Bubble.Type.Color2;
+            Game.Drag(240, 150, x, 785);
+            Engine.Step(1);
+        }
+        Engine.Step(1);
+        Do("click NextButton");
+        Assert.True(Shown("RatePopup"));
+        NoErrors();
+    }
+
     // Later closes the prompt also before the avatar arrives; the next level's popup then opens.
     [Fact]
     public void RateLaterBeforeTheAvatarArrivesClosesThePrompt()

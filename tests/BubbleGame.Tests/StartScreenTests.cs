@@ -86,7 +86,7 @@ public class StartScreenTests : GameTest
         Game.Do("click MusicSlider");
         Assert.Equal(1, Commondata.game_music);
         Assert.True(Music().isPlaying);
-        Assert.Equal("uiBg", Music().clip.name);
+        Assert.Equal("uibgclip", Music().clip.name);
         Assert.Equal("MusicButton_on", Sprite("MusicButton"));
         Assert.Equal(1, PlayerPrefs.GetInt("Paopao_music", 0));
         NoErrors();
