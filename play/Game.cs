@@ -73,7 +73,8 @@ public static class Game
                 break;
             case "pick":
                 string item = string.Join(" ", a.Skip(2));
-                Dropdown d = item.Length > 0 && Find(a[1]) != null ? Find(a[1]).GetComponent<Dropdown>() : null;
+                GameObject list = item.Length > 0 ? Find(a[1]) : null;
+                Dropdown d = list != null ? list.GetComponent<Dropdown>() : null;
                 if (d == null) return "pick <dropdown> <item>";
                 int index = d.options.FindIndex(o => o.text == item);
                 if (index < 0) return "no item " + item + " in " + a[1];

@@ -20,7 +20,6 @@ public static class Prefabs
         for (int k = 0; k < Mathf.Min(62, Levels / 10 + 2); k++) MapSegment(k, Levels);
         Popups();
         Level();
-        WinAnimation();
         for (int k = 1; k <= 4; k++) Sprite(Prefab("BG" + k, "BG/BG" + k), "bg" + k);
         foreach (int n in new[] { 53, 54, 59, 60 }) Sprite(Prefab("Ball" + n + "_move", "Monsters/Ball" + n + "_move"), "_bubble_" + n);
         foreach (int n in new[] { 1, 2, 4, 6, 7, 8, 9, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20, 32 })
@@ -170,8 +169,11 @@ public static class Prefabs
             Txt("Message", p, "Not enough coins");
             // The simple one (from the booster shop, the level already resumed) only closes; out of bubbles, closing ends the level as OK does.
             bool simple = name == "NoCoinPopupSimple";
-            if (!simple) Btn("OkButton", p, nocoin, "ClickEvent", null, -100, -100);
-            if (!simple) Btn("WatchButton", p, nocoin, "WatchTv", null, 100, -100);
+            if (!simple)
+            {
+                Btn("OkButton", p, nocoin, "ClickEvent", null, -100, -100);
+                Btn("WatchButton", p, nocoin, "WatchTv", null, 100, -100);
+            }
             Btn("CloseButton", p, nocoin, simple ? "Close" : "ClickEvent", null, 180, 200);
         }
 
@@ -249,6 +251,10 @@ public static class Prefabs
         stars.dealy = 0.2f;
         Btn("NextButton", p, win, "gamenext", null, 0, -150);
         Btn("ShareButton", p, win, "ShareButton", null, 100, -150);
+        // The animation panel, hidden by the event at the end of its animation.
+        GameObject panel = Img("AnimationPanel", p, "win_light").gameObject;
+        Add<EndAnimationAction>(panel);
+        Anim(panel, "win_show", 1.5f, "closeAnimationPanel");
 
         UIFailedPanel failed = Popup<UIFailedPanel>("FailedPopup", out p);
         failed.PopSet = Add<Popup>(p);
@@ -267,14 +273,6 @@ public static class Prefabs
         Btn("BuyButton", p, none, "Plan_buy_bubbles", null, -100, -100);
         Btn("VideoButton", p, none, "BuyBubbleReward", null, 100, -100);
         Btn("CancelButton", p, none, "CancelPlanBuy", null, 0, -180);
-    }
-
-    // The win popup's animation panel, hidden by the event at the end of its animation.
-    static void WinAnimation()
-    {
-        GameObject panel = Img("AnimationPanel", Resources.Load<GameObject>("Prefabs/WinPopup"), "win_light").gameObject;
-        Add<EndAnimationAction>(panel);
-        Anim(panel, "win_show", 1.5f, "closeAnimationPanel");
     }
 
     // Prefabs of the level scene: bubbles, trail, score pops, effects, stars.
