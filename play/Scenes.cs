@@ -179,7 +179,7 @@ public static class Scenes
         FaceBookManager fbm = Add<FaceBookManager>(fb);
         Btn("FacebookLogin", fb, fbm, "FaceBookLogin", null, 0, 50);
         Btn("FacebookInvite", fb, fbm, "SendAppInvite", null, 0, -50);
-        Btn("CloseButton", fb, menu, "Close_panel", fb, 180, 200);
+        Btn("CloseButton", fb, menu, "closeFaceBookPanel", null, 180, 200);
 
         GameObject gf = menu.GoogleFriendPanel = Go("GoogleFriendPanel", ui, 0, 0, false);
         GoogleFriendsList friends = Add<GoogleFriendsList>(gf);

@@ -135,6 +135,7 @@ public class MainMenu : MonoBehaviour
 	public void closeFaceBookPanel ()
 	{
 		Singleton<AudioManager>.Instance.PlaySound (btn_click);
+		FaceBookPanel.SetActive (false);
 	}
 
 	//打开Faceboook上的好友

@@ -103,12 +103,12 @@ public class RoundedMoveLevel : MonoBehaviour {
                                     _ind = createMesh.GetUnlinkedRotate();
                                     createMesh.RemoveBubbles(_ind, CreateMesh.RemoveType.UnlinkRemoval);
                                 }
-
+                                continue;
                             }
                         }
 
-                        // A removed bubble is still tested here, since Unity's overload on b is
-                        // still true this same frame.
+                        // Only a bubble still on the board gets the overlap test: one removed above
+                        // has gone on to the next cell.
                         if (b)
                         {
                             if (b.type != Bubble.Type.Color15)

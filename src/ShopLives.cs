@@ -50,14 +50,15 @@ public class ShopLives : MonoBehaviour
     void Update()
     {
         number = Singleton<GameDataManager>.Instance.getSurplusTime();//得到生命是剩余时间
-        // A remaining time of 0 means no refill is running; the hearts are refreshed only if they
-        // aren't already full.
+        // A remaining time of 0 means no refill is running: the hearts are refreshed only if they
+        // aren't already full, and the countdown reads "00:00".
         if (number == 0)
         {
             if (LivesNumber != 5)
             {
                 InitLives();
             }
+            NextLife.text = "00:00";
             return;
         }
         int heart_num = Singleton<GameDataManager>.Instance.getHeartNumber();
@@ -73,15 +74,15 @@ public class ShopLives : MonoBehaviour
         // minute branches.
         if (number >= 24 * 3600 && number < 24 * 3600 * 2)//显示时间
         {
-            if ((number / 24) >= 10)
+            if ((number / (24 * 3600)) >= 10)
             {
-                heart_time_fen = ((number / 24 * 3600) / 10) + "" + ((((number / 24) * 3600 % 10))) + "";
+                heart_time_fen = ((number / (24 * 3600)) / 10) + "" + (((number / (24 * 3600)) % 10)) + "";
             }
             else
             {
-                heart_time_fen = "0" + (number / 60) + "";
+                heart_time_fen = "0" + (number / (24 * 3600)) + "";
             }
-            number = number % (24);
+            number = number % (24 * 3600);
             number = number / 3600;
             if (number >= 10)
             {

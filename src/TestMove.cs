@@ -51,6 +51,11 @@ public class TestMove : MonoBehaviour
     {
         Vector3 inputVelocity = new Vector3(Input.GetAxis("Horizontal"), 0, Input.GetAxis("Vertical"));
 
+        if (Application.isMobilePlatform)
+        {
+            inputVelocity = new Vector2(Input.GetAxis("Mouse X"), Input.GetAxis("Mouse Y"));
+        }
+
         if (inputVelocity.magnitude != 0)
         {
             // Keyboard axes give (1, 0, 1) on a diagonal, length about 1.41, which is scaled back
@@ -67,11 +72,6 @@ public class TestMove : MonoBehaviour
         else
         {
             rb.velocity = Vector3.zero;
-        }
-
-        if (Application.isMobilePlatform)
-        {
-            inputVelocity = new Vector2(Input.GetAxis("Mouse X"), Input.GetAxis("Mouse Y"));
         }
 
     }

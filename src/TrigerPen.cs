@@ -62,8 +62,8 @@ public class TrigerPen : MonoBehaviour {
 
 				if (col.gameObject.name.Contains ("Ball54")) {
 					tag = 1;
-					// scaleSet is a shared field read when the flight starts 0.2 s later; Ball53
-					// sets its own in jumpTOTargetTwo.
+					// scaleSet is a shared field; jumpTOTarget and jumpTOTargetTwo set it again
+					// when the flight starts 0.2 s later.
 					scaleSet.Set (25.0f, 25.0f, 40.0f);
 				} else if (col.gameObject.name.Contains ("Ball59")) {
 					tag = 2;
@@ -97,10 +97,13 @@ public class TrigerPen : MonoBehaviour {
 			GameObject monster = null;
 			if (tag == 1) {
 				monster = Instantiate (Resources.Load ("Monsters/Ball54_move"), col.gameObject.transform.position, col.gameObject.transform.rotation) as GameObject;
+				scaleSet.Set (25.0f, 25.0f, 40.0f);
 			} else if (tag == 2) {
 				monster = Instantiate (Resources.Load ("Monsters/Ball59_move"), col.gameObject.transform.position, col.gameObject.transform.rotation) as GameObject;
+				scaleSet.Set (6.0f, 6.0f, 6.0f);
 			} else if (tag == 3) {
 				monster = Instantiate (Resources.Load ("Monsters/Ball60_move"), col.gameObject.transform.position, col.gameObject.transform.rotation) as GameObject;
+				scaleSet.Set (7.0f, 7.0f, 7.0f);
 			}
 			if (monster) {
 				Destroy (col.gameObject);

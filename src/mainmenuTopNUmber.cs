@@ -61,13 +61,13 @@ public class mainmenuTopNUmber : MonoBehaviour {
 			return;
 		}
 		if (number >= 86400 && number < 86400 * 2) {
-			if (number / 24 >= 10) {
-				heart_time_fen = ((number / 24 * 3600) / 10).ToString () + ((number / 24 * 3600) % 10).ToString ();
+			if (number / (24 * 3600) >= 10) {
+				heart_time_fen = ((number / (24 * 3600)) / 10).ToString () + ((number / (24 * 3600)) % 10).ToString ();
 			} else {
-				heart_time_fen = "0" + (number / 60).ToString ();
+				heart_time_fen = "0" + (number / (24 * 3600)).ToString ();
 			}
 
-			number = number % 24;
+			number = number % (24 * 3600);
 			number = number / 3600;
 			if (number >= 10) {
 				heart_time_miao = (number / 10).ToString () + (number % 10).ToString ();

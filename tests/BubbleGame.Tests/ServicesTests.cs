@@ -274,6 +274,8 @@ public class ServicesTests : GameTest
         Assert.Equal("https://play.google.com/store/apps/details?id=com.laugh.halloween.bubble", FB.shares.Single()[0]);
         Game.Do("click FacebookInvite");
         Assert.Equal("https://fb.me/YOUR_APP_LINK_ID", FB.invites.Single().ToString());
+        Game.Do("click FaceBookPanel/CloseButton");
+        Assert.False(Shown("FaceBookPanel"));
         PlayLevel1("click 1", "click NextButton");
         Game.Do("click WinPopup/ShareButton");
         Assert.Equal("https://play.google.com/store/apps/details?id=com.example.halloween.bubble", FB.shares.Last()[0]);
