@@ -37,7 +37,9 @@ public class InternalAd : MonoBehaviour
     /// </summary>
     public static void InternalAdsVersion()
     {
+        InternalAdManager.OnVersionLoaded -= OnAdsVersionLoadedListner;
         InternalAdManager.OnVersionLoaded += OnAdsVersionLoadedListner;
+        InternalAdManager.OnServerAdsUpdate -= OnServerAdsUpdateListner;
         InternalAdManager.OnServerAdsUpdate += OnServerAdsUpdateListner;
         InternalAdManager.Instance.LoadVersion();
     }
@@ -47,6 +49,7 @@ public class InternalAd : MonoBehaviour
     /// </summary>
     public static void CreateAdBanner()
     {
+        InternalAdManager.OnBannerAdsLoaded -= OnBannerLoadedListner;
         InternalAdManager.OnBannerAdsLoaded += OnBannerLoadedListner;
         InternalAdManager.Instance.CreateAdBanner();
     }
@@ -57,6 +60,7 @@ public class InternalAd : MonoBehaviour
     /// </summary>
     public static void LoadListAds()
     {
+        InternalAdManager.OnListAdsLoaded -= OnListAdsLoadedListner;
         InternalAdManager.OnListAdsLoaded += OnListAdsLoadedListner;
         InternalAdManager.Instance.LoadListAds();
     }
@@ -66,6 +70,7 @@ public class InternalAd : MonoBehaviour
     /// </summary>
     public static void LoadFullAds()
     {
+        InternalAdManager.OnFullAdsLoaded -= OnFullAdsLoadedListner;
         InternalAdManager.OnFullAdsLoaded += OnFullAdsLoadedListner;
         InternalAdManager.Instance.LoadFullAds();
     }
@@ -75,6 +80,7 @@ public class InternalAd : MonoBehaviour
     /// </summary>
     public static void LoadNativeAds()
     {
+        InternalAdManager.OnNativeAdsLoaded -= OnNativeAdsLoadedListner;
         InternalAdManager.OnNativeAdsLoaded += OnNativeAdsLoadedListner;
         InternalAdManager.Instance.LoadNativeAds();        
     }

@@ -123,7 +123,7 @@ public class InternalAdManager : MonoBehaviour
             {
                 Debug.Log("--not Server------");
                 GameObject obj = GameObject.Instantiate(bundle.assetBundle.mainAsset) as GameObject;
-                obj.transform.parent = transform;
+                obj.transform.parent = parentObj;
                 obj.transform.localScale = Vector3.one;
                 obj.SetActive(false);
                 switch (type)
@@ -152,7 +152,8 @@ public class InternalAdManager : MonoBehaviour
                 Debug.Log("--LoadAdsFromServer---aaa---");
                 StartCoroutine(LoadAds(path,type,OnAdsLoad,parentObj,true));
 
-            }else if(!isServer){
+            }
+            if(!isServer){
                 OnAdsLoad("Load Success");
             }
 

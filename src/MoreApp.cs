@@ -20,6 +20,7 @@ public class MoreApp : MonoBehaviour {
 	public void initList()
 	{
 		
+			sprites = Resources.LoadAll<Sprite>(loadpath);
 			for (int i = 0; i < sprites.Length; i++) {
 				var sprite = sprites [i];
 				var item =NGUITools.AddChild(listview.gameObject,itemPrefab);

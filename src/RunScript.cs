@@ -153,6 +153,11 @@ public class RunScript : MonoBehaviour
     {
         WWW bundle = new WWW(path);
         yield return bundle;
+        if (!string.IsNullOrEmpty(bundle.error))
+        {
+            Debug.Log("ERROR:" + bundle.error);
+            yield break;
+        }
 
         string[] names = bundle.assetBundle.GetAllAssetNames();
         Texture[] objs = new Texture[names.Length];

@@ -177,6 +177,8 @@ public class TestUI : MonoBehaviour
     void OnDestroy()
     {
 
+        InternalAd.OnVersionLoaded -= OnAdsVersionLoaded;
+        InternalAd.OnServerAdsUpdate -= OnServerAdsUpdate;
         InternalAd.OnBannerAdsLoaded -= OnBannerAdsLoaded;
         InternalAd.OnFullAdsLoaded -= OnFullAdsLoaded;
         InternalAd.OnListAdsLoaded -= OnListAdsLoaded;

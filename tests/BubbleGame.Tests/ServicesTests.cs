@@ -177,6 +177,12 @@ public class ServicesTests : GameTest
         Assert.Equal("server ads Update", Label("ServerUpdate"));
         Assert.Contains(G.ads_server_url + "version.assetbundle", WWW.fetched);
         Assert.Equal(1, PlayerPrefs.GetInt("ServerAdsVersion"));
+        // The demo opened again once the server has newer ads: each ad loads once more, and says so.
+        File.Delete(Version);
+        File.WriteAllText(Version, "text version 1");
+        Game.Do("click LoadOtherScene1");
+        Until(() => States.All(n => Label(n) == "Load Success"));
+        Assert.Equal(2, InternalAdManager.Instance.transform.Cast<Transform>().Count(t => t.name.StartsWith("full")));
 
         Game.Do("click ShowFullAds");
         Assert.NotNull(Game.Find("full"));

@@ -60,6 +60,9 @@ namespace UnityEngine
             if (!File.Exists(file)) return null;
             return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
         }
+        // The registered assets of type T in the folder at path (all of them for "").
+        public static T[] LoadAll<T>(string path) where T : Object =>
+            s_Assets.Where(kv => (path == "" || kv.Key == path || kv.Key.StartsWith(path + "/")) && kv.Value is T && !Object.Dead(kv.Value)).Select(kv => (T)kv.Value).ToArray();
         public static void UnloadUnusedAssets() { }
         internal static void Reset() => s_Assets.Clear();
     }
