@@ -173,7 +173,7 @@ public static class Scenes
         Btn("FriendsButton", ui, menu, "openGoogleFriendPanel", null, 200, -230);
         GameObject gb = Go("GoogleButton", ui, 200, -160);
         gb.AddComponent<Button>().onClick.AddPersistentListener(Add<GoogleLogin>(gb), "LoginGoogle");
-        Add<GoogleAddBtn>(Go("GoogleAddBtn", ui, 120, -160)); // the native +1 button, placed over this object
+        Add<GoogleAddBtn>(Go("GoogleAddBtn", gb, -80, 0)); // the native +1 button, placed over this object beside its Google button
 
         GameObject fb = menu.FaceBookPanel = Go("FaceBookPanel", ui, 0, 0, false);
         FaceBookManager fbm = Add<FaceBookManager>(fb);

@@ -5,7 +5,9 @@ public class GoogleAchievements : MonoBehaviour {
 	// Use this for initialization
 	void OnEnable () {
 		
+		GooglePlayManager.ActionAchievementsLoaded -= OnAchivmentsLoaded;
 		GooglePlayManager.ActionAchievementsLoaded += OnAchivmentsLoaded;
+		GooglePlayManager.ActionAchievementUpdated -= OnAchievementUpdated;
 		GooglePlayManager.ActionAchievementUpdated += OnAchievementUpdated;
 
 		GooglePlayManager.Instance.LoadAchievements();

@@ -9,6 +9,7 @@ public class GoogleFriendsList : MonoBehaviour {
 	List<string> FriendsList; 
 	// Use this for initialization
 	void OnEnable () {
+		GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
 		GooglePlayConnection.ActionConnectionResultReceived += ActionConnectionResultReceived;
 		GooglePlayManager.ActionFriendsListLoaded -= OnFriendListLoaded;
 		GooglePlayManager.ActionFriendsListLoaded += OnFriendListLoaded;

@@ -371,6 +371,9 @@ public class ServicesTests : GameTest
         GoogleAddBtn plus = Find<GoogleAddBtn>("GoogleAddBtn");
         AN_PlusButton b = (AN_PlusButton)typeof(GoogleAddBtn).GetField("PlusButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(plus);
         Assert.StartsWith("https://play.google.com/store/apps/details?id=", b.url);
+        // Placed where its object is on screen, though that sits inside the Google button.
+        Vector3 at = Camera.main.WorldToScreenPoint(plus.transform.position);
+        Assert.Equal(((int)at.x, Screen.height - (int)at.y), (b.x, b.y));
         plus.HideButton();
         Assert.False(b.IsShowed);
         plus.ShowButton();

@@ -180,8 +180,15 @@ public class UserSaveController : Singleton<UserSaveController>
         string id = string.Empty;
         client.GetString(new Uri(G.save_server_url + "?key=" + APIKey + "&name=" + username), r =>
         {
+            if (r.StatusCode != 200)
+            {
+                return;
+            }
             JsonData jd = JsonMapper.ToObject(r.Data);
-            id = jd["data"][0]["id"].ToString();
+            if (jd["data"].Count > 0)
+            {
+                id = jd["data"][0]["id"].ToString();
+            }
             string str = JsonMapper.ToJson(updateuser);
             if (!id.Equals(String.Empty))
             {
@@ -212,8 +219,15 @@ public class UserSaveController : Singleton<UserSaveController>
         string id = string.Empty;
         client.GetString(new Uri(G.save_server_url + "?key=" + APIKey + "&name=" + username), r =>
         {
+            if (r.StatusCode != 200)
+            {
+                return;
+            }
             JsonData jd = JsonMapper.ToObject(r.Data);
-            id = jd["data"][0]["id"].ToString();
+            if (jd["data"].Count > 0)
+            {
+                id = jd["data"][0]["id"].ToString();
+            }
             string str = JsonMapper.ToJson(updateuser);
             if (!id.Equals(String.Empty))
             {
