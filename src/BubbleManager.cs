@@ -712,7 +712,7 @@ public partial class BubbleManager : MonoBehaviour
         LineType = Bubble.Type.None;
         initTopNum();
         initOtherData();
-        // Shot flags, combo bar, stars and goal bookkeeping of the last level (BubbleManager.3.cs).
+        // Shot flags, combo bar, stars and goal bookkeeping of the last level (BubbleManager.Shot.cs).
         initShotData();
     }
     void initOtherData()

@@ -1,3 +1,4 @@
+// BubbleManager's level set-up and aim: background and music, building the board, squares, press-down, touch, firing and the collision tests.
 using UnityEngine;
 using DG.Tweening;
 using Analytics;
@@ -431,7 +432,7 @@ public partial class BubbleManager : MonoBehaviour
         }
         // Set equal so UpdateUnderpressure does not scroll on its first frame.
         last_row_count = current_max_rows;
-        // Places the board and records what the goal is counted against (BubbleManager.3.cs).
+        // Places the board and records what the goal is counted against (BubbleManager.Shot.cs).
         initTargetData();
         if (Commondata.current_game_type != 4)
         {
