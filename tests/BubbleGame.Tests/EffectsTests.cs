@@ -1,4 +1,4 @@
-// Tests of the in-level effects and decorations (issue 15): stars, pop-ups, extra bubbles, shooter events, pops, obstacles, decor.
+// Tests of the in-level effects and decorations: stars, pop-ups, extra bubbles, shooter events, pops, obstacles, decor.
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;

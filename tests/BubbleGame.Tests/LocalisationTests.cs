@@ -1,4 +1,4 @@
-// Tests of the localisation (issues 14, 22): the start screen's language settings, and the I2 components no scene holds.
+// Tests of the localisation: the start screen's language settings, and the I2 components no scene holds.
 using System;
 using System.Globalization;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Tests of the services' jobs (issue 13): banner and interstitial ads, house ads, Facebook, Google Play, analytics.
+// Tests of the services' jobs: banner and interstitial ads, house ads, Facebook, Google Play, analytics.
 using System;
 using System.Diagnostics;
 using System.IO;

@@ -1,4 +1,4 @@
-// Tests of the start screen's jobs (issue 10): start, music and sound settings, reminders, share, more games, exit.
+// Tests of the start screen's jobs: start, music and sound settings, reminders, share, more games, exit.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
