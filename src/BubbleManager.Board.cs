@@ -83,36 +83,36 @@ public partial class BubbleManager : MonoBehaviour
             // Each background prefab is parented under game_bg and scaled by 0.012. Levels that
             // call this again add a further copy.
             GameObject bgpre = (GameObject)Resources.Load("BG/BG1");
-            GameObject newbar1 = (GameObject)Instantiate(bgpre);
-            newbar1.transform.parent = (game_bg.transform);
-            newbar1.transform.localPosition = Vector3.zero;
+            GameObject background = Instantiate(bgpre);
+            background.transform.parent = (game_bg.transform);
+            background.transform.localPosition = Vector3.zero;
             // All four branches share this scale. Change them together or backgrounds will differ
             // in size.
-            newbar1.transform.localScale = Vector3.one * 0.012f;
+            background.transform.localScale = Vector3.one * 0.012f;
         }
         else if (type_id == 2)
         {
             GameObject bgpre = (GameObject)Resources.Load("BG/BG2");
-            GameObject newbar1 = (GameObject)Instantiate(bgpre);
-            newbar1.transform.parent = (game_bg.transform);
-            newbar1.transform.localPosition = Vector3.zero;
-            newbar1.transform.localScale = Vector3.one * 0.012f;
+            GameObject background = Instantiate(bgpre);
+            background.transform.parent = (game_bg.transform);
+            background.transform.localPosition = Vector3.zero;
+            background.transform.localScale = Vector3.one * 0.012f;
         }
         else if (type_id == 3)
         {
             GameObject bgpre = (GameObject)Resources.Load("BG/BG3");
-            GameObject newbar1 = (GameObject)Instantiate(bgpre);
-            newbar1.transform.parent = (game_bg.transform);
-            newbar1.transform.localPosition = Vector3.zero;
-            newbar1.transform.localScale = Vector3.one * 0.012f;
+            GameObject background = Instantiate(bgpre);
+            background.transform.parent = (game_bg.transform);
+            background.transform.localPosition = Vector3.zero;
+            background.transform.localScale = Vector3.one * 0.012f;
         }
         else if (type_id == 4)
         {
             GameObject bgpre = (GameObject)Resources.Load("BG/BG4");
-            GameObject newbar1 = (GameObject)Instantiate(bgpre);
-            newbar1.transform.parent = (game_bg.transform);
-            newbar1.transform.localPosition = Vector3.zero;
-            newbar1.transform.localScale = Vector3.one * 0.012f;
+            GameObject background = Instantiate(bgpre);
+            background.transform.parent = (game_bg.transform);
+            background.transform.localPosition = Vector3.zero;
+            background.transform.localScale = Vector3.one * 0.012f;
         }
     }
     public void LoadNextLevel()
@@ -158,11 +158,11 @@ public partial class BubbleManager : MonoBehaviour
         float width = (float)G.cols * G.radius * 2;
         // Hex-packed rows sit sqrt(3)*r apart, plus one radius above and one below. For example,
         // 10 rows with radius 1 gives 1.732*9 + 2 ≈ 17.59.
-        float height = Mathf.Sqrt((float)3) * (G.rows - 1) * G.radius + 2 * (float)G.radius;
+        float height = Mathf.Sqrt(3f) * (G.rows - 1) * G.radius + 2 * G.radius;
         _boundRect = new LBRect(-(width) / 2, -(height) / 2, width, height);
         if (Commondata.current_game_type != 4 && Commondata.current_game_type != 7)
         {
-            // Temporary placement for scrolling modes. Line 356 overwrites top once the bubbles
+            // Temporary placement for scrolling modes. Code below overwrites top once the bubbles
             // exist.
             ball_parent.transform.position = new Vector3(ball_parent.transform.position.x, _boundRect.top, ball_parent.transform.position.z);
         }
@@ -176,11 +176,11 @@ public partial class BubbleManager : MonoBehaviour
             ball_is_move = true;
         }
         width = (float)G.cols * G.radius * 2;
-        height = Mathf.Sqrt((float)3) * (G.rows - 1) * G.radius + 2 * (float)G.radius;
+        height = Mathf.Sqrt(3f) * (G.rows - 1) * G.radius + 2 * G.radius;
         if (Commondata.current_game_type == 4 || Commondata.current_game_type == 7)
         {
             // Modes 4 and 7 raise the bottom edge by four radii so the rotating mesh sits higher.
-            _boundRect = new LBRect(-(width) / 2, -(height) / 2 + 4 * (float)G.radius, width, height);
+            _boundRect = new LBRect(-(width) / 2, -(height) / 2 + 4 * G.radius, width, height);
         }
         else
         {
@@ -210,12 +210,12 @@ public partial class BubbleManager : MonoBehaviour
         else if (Commondata.current_game_addType == 2)
         {
             CreateParent.SetActive(true);
-            Rigidbody2D shooterBody = CreateParent.gameObject.GetComponent<Rigidbody2D>();
-            if (shooterBody)
+            Rigidbody2D creatorBody = CreateParent.gameObject.GetComponent<Rigidbody2D>();
+            if (creatorBody)
             {
                 // Gravity on the hanging creator body. setCreater's hinges connect to this
                 // rigidbody.
-                shooterBody.gravityScale = 2f;
+                creatorBody.gravityScale = 2f;
             }
             Commondata.moveModeAlive = true;
         }
@@ -237,7 +237,7 @@ public partial class BubbleManager : MonoBehaviour
                         // GetSquare compensates for.
                         if (i % 2 == 0)
                         {
-                            GameObject squrebg = (GameObject)Instantiate(thePrefab);
+                            GameObject squrebg = Instantiate(thePrefab);
                             squrebg.transform.position = mshPos;
                             squrebg.transform.parent = (_Meshes.transform);
                             // The name suffix counts existing objects tagged "Mesh". It only
@@ -250,7 +250,7 @@ public partial class BubbleManager : MonoBehaviour
                         {
                             if (j != 10)
                             {
-                                GameObject squrebg = (GameObject)Instantiate(thePrefab);
+                                GameObject squrebg = Instantiate(thePrefab);
                                 squrebg.transform.position = mshPos;
                                 squrebg.transform.parent = (_Meshes.transform);
                                 GameObject[] all = GameObject.FindGameObjectsWithTag("Mesh");
@@ -406,7 +406,7 @@ public partial class BubbleManager : MonoBehaviour
         {
             // Final start position. The top is placed (show_rows + 2) double row-heights down,
             // plus one radius.
-            _boundRect.top = -Mathf.Sqrt((float)3) * 2 * G.radius * (show_rows + 2) + 2 * (float)G.radius;
+            _boundRect.top = -Mathf.Sqrt(3f) * 2 * G.radius * (show_rows + 2) + 2 * G.radius;
             ball_parent.transform.position = new Vector3(ball_parent.transform.position.x, _boundRect.top, ball_parent.transform.position.z);
         }
         sprite_animation.Shoot_begin();
@@ -432,7 +432,7 @@ public partial class BubbleManager : MonoBehaviour
         }
         // Set equal so UpdateUnderpressure does not scroll on its first frame.
         last_row_count = current_max_rows;
-        // Places the board and records what the goal is counted against (BubbleManager.Shot.cs).
+        // Places the board and records what the goal is counted against.
         initTargetData();
         if (Commondata.current_game_type != 4)
         {
@@ -535,15 +535,15 @@ public partial class BubbleManager : MonoBehaviour
     /// </summary>
     public GameObject GetSquare(int row, int col)
     {
-        int index1 = 0;
+        int missingSquares = 0;
         for (int i = row - 1; i >= 0; i--)
         {
             if (i % 2 != 0)
             {
-                index1++;
+                missingSquares++;
             }
         }
-        return squares[row * G.cols + col - index1];
+        return squares[row * G.cols + col - missingSquares];
     }
     public void ResetSquare()
     {
@@ -587,7 +587,7 @@ public partial class BubbleManager : MonoBehaviour
             float rowsHeight;
             if (current_max_rows >= show_rows)
             {
-                rowsHeight = Mathf.Sqrt((float)3) * G.radius * (current_max_rows + 2) + 2 * (float)G.radius;
+                rowsHeight = Mathf.Sqrt(3f) * G.radius * (current_max_rows + 2) + 2 * G.radius;
                 if (_boundRect.top > rowsHeight)
                 {
                     _boundRect.top = rowsHeight;
@@ -597,7 +597,7 @@ public partial class BubbleManager : MonoBehaviour
             }
             else
             {
-                rowsHeight = Mathf.Sqrt((float)3) * G.radius * show_rows + 2 * (float)G.radius;
+                rowsHeight = Mathf.Sqrt(3f) * G.radius * show_rows + 2 * G.radius;
                 if (_boundRect.top >= rowsHeight)
                 {
                     _boundRect.top = rowsHeight;
@@ -606,7 +606,7 @@ public partial class BubbleManager : MonoBehaviour
             }
         }
         // World Y of the lowest occupied row's bottom edge, measured from the current top.
-        float last_row_pos = _boundRect.top - Mathf.Sqrt((float)3) * G.radius * current_max_rows - 2 * (float)G.radius;
+        float last_row_pos = _boundRect.top - Mathf.Sqrt(3f) * G.radius * current_max_rows - 2 * G.radius;
         if (last_row_pos < underPressTrans.position.y)
         {
             // Set first so this branch runs only once. The early return blocks later frames.

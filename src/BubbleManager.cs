@@ -422,27 +422,27 @@ public partial class BubbleManager : MonoBehaviour
                 return;
             // Returns the next position and direction. When final is true, the bubble has reached
             // the cell where it must stop.
-            ParkingStateInfo isFinalParkingIndex = IsFinalParkingIndex(G.bubbleSpeed, collisionEpsilon, currentX, currentY, _dx, _dy, true);
-            _dx = isFinalParkingIndex.dx;
-            _dy = isFinalParkingIndex.dy;
-            currentX = isFinalParkingIndex.x;
-            currentY = isFinalParkingIndex.y;
+            ParkingStateInfo parkingState = IsFinalParkingIndex(G.bubbleSpeed, collisionEpsilon, currentX, currentY, _dx, _dy, true);
+            _dx = parkingState.dx;
+            _dy = parkingState.dy;
+            currentX = parkingState.x;
+            currentY = parkingState.y;
             // AddCollider picks the target. False means the bubble parks in the main grid. True
             // means it docks into a rotating cluster.
-            if(isFinalParkingIndex.final && !AddCollider)
+            if(parkingState.final && !AddCollider)
             {
                 SetPoint.Set( currentX,currentY,0);
                 ParkBubble(SetPoint);
             }
-            else if (isFinalParkingIndex.final && AddCollider)
+            else if (parkingState.final && AddCollider)
             {
                 // Add type 1 docks into the cluster at indexMoveList. Any other value docks into
                 // the single createMesh cluster.
                 if (Commondata.current_game_addType == 1)
                 {
                     _shooter.gameObject.transform.parent = MoveControlList[indexMoveList].BallOfContain.transform;
-                    GameObject squares = MoveControlList[indexMoveList].GetSquare(_shooter.row, _shooter.col).gameObject;
-                    _shooter.gameObject.transform.position = squares.transform.position;
+                    GameObject square = MoveControlList[indexMoveList].GetSquare(_shooter.row, _shooter.col).gameObject;
+                    _shooter.gameObject.transform.position = square.transform.position;
                     MoveControlList[indexMoveList].boxGrid.Set(_shooter.row, _shooter.col, _shooter);
                 }
                 else 
@@ -456,7 +456,7 @@ public partial class BubbleManager : MonoBehaviour
                         {
                             // The trail goes back to the pool rather than being destroyed, so it
                             // can be reused on the next shot.
-                            ballPool.Despawn(tuoweiEffect.transform, ((Component)ballPool).transform);
+                            ballPool.Despawn(tuoweiEffect.transform, ballPool.transform);
                             tuoweiEffect = null;
                         }
 
@@ -471,15 +471,15 @@ public partial class BubbleManager : MonoBehaviour
                         return;
                     }
                     _shooter.gameObject.transform.parent = createMesh.BallOfContain.transform;
-                    GameObject squares = createMesh.GetSquare(_shooter.row, _shooter.col).gameObject;
-                    _shooter.gameObject.transform.position = squares.transform.position;
+                    GameObject square = createMesh.GetSquare(_shooter.row, _shooter.col).gameObject;
+                    _shooter.gameObject.transform.position = square.transform.position;
                     createMesh.boxGrid.Set(_shooter.row, _shooter.col, _shooter);
                 }
                 // Trail cleanup is repeated here because the occupied-cell branch returns early
                 // and never reaches this point.
                 if (tuoweiEffect)
                 {
-                    ballPool.Despawn(tuoweiEffect.transform, ((Component)ballPool).transform);
+                    ballPool.Despawn(tuoweiEffect.transform, ballPool.transform);
                     tuoweiEffect = null;
                 }
                 RemoveHitEffect();
@@ -496,7 +496,7 @@ public partial class BubbleManager : MonoBehaviour
                     createMesh.StopBubble(); 
                 }
             }
-            else if((bool)_shooter)
+            else if(_shooter)
             {
                 _shooter.transform.Translate(currentX - position.x, currentY - position.y,0);
             }
@@ -712,7 +712,7 @@ public partial class BubbleManager : MonoBehaviour
         LineType = Bubble.Type.None;
         initTopNum();
         initOtherData();
-        // Shot flags, combo bar, stars and goal bookkeeping of the last level (BubbleManager.Shot.cs).
+        // Shot flags, combo bar, stars and goal bookkeeping of the last level.
         initShotData();
     }
     void initOtherData()
@@ -799,22 +799,22 @@ public partial class BubbleManager : MonoBehaviour
             // Dot i travels 800 - 40i in (20 - i) × 0.3 s, which gives about 133.3 units per
             // second. That matches the 800 units in 6 s used by the looping tween in complete.
             float time = (linepoint_numner - i) * 0.3f;
-            GameObject correctLine = linearray[i].gameObject;
+            GameObject dot = linearray[i].gameObject;
             // The last dot, index 19 when linepoint_numner is 20, is passed a marker so it
             // re-enters just behind the first dot. The hard-coded 19 only matches when
             // linepoint_numner is 20.
             if (i == linepoint_numner - 1)
             {
-                correctLine.transform.DOLocalMoveY(endPoint, time).SetEase(Ease.Linear).SetLoops(1).OnComplete(delegate ()
+                dot.transform.DOLocalMoveY(endPoint, time).SetEase(Ease.Linear).SetLoops(1).OnComplete(delegate ()
                 {
-                    complete(correctLine,19);
+                    complete(dot,19);
                 }).SetAutoKill(true);
             }
             else
             {
-                correctLine.transform.DOLocalMoveY(endPoint, time).SetEase(Ease.Linear).SetLoops(1).OnComplete(delegate ()
+                dot.transform.DOLocalMoveY(endPoint, time).SetEase(Ease.Linear).SetLoops(1).OnComplete(delegate ()
                 {
-                    complete(correctLine);
+                    complete(dot);
                 }).SetAutoKill(true);
             }
         }
@@ -867,15 +867,15 @@ public partial class BubbleManager : MonoBehaviour
     void ResetLineArrayPoint(Finger f)
     {
         SetPoint.Set(f.x,f.y,0);
-        Vector3 vector31 = Camera.main.ScreenToWorldPoint(SetPoint);
-        Vector3 vector32 = GetShooterPosition();
+        Vector3 touchPosition = Camera.main.ScreenToWorldPoint(SetPoint);
+        Vector3 shooterPosition = GetShooterPosition();
         // The aim only updates when the finger is at or above the shooter, so the guide can never
         // point downward.
-        if (vector31.y >= vector32.y)
+        if (touchPosition.y >= shooterPosition.y)
         {
             // 57.29578 converts radians to degrees. The angle is clamped to between
             // G.shootingMinAngle and 180 minus that value, which keeps shots off the side walls.
-            _shootingAngle = Mathf.Atan2(vector31.y - vector32.y, vector31.x - vector32.x) * 57.29578f;
+            _shootingAngle = Mathf.Atan2(touchPosition.y - shooterPosition.y, touchPosition.x - shooterPosition.x) * 57.29578f;
             _shootingAngle = Mathf.Clamp(_shootingAngle, G.shootingMinAngle, 180 - G.shootingMinAngle);
             // The 90 is subtracted because the dots are laid out along local +Y, which already
             // points at 90 degrees.
@@ -917,10 +917,10 @@ public partial class BubbleManager : MonoBehaviour
         }
         for (int i = 0; i < 11; i++)
         {
-            GameObject effect2 = Instantiate(SavaAnimation_dogbone);
-            effect2.transform.parent = ball_parent.transform;
-            top_nume.Add(effect2);
-            effect2.SetActive(false);
+            GameObject pet = Instantiate(SavaAnimation_dogbone);
+            pet.transform.parent = ball_parent.transform;
+            top_nume.Add(pet);
+            pet.SetActive(false);
         }
     }
 }
