@@ -40,15 +40,15 @@ public class FaceBookManager : MonoBehaviour {
                     Application.productName,
                     "I found a Cool talking Game. Wish play with you. Come join me!",
                     null,
-                    delegate(IShareResult result2) {
-                        if (result2.Cancelled || !String.IsNullOrEmpty(result2.Error))
+                    delegate(IShareResult shareResult) {
+                        if (shareResult.Cancelled || !String.IsNullOrEmpty(shareResult.Error))
                         {
-                            Debug.Log("ShareLink Error: " + result2.Error);
+                            Debug.Log("ShareLink Error: " + shareResult.Error);
                         }
-                        else if (!String.IsNullOrEmpty(result2.PostId))
+                        else if (!String.IsNullOrEmpty(shareResult.PostId))
                         {
                             // Print post identifier of the shared content
-                            Debug.Log(result2.PostId);
+                            Debug.Log(shareResult.PostId);
                         }
                         else
                         {
@@ -85,15 +85,15 @@ public class FaceBookManager : MonoBehaviour {
                     Application.productName,
                     "I found a Cool talking Game. Wish play with you. Come join me!",
                     null,
-                    delegate(IShareResult result2) {
-                        if (result2.Cancelled || !String.IsNullOrEmpty(result2.Error))
+                    delegate(IShareResult shareResult) {
+                        if (shareResult.Cancelled || !String.IsNullOrEmpty(shareResult.Error))
                         {
-                            Debug.Log("ShareLink Error: " + result2.Error);
+                            Debug.Log("ShareLink Error: " + shareResult.Error);
                         }
-                        else if (!String.IsNullOrEmpty(result2.PostId))
+                        else if (!String.IsNullOrEmpty(shareResult.PostId))
                         {
                             // Print post identifier of the shared content
-                            Debug.Log(result2.PostId);
+                            Debug.Log(shareResult.PostId);
                         }
                         else
                         {

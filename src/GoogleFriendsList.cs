@@ -48,14 +48,14 @@ public class GoogleFriendsList : MonoBehaviour {
             if (player != null)
             {
 
-				GameObject temp2 = (GameObject)Instantiate (friendPre,Vector3.zero,friendPre.transform.rotation);
-				temp2.transform.parent = GridSet.transform;
-				temp2.transform.localPosition = Vector3.zero;
-				temp2.transform.localScale = Vector3.one;
-				temp2.SetActive (true);
-				UILabel Number = temp2.transform.Find ("Number").GetComponent<UILabel> ();
-				UITexture Icon = temp2.transform.Find ("Icon").GetComponent<UITexture> ();
-				UILabel Name = temp2.transform.Find ("name").GetComponent<UILabel> ();
+				GameObject friendItem = Instantiate (friendPre,Vector3.zero,friendPre.transform.rotation);
+				friendItem.transform.parent = GridSet.transform;
+				friendItem.transform.localPosition = Vector3.zero;
+				friendItem.transform.localScale = Vector3.one;
+				friendItem.SetActive (true);
+				UILabel Number = friendItem.transform.Find ("Number").GetComponent<UILabel> ();
+				UITexture Icon = friendItem.transform.Find ("Icon").GetComponent<UITexture> ();
+				UILabel Name = friendItem.transform.Find ("name").GetComponent<UILabel> ();
 				Number.text = (i + 1).ToString();
 				Name.text = player.name;
 

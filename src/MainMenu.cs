@@ -68,9 +68,9 @@ public class MainMenu : MonoBehaviour
 		MapBubbtonTextureChange.Instance = null;
 	}
 
-	private IEnumerator WaitForTime (float d_w)
+	private IEnumerator WaitForTime (float delay)
 	{
-		yield return new WaitForSeconds (d_w);
+		yield return new WaitForSeconds (delay);
 		Resources.UnloadUnusedAssets ();
 	}
 
@@ -103,10 +103,10 @@ public class MainMenu : MonoBehaviour
 	}
 
 	// Close the UI panel
-	public void Close_panel (GameObject gameobject)
+	public void Close_panel (GameObject panel)
 	{
 		Singleton<AudioManager>.Instance.PlaySound (btn_click);
-		gameobject.SetActive (false);
+		panel.SetActive (false);
 	}
 
 	//Destory

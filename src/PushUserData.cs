@@ -44,7 +44,7 @@ public class PushUserData : Singleton<PushUserData>
     public void PushLevelMessage(int increment)
     {
         // The increment argument is unused; steps are set to the absolute level number.
-        int res = Singleton<GameDataManager>.Instance.getLevelNumber();
+        int levelNumber = Singleton<GameDataManager>.Instance.getLevelNumber();
         if (GooglePlayConnection.State != GPConnectionState.STATE_CONNECTED)
             return;
 
@@ -53,7 +53,7 @@ public class PushUserData : Singleton<PushUserData>
             GPAchievement a = GooglePlayManager.Instance.GetAchievement(googleAchievementId[i]);
             if (a != null)
             {
-                GooglePlayManager.Instance.SetStepsImmediate(a.Id, res);
+                GooglePlayManager.Instance.SetStepsImmediate(a.Id, levelNumber);
                 // Reads the cached achievement object, which may not reflect the steps just set.
                 if (a.CurrentSteps == a.TotalSteps)
                 {
@@ -68,13 +68,13 @@ public class PushUserData : Singleton<PushUserData>
         if (GooglePlayConnection.State != GPConnectionState.STATE_CONNECTED)
             return;
 
-        int lv = this.getStarNumber();
+        int starNumber = this.getStarNumber();
         for (int i = 6; i <= 11; i++)
         {
             GPAchievement a = GooglePlayManager.Instance.GetAchievement(googleAchievementId[i]);
             if (a != null)
             {
-                GooglePlayManager.Instance.SetStepsImmediate(a.Id, lv);
+                GooglePlayManager.Instance.SetStepsImmediate(a.Id, starNumber);
                 if (a.CurrentSteps == a.TotalSteps)
                 {
                     GooglePlayManager.Instance.UnlockAchievementById(a.Id);
@@ -106,12 +106,12 @@ public class PushUserData : Singleton<PushUserData>
     private int getStarNumber()
     {
         // Sums stars for levels 1 to the next level, capped at G.GameMaxLevel.
-        int res = Singleton<GameDataManager>.Instance.getLevelNumber() + 1;
-        if (res > G.GameMaxLevel)
-            res = G.GameMaxLevel;
+        int lastLevel = Singleton<GameDataManager>.Instance.getLevelNumber() + 1;
+        if (lastLevel > G.GameMaxLevel)
+            lastLevel = G.GameMaxLevel;
 
         int result = 0;
-        for (int i = 1; i <= res; i++)
+        for (int i = 1; i <= lastLevel; i++)
         {
             int s = Singleton<GameDataManager>.Instance.getLevelStar(i);
             result = result + s;

@@ -134,8 +134,7 @@ public class RunScript : MonoBehaviour
         }
         else
         {
-            Object obj = bundle.assetBundle.LoadAsset("list");
-            ListObj = Instantiate(obj) as GameObject;
+            ListObj = Instantiate(bundle.assetBundle.LoadAsset("list")) as GameObject;
             ListObj.transform.parent = FindObjectOfType<UIRoot>().transform;
             ListObj.transform.localScale = Vector3.one;
             ListObj.SetActive(false);
@@ -168,8 +167,7 @@ public class RunScript : MonoBehaviour
             for (int i = 0; i < names.Length; i++)
             {
                 Debug.Log("name = " + names[i]);
-                Texture _sprite = bundle.assetBundle.LoadAsset(names[i]) as Texture;
-                objs[i] = _sprite;
+                objs[i] = bundle.assetBundle.LoadAsset(names[i]) as Texture;
             }
 
             // The bundle also holds the "list" prefab, which is no texture.

@@ -30,12 +30,12 @@ public class ShopLives : MonoBehaviour
     }
     void InitLives()
     {
-        int num = Singleton<GameDataManager>.Instance.getHeartNumber();
+        int heartNumber = Singleton<GameDataManager>.Instance.getHeartNumber();
         for (int i = 0; i < GrayLives.Length; i++)
         {
             // Hearts at index at or above the current life count show as gray, e.g. 3 lives grays
             // indices 3 and 4.
-            if (i >= num)
+            if (i >= heartNumber)
             {
                 GrayLives[i].SetActive(true);
             }
@@ -44,7 +44,7 @@ public class ShopLives : MonoBehaviour
                 GrayLives[i].SetActive(false);
             }
         }
-        LivesNumber = num;
+        LivesNumber = heartNumber;
     }
     // Update is called once per frame
     void Update()
@@ -151,9 +151,9 @@ public class ShopLives : MonoBehaviour
     public void BuyLife()//购买生命
     {
         Singleton<AudioManager>.Instance.PlaySound(ButtonSound);
-        int num = Singleton<GameDataManager>.Instance.getCoinCountNumber();//获取导金币数量
+        int coinNumber = Singleton<GameDataManager>.Instance.getCoinCountNumber();//获取导金币数量
         // Below 100 coins the purchase does nothing, with no message.
-        if (num < 100)
+        if (coinNumber < 100)
         {
             return;
         }

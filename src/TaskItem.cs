@@ -70,14 +70,14 @@ public class TaskItem : MonoBehaviour {
 	
 	private void setTask1()
 	{
-		int taskform = PlayerPrefs.GetInt("TaskFace",0);
+		int tasklevel = PlayerPrefs.GetInt("TaskFace",0);
 		leftLabel.text="0";
 		rightLabel.text = "1";
 		rightLabel2.text = "x"+GoldNumber[0];
 		progressImage.fillAmount =0;
 		// When TaskFace is 0 the row stays at 0/1 and progress and getReward keep their scene
 		// state. Any other value shows it done.
-		if(taskform==0)
+		if(tasklevel==0)
 		{
 			
 			
@@ -420,8 +420,7 @@ public class TaskItem : MonoBehaviour {
 		leftLabel.text = batterNumber.ToString();
 		rightLabel.text = "500";
 		rightLabel2.text = "x"+GoldNumber[20];
-		float pro = 1f*batterNumber/500;
-		progressImage.fillAmount = pro;
+		progressImage.fillAmount = 1f*batterNumber/500;
 	}
 	
 	public void onButtonClick(int number)
@@ -565,16 +564,14 @@ public class TaskItem : MonoBehaviour {
 		int totalNumber = 0;
 		for(int i=1;i<=levelNumber;i++)
 		{
-			int starLevel = Singleton<GameDataManager>.Instance.getLevelStar(i);
-			totalNumber+=starLevel;
+			totalNumber+=Singleton<GameDataManager>.Instance.getLevelStar(i);
 		}
 		return totalNumber;
 	}
 	
 	private int getLevelStarNumber(int level)
 	{
-		int starLevel = Singleton<GameDataManager>.Instance.getLevelStar(level);
-		return starLevel;
+		return Singleton<GameDataManager>.Instance.getLevelStar(level);
 	}
 	
 

@@ -15,7 +15,7 @@ public class mainmenuTopNUmber : MonoBehaviour {
 	/// <summary>
 	/// Starting at -1 makes the first refresh always write the text.
 	/// </summary>
-	private int number1 = -1;
+	private int numberCoin = -1;
 	private int numberHeart = -1;
 
 	private string heart_time_fen = "00";
@@ -38,9 +38,9 @@ public class mainmenuTopNUmber : MonoBehaviour {
 		}
 		timeSet = 0;
 		//设置金币数量
-		if (number1 != Singleton<GameDataManager>.Instance.getCoinCountNumber ()) {
-			number1 = Singleton<GameDataManager>.Instance.getCoinCountNumber ();
-			coinCountText.text = number1.ToString ();
+		if (numberCoin != Singleton<GameDataManager>.Instance.getCoinCountNumber ()) {
+			numberCoin = Singleton<GameDataManager>.Instance.getCoinCountNumber ();
+			coinCountText.text = numberCoin.ToString ();
 		}
 		if (numberHeart != Singleton<GameDataManager>.Instance.getHeartNumber ()) {
 			numberHeart = Singleton<GameDataManager>.Instance.getHeartNumber ();
