@@ -34,7 +34,7 @@ public class PetChickControl : MonoBehaviour
             // Resets the animator to the idle tag half a second later; the method is found by its
             // name, so renaming changeAni breaks this silently.
             Invoke("changeAni" , 0.5f);
-            GameObject gameObj = (GameObject)Instantiate(numberChick);
+            GameObject gameObj = Instantiate(numberChick);
             gameObj.SetActive(true);
         }
     }
@@ -47,7 +47,7 @@ public class PetChickControl : MonoBehaviour
     public void playPartical() { 
         
         //创建特效预设
-        GameObject effect = (GameObject)Instantiate(prefabPar, transform.position, UnityEngine.Quaternion.identity);
+        GameObject effect = Instantiate(prefabPar, transform.position, UnityEngine.Quaternion.identity);
 
         // The particle object is destroyed after 1 second regardless of whether its effect has
         // finished.

@@ -15,7 +15,7 @@ public class TimeShowControl : MonoBehaviour
     int current_num = 0;
     int last_num = 0;
     bool time_start = false;
-    bool time_is = false;
+    bool time_countdown = false;
     float time;
     Vector3 SetPoint = new Vector3(0f, 0f, 0f);
     public Text text_num;
@@ -37,7 +37,7 @@ public class TimeShowControl : MonoBehaviour
             current_num = 0;
             Commondata.time_model_show = false;
             time_start = true;
-            time_is = false;
+            time_countdown = false;
             for (int i = 0; i < image_list.Length; i++)
             {
                 // Running tweens are killed first so a leftover move cannot pull an image off its
@@ -59,11 +59,11 @@ public class TimeShowControl : MonoBehaviour
                 if (current_num == Commondata.current_target_quliity)
                 {
                     time_start = false;
-                    time_is = true;
+                    time_countdown = true;
                 }
             }
         }
-        if (time_is)
+        if (time_countdown)
         {
             // After the count-up, the display shows the time limit minus the elapsed time, floored
             // at 0.
@@ -122,49 +122,49 @@ public class TimeShowControl : MonoBehaviour
             }
         }
     }
-    IEnumerator ImageAnimation(GameObject obj,int tag)
+    IEnumerator ImageAnimation(GameObject obj,int index)
     {
 
-        yield return new WaitForSeconds(0.2f * tag);
+        yield return new WaitForSeconds(0.2f * index);
         Vector3 pos = obj.transform.position;
         float x = 0f;
         float y = 0f;
-        if (tag == 0)
+        if (index == 0)
         {
             x = -0.05f;
             y = 0.05f;
         }
-        else if (tag == 1)
+        else if (index == 1)
         {
             x = -0.05f;
             y = 0f;
         }
-        else if (tag == 2)
+        else if (index == 2)
         {
             x = -0.05f;
             y = 0f;
         }
-        else if (tag == 3)
+        else if (index == 3)
         {
             x = -0.05f;
             y = -0.05f;
         }
-        else if (tag == 4)
+        else if (index == 4)
         {
             x = 0.05f;
             y = -0.05f;
         }
-        else if (tag == 5)
+        else if (index == 5)
         {
             x = 0.05f;
             y = 0f;
         }
-        else if (tag == 6)
+        else if (index == 6)
         {
             x = 0.05f;
             y = 0f;
         }
-        else if (tag == 7)
+        else if (index == 7)
         {
             x = 0.05f;
             y = 0.05f;

@@ -19,7 +19,7 @@ namespace Ricimi
 		// Instantiate and open the popup.
 		public virtual void OpenPopup()
 		{
-			var popup = Instantiate(popupPrefab) as GameObject;
+			var popup = Instantiate(popupPrefab);
 			popup.SetActive(true);
 			// Starts at zero scale. Parenting with worldPositionStays false keeps that local
 			// scale.
