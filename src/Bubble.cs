@@ -244,7 +244,7 @@ public class Bubble : MonoBehaviour {
        
         // Returns None for an empty list and the only entry for a list of one. Otherwise it avoids
         // a third repeat of the same color and prefers colors outside the four-color window.
-        bool ff = false;
+        bool inWindow = false;
          if (all.Count > 0)
         {
             if (all.Count == 1)
@@ -285,23 +285,23 @@ public class Bubble : MonoBehaviour {
             {
                 if (all[index] == ballType[i])
                 {
-                    ff = true;
+                    inWindow = true;
                 }
             }
-            if (ff)
+            if (inWindow)
             {
                 for (int j = 0; j < all.Count; j++)
                 {
-                    ff = false;
+                    inWindow = false;
                     for(int k=0;k<ballType.Count;k++)
                     {
                         if(all[j]==ballType[k])
                         {
-                            ff=true;
+                            inWindow=true;
                             break;
                         }
                     }
-                    if(!ff)
+                    if(!inWindow)
                     {
                         
                         ballType[indexType] = all[j];

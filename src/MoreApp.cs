@@ -45,15 +45,15 @@ public class MoreApp : MonoBehaviour {
     {
         for (int i = 0; i < images.Length; i++)
         {
-            var sprite = images[i];
+            var image = images[i];
             var item = NGUITools.AddChild(listview.gameObject, itemPrefab);
-            var filename = sprite.name;
+            var filename = image.name;
             var info = filename.Split(splitchar);
             var len = info.Length;
             var appname = info[len - 2];
             var packagename = info[len - 1];
             var listitem = item.GetComponent<ListItem>();
-            listitem.iconSprite = Sprite.Create((Texture2D)sprite, new Rect(0, 0, sprite.width, sprite.height), new Vector2(0.5f, 0.5f));
+            listitem.iconSprite = Sprite.Create((Texture2D)image, new Rect(0, 0, image.width, image.height), new Vector2(0.5f, 0.5f));
             listitem.appname = appname;
             listitem.packagename = packagename;
             items.Add(listitem);

@@ -45,7 +45,7 @@ public class MoveBubbleGrid : MonoBehaviour
     /// </summary>
     public void BullShake(Index index, LBRect rect)
     {
-        float high = 8f;
+        float sideShift = 8f;
         int first_index = (index.row - 4) < 0 ? 0 : (index.row - 4);
         for (int row = index.row; row > first_index; row--)
         {
@@ -53,7 +53,7 @@ public class MoveBubbleGrid : MonoBehaviour
             // before it in that row.
             float y = 8.0f;
             float time = 0.4f;
-            high -= 1f;
+            sideShift -= 1f;
             for (int i = 0; i < _cols; ++i)
             {
                 Bubble b = boxGrid[row, i];
@@ -75,12 +75,12 @@ public class MoveBubbleGrid : MonoBehaviour
                     // pushed right.
                     if ((index.col - i) < 3 && (index.col - i) >= 0)
                     {
-                        SetShark.Set(b.transform.localPosition.x - high, b.transform.localPosition.y + y, 0f);
+                        SetShark.Set(b.transform.localPosition.x - sideShift, b.transform.localPosition.y + y, 0f);
                         b.transform.DOLocalMove(SetShark, time, false).SetEase(Ease.OutQuad);
                     }
                     if ((index.col - i) > -3 && (index.col - i) < 0)
                     {
-                        SetShark.Set(b.transform.localPosition.x + high, b.transform.localPosition.y + y, 0f);
+                        SetShark.Set(b.transform.localPosition.x + sideShift, b.transform.localPosition.y + y, 0f);
                         b.transform.DOLocalMove(SetShark, time, false).SetEase(Ease.OutQuad);
                     }
                     // Return target is read now, before the tweens run, so after the delay the
@@ -99,13 +99,13 @@ public class MoveBubbleGrid : MonoBehaviour
     /// </summary>
     public void BullShakeRotate(Index index, LBRect rect)
     {
-        float high = 8f;
+        float sideShift = 8f;
         int first_index = (index.row - 4) < 0 ? 0 : (index.row - 4);
         for (int row = index.row; row > first_index; row--)
         {
             float y = 15.0f;
             float time = 0.4f;
-            high -= 1f;
+            sideShift -= 1f;
             for (int i = 0; i < _cols; ++i)
             {
                 Bubble b = boxGrid[row, i];
@@ -123,12 +123,12 @@ public class MoveBubbleGrid : MonoBehaviour
 
                     if ((index.col - i) < 3 && (index.col - i) >= 0)
                     {
-                        SetShark.Set(b.transform.localPosition.x - high, b.transform.localPosition.y + y, 0f);
+                        SetShark.Set(b.transform.localPosition.x - sideShift, b.transform.localPosition.y + y, 0f);
                         b.transform.DOLocalMove(SetShark, time, false).SetEase(Ease.OutQuad);
                     }
                     if ((index.col - i) > -3 && (index.col - i) < 0)
                     {
-                        SetShark.Set(b.transform.localPosition.x + high, b.transform.localPosition.y + y, 0f);
+                        SetShark.Set(b.transform.localPosition.x + sideShift, b.transform.localPosition.y + y, 0f);
                         b.transform.DOLocalMove(SetShark, time, false).SetEase(Ease.OutQuad);
                     }
                     SetShark.Set(b.transform.localPosition.x, b.transform.localPosition.y, 0f);
@@ -147,19 +147,19 @@ public class MoveBubbleGrid : MonoBehaviour
     {
         List<Bubble.Type> types = new List<Bubble.Type>();
 
-        int max, _index;
+        int max, first_index;
         if (Commondata.current_game_addType == 1)
         {
             max = G.moverows - 1;
-            _index = 0;
+            first_index = 0;
         }
         else
         {
             max = MaxRow;
             // When the grid is empty MaxRow is -1, the loop does not run and the list is empty.
-            _index = ((max - 3) >= 0) ? (max - 3) : 0;
+            first_index = ((max - 3) >= 0) ? (max - 3) : 0;
         }
-        for (int row = max; row >= _index; row--)
+        for (int row = max; row >= first_index; row--)
         {
             for (int i = 0; i < G.movecols; i++)
             {

@@ -92,16 +92,16 @@ public class RoundedMoveLevel : MonoBehaviour {
                                     Destroy(b.gameObject);
                                 }
 
-                                List<Index> _ind;
+                                List<Index> unlinked;
                                 if (Commondata.current_game_addType == 1)
                                 {
-                                    _ind = moveControl.GetUnlinkedRotate();
-                                    moveControl.RemoveBubbles(_ind, MoveRotateControl.RemoveType.UnlinkRemoval);
+                                    unlinked = moveControl.GetUnlinkedRotate();
+                                    moveControl.RemoveBubbles(unlinked, MoveRotateControl.RemoveType.UnlinkRemoval);
                                 }
                                 else
                                 {
-                                    _ind = createMesh.GetUnlinkedRotate();
-                                    createMesh.RemoveBubbles(_ind, CreateMesh.RemoveType.UnlinkRemoval);
+                                    unlinked = createMesh.GetUnlinkedRotate();
+                                    createMesh.RemoveBubbles(unlinked, CreateMesh.RemoveType.UnlinkRemoval);
                                 }
                                 continue;
                             }
@@ -113,19 +113,19 @@ public class RoundedMoveLevel : MonoBehaviour {
                         {
                             if (b.type != Bubble.Type.Color15)
                             {
-                                bool _IsCollidingOthers;
+                                bool colliding;
                                 if (Commondata.current_game_addType == 1)
                                 {
                                     // Threshold 0.95 is passed with the bubble position as the
                                     // overlap test.
-                                    _IsCollidingOthers = moveControl.IsCollidingOthers(b.transform.position, 0.95f);
+                                    colliding = moveControl.IsCollidingOthers(b.transform.position, 0.95f);
                                 }
                                 else
                                 {
-                                    _IsCollidingOthers = createMesh.IsCollidingOthers(b.transform.position, 0.95f);
+                                    colliding = createMesh.IsCollidingOthers(b.transform.position, 0.95f);
                                 }
 
-                                if (_IsCollidingOthers)
+                                if (colliding)
                                 {
                                     bubble_manager.createEffect(G.effect_boom2, b.transform.position);
                                     boxGrid.Remove(new Index(i, j));
@@ -139,16 +139,16 @@ public class RoundedMoveLevel : MonoBehaviour {
                                         Destroy(b.gameObject);
                                     }
 
-                                    List<Index> _ind;
+                                    List<Index> unlinked;
                                     if (Commondata.current_game_addType == 1)
                                     {
-                                        _ind = moveControl.GetUnlinkedRotate();
-                                        moveControl.RemoveBubbles(_ind, MoveRotateControl.RemoveType.UnlinkRemoval);
+                                        unlinked = moveControl.GetUnlinkedRotate();
+                                        moveControl.RemoveBubbles(unlinked, MoveRotateControl.RemoveType.UnlinkRemoval);
                                     }
                                     else
                                     {
-                                        _ind = createMesh.GetUnlinkedRotate();
-                                        createMesh.RemoveBubbles(_ind, CreateMesh.RemoveType.UnlinkRemoval);
+                                        unlinked = createMesh.GetUnlinkedRotate();
+                                        createMesh.RemoveBubbles(unlinked, CreateMesh.RemoveType.UnlinkRemoval);
                                     }
 
                                 }

@@ -34,8 +34,8 @@ public class UIFingerPanel : MonoBehaviour {
           {
               Debug.DrawLine(ray.origin, hit.point);//注意画条线，在scene窗口才能看到  
                 //判断射线射到的对象是否为触摸区域
-                GameObject game = hit.collider.gameObject;
-              if (game.tag=="touchzone")
+                GameObject hitObject = hit.collider.gameObject;
+              if (hitObject.tag=="touchzone")
               {
                 manager.isCanTouch = true;
                 // Destroy takes effect at the end of the frame, so the rest of this update still

@@ -38,10 +38,10 @@ public class UINoBubbles : MonoBehaviour
     public void Plan_buy_bubbles()
     {
         bullemanage = FindObjectOfType<BubbleManager>();
-        int num = Singleton<GameDataManager>.Instance.getCoinCountNumber();
+        int coins = Singleton<GameDataManager>.Instance.getCoinCountNumber();
         // On success, the coins are taken here, before the data is reset. On failure, the
         // NoCoinPopup opens.
-        if (num >= G.price_bubbles)
+        if (coins >= G.price_bubbles)
         {
             Singleton<GameDataManager>.Instance.AddCoinNumber(-G.price_bubbles);
             if (IsNoBubble)

@@ -111,18 +111,18 @@ public class UIWinPanel : MonoBehaviour {
                 Application.productName,
                 "I found a Cool Halloween Game. Wish play with you. Come join me!",
                 null,
-                    (IShareResult result2) =>
+                    (IShareResult result) =>
                     {
                         // A cancelled share is logged the same way as a failed one, so the message
                         // may have an empty error.
-                        if (result2.Cancelled || !string.IsNullOrEmpty(result2.Error))
+                        if (result.Cancelled || !string.IsNullOrEmpty(result.Error))
                         {
-                            Debug.Log("ShareLink Error: " + result2.Error);
+                            Debug.Log("ShareLink Error: " + result.Error);
                         }
-                        else if (!string.IsNullOrEmpty(result2.PostId))
+                        else if (!string.IsNullOrEmpty(result.PostId))
                         {
                             // Print post identifier of the shared content
-                            Debug.Log(result2.PostId);
+                            Debug.Log(result.PostId);
                         }
                         else
                         {

@@ -12,7 +12,7 @@ public class numChanged : MonoBehaviour
     string num_string1 = "00";
     string num_string2 = "00";
     int number  = 0;
-    int number_1 = 0;
+    int targetCount = 0;
 
     private BubbleManager BubleManager;
     public GameObject score;
@@ -55,9 +55,9 @@ public class numChanged : MonoBehaviour
         }
         ChangeNumLabel();
     }
-    void setImageVisible(bool var)
+    void setImageVisible(bool visible)
     {
-        score.SetActive(var);
+        score.SetActive(visible);
     }
     public void ChangeNumLabel()
     {
@@ -84,14 +84,14 @@ public class numChanged : MonoBehaviour
             num_string1 = curOrange / 10 + "" + curOrange % 10;
         }
 
-        number_1 = Commondata.current_target_quliity;
-        if (number_1 < 10)
+        targetCount = Commondata.current_target_quliity;
+        if (targetCount < 10)
         {
-            num_string2 = "0" + number_1;
+            num_string2 = "0" + targetCount;
         }
-        else if (number_1 < 100)
+        else if (targetCount < 100)
         {
-            num_string2 = number_1 / 10 + "" + number_1 % 10;
+            num_string2 = targetCount / 10 + "" + targetCount % 10;
         }
 
         string num_String = num_string1 + "/" + num_string2;

@@ -2,9 +2,9 @@ using UnityEngine;
 
 public class starManager : MonoBehaviour
 {
-    private bool leftobj;
-    private bool middleobj;
-    private bool rightobj;
+    private bool leftGiven;
+    private bool middleGiven;
+    private bool rightGiven;
 
     public GameObject starRightMove;
     public GameObject starMiddleMove;
@@ -12,9 +12,9 @@ public class starManager : MonoBehaviour
 
 	void Start ()
 	{
-		leftobj = false;
-		middleobj = false;
-		rightobj = false;
+		leftGiven = false;
+		middleGiven = false;
+		rightGiven = false;
 	}
 
     /// <summary>
@@ -22,9 +22,9 @@ public class starManager : MonoBehaviour
     /// </summary>
     public void Reset()
     {
-        leftobj = false;
-        middleobj = false;
-        rightobj = false;
+        leftGiven = false;
+        middleGiven = false;
+        rightGiven = false;
     }
 
 	/// <summary>
@@ -36,19 +36,19 @@ public class starManager : MonoBehaviour
         float currentFraction = Commondata.current_Fraction;
         float maxFraction = Commondata.max_Fraction;
 
-        if(!rightobj && currentFraction >= maxFraction)
+        if(!rightGiven && currentFraction >= maxFraction)
         {
-            rightobj = true;
+            rightGiven = true;
             Instantiate(starRightMove, Vector3.zero, Quaternion.identity);
         }
-        if(!middleobj && currentFraction >= (maxFraction*2)/3)
+        if(!middleGiven && currentFraction >= (maxFraction*2)/3)
         {
-            middleobj = true;
+            middleGiven = true;
             Instantiate(starMiddleMove, Vector3.zero, Quaternion.identity);
         }
-        if (!leftobj && currentFraction >= maxFraction / 3)
+        if (!leftGiven && currentFraction >= maxFraction / 3)
         {
-            leftobj = true;
+            leftGiven = true;
             Instantiate(starLeftMove, Vector3.zero, Quaternion.identity);
         }
     }
