@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 public class MapMoveEvent : MonoBehaviour {
 
 	Vector2 pressendPoint;
-	GameObject buttonPosition;
+	GameObject levelButton;
 	RectTransform trans;
 	float pointOfButton;
 	int current_levelnum=1;
@@ -75,9 +75,9 @@ public class MapMoveEvent : MonoBehaviour {
 	void setPanel(){
 		
 		// The scene must contain a GameObject named with this level number.
-		buttonPosition = GameObject.Find (currentLevel.ToString ());
+		levelButton = GameObject.Find (currentLevel.ToString ());
 		//计算按钮坐标
-		pointOfButton = -buttonPosition.transform.position.y;
+		pointOfButton = -levelButton.transform.position.y;
 		// The offset is clamped to between -123 and 0. Level 1 always stays at the top.
 		if (pointOfButton > 0 || currentLevel == 1) {
 			pointOfButton = 0;

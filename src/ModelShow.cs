@@ -13,7 +13,7 @@ public class ModelShow : MonoBehaviour {
 
 	void changeModel(){
 		// Type 6 shows neither object. Any type other than 1 or 6 shows other_gamobj.
-		if (Commondata.current_game_type == 1) {
+		if (Commondata.current_game_type == GameType.ClassicMode_ALL) {
 			
 			time_gameobj.SetActive (true);
 		

@@ -111,7 +111,7 @@ public class TaskNumber : MonoBehaviour
 		// counts.
 		int TaskLevelStar = PlayerPrefs.GetInt ("TaskLevelStar", 0);
 		int NumberStar = 0;
-		int number = 3;
+		int minStars = 3;
 		if (TaskLevelStar == 0) {
 			NumberStar = getLevelStarNumber (15);
 		} else if (TaskLevelStar == 1) {
@@ -123,7 +123,7 @@ public class TaskNumber : MonoBehaviour
 		} else  if (TaskLevelStar == 4) {
 			NumberStar = getLevelStarNumber (109);
 		}
-		if (NumberStar >= number || TaskLevelStar == 5) {
+		if (NumberStar >= minStars || TaskLevelStar == 5) {
 			if (TaskLevelStar != 5) {
 				TaskNumberLabel ++;
 			}
@@ -205,17 +205,15 @@ public class TaskNumber : MonoBehaviour
 		int NumberStar = 0;
 		// Levels are numbered from 1, so the sum covers levels 1 through AllLevel inclusive.
 		for (int i = 1; i <= AllLevel; i++) {
-			int aLevelNumber = i;
-			int number = Singleton<GameDataManager>.Instance.getLevelStar (aLevelNumber);
-			NumberStar = NumberStar + number;
+			int levelStars = Singleton<GameDataManager>.Instance.getLevelStar (i);
+			NumberStar = NumberStar + levelStars;
 		}
 		return NumberStar; 
 	}
 
 	int getLevelStarNumber(int level)
 	{
-		int NumberStar = Singleton<GameDataManager> .Instance.getLevelStar (level);
-		return NumberStar; 
+		return Singleton<GameDataManager> .Instance.getLevelStar (level);
 	}
 
 	void setLabelEdit()

@@ -82,49 +82,49 @@ public class TrigerPen : MonoBehaviour {
 		}
 	}
 
-	IEnumerator jumpTOTarget(GameObject col, int tag)
+	IEnumerator jumpTOTarget(GameObject bubble, int tag)
 	{ 
 		
 		yield return new WaitForSeconds(0.2f);
 
 		// The bubble may have been destroyed during the wait, and a destroyed Unity object tests
 		// false.
-		if (col) {
+		if (bubble) {
 			// Kinematic stops physics from moving it, and the disabled monsterAC collider stops
 			// further hits before the swap.
-			col.gameObject.GetComponent<Rigidbody2D> ().isKinematic = true;
-			(col.gameObject.transform.Find ("monsterAC").GetComponent<Collider2D> ()).enabled = false;
+			bubble.GetComponent<Rigidbody2D> ().isKinematic = true;
+			(bubble.transform.Find ("monsterAC").GetComponent<Collider2D> ()).enabled = false;
 			GameObject monster = null;
 			if (tag == 1) {
-				monster = Instantiate (Resources.Load ("Monsters/Ball54_move"), col.gameObject.transform.position, col.gameObject.transform.rotation) as GameObject;
+				monster = Instantiate (Resources.Load ("Monsters/Ball54_move"), bubble.transform.position, bubble.transform.rotation) as GameObject;
 				scaleSet.Set (25.0f, 25.0f, 40.0f);
 			} else if (tag == 2) {
-				monster = Instantiate (Resources.Load ("Monsters/Ball59_move"), col.gameObject.transform.position, col.gameObject.transform.rotation) as GameObject;
+				monster = Instantiate (Resources.Load ("Monsters/Ball59_move"), bubble.transform.position, bubble.transform.rotation) as GameObject;
 				scaleSet.Set (6.0f, 6.0f, 6.0f);
 			} else if (tag == 3) {
-				monster = Instantiate (Resources.Load ("Monsters/Ball60_move"), col.gameObject.transform.position, col.gameObject.transform.rotation) as GameObject;
+				monster = Instantiate (Resources.Load ("Monsters/Ball60_move"), bubble.transform.position, bubble.transform.rotation) as GameObject;
 				scaleSet.Set (7.0f, 7.0f, 7.0f);
 			}
 			if (monster) {
-				Destroy (col.gameObject);
+				Destroy (bubble);
 
 				onMoveToPoint (monster);
 			}
 		}
 	}
 
-	IEnumerator jumpTOTargetTwo(GameObject col)
+	IEnumerator jumpTOTargetTwo(GameObject bubble)
 	{ 
 
 		yield return new WaitForSeconds(0.2f);
 
-		if (col) {
-			col.gameObject.GetComponent<Rigidbody2D> ().isKinematic = true;
-			(col.gameObject.transform.Find ("monsterAC").GetComponent<Collider2D> ()).enabled = false;
+		if (bubble) {
+			bubble.GetComponent<Rigidbody2D> ().isKinematic = true;
+			(bubble.transform.Find ("monsterAC").GetComponent<Collider2D> ()).enabled = false;
 			GameObject monster = null;
 
-			monster = Instantiate (Resources.Load ("Monsters/Ball53_move"), col.gameObject.transform.position, col.gameObject.transform.rotation) as GameObject;
-			Destroy (col.gameObject);
+			monster = Instantiate (Resources.Load ("Monsters/Ball53_move"), bubble.transform.position, bubble.transform.rotation) as GameObject;
+			Destroy (bubble);
 			scaleSet.Set (25.0f, 25.0f, 40.0f);
 
 			onMoveToPoint (monster);
@@ -133,7 +133,7 @@ public class TrigerPen : MonoBehaviour {
 
 	void onMoveToPoint(GameObject obj)
 	{
-		GameObject gobj = Instantiate <GameObject>(monsterPoint, obj.transform.position, monsterPoint.transform.rotation);
+		GameObject gobj = Instantiate (monsterPoint, obj.transform.position, monsterPoint.transform.rotation);
 		gobj.SetActive (true);
 		Destroy (gobj, 1.0f);
 		moveSet.Set (position.position.x, position.position.y, 0.0f);

@@ -293,12 +293,12 @@ public class UIGuidePanel : MonoBehaviour
             // This needs an active object named exactly "Canvas" in the scene.
             Canvas canvas = GameObject.Find("Canvas").GetComponent<Canvas>();
             GameObject obj = Resources.Load("Prefabs/PanelFingerPopup") as GameObject;
-            GameObject PanelOverFlowLevel = Instantiate(obj);
-            PanelOverFlowLevel.SetActive(true);
+            GameObject fingerPopup = Instantiate(obj);
+            fingerPopup.SetActive(true);
             // The popup starts at zero scale. Passing false to SetParent keeps that local scale
             // instead of changing it to preserve world scale.
-            PanelOverFlowLevel.transform.localScale = Vector3.zero;
-            PanelOverFlowLevel.transform.SetParent(canvas.transform, false);
+            fingerPopup.transform.localScale = Vector3.zero;
+            fingerPopup.transform.SetParent(canvas.transform, false);
             manager.isFingerTouch = true;
         }
         manager.isGuide = false;

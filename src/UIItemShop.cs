@@ -24,10 +24,10 @@ public class UIItemShop : MonoBehaviour
     public void Plan_buy_Clean()
     {
         Singleton<AudioManager>.Instance.PlaySound(ButtonClick);
-        int num = Singleton<GameDataManager>.Instance.getCoinCountNumber();
+        int coins = Singleton<GameDataManager>.Instance.getCoinCountNumber();
         // The player can buy only with at least G.price_props coins. A balance exactly equal to
         // the price is enough.
-        if (num >= G.price_props)
+        if (coins >= G.price_props)
         {
             // The price is passed as a negative number, which tells ChangeCleanBallNum to charge
             // it.
@@ -53,8 +53,8 @@ public class UIItemShop : MonoBehaviour
     public void Plan_buy_clour()
     {
         Singleton<AudioManager>.Instance.PlaySound(ButtonClick);
-        int num = Singleton<GameDataManager>.Instance.getCoinCountNumber();
-        if (num >= G.price_props)
+        int coins = Singleton<GameDataManager>.Instance.getCoinCountNumber();
+        if (coins >= G.price_props)
         {
             bullemanage.ChangeClourBallNum(1, -G.price_props);
             Commondata.BuyColor = true;

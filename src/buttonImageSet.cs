@@ -55,9 +55,9 @@ public class buttonImageSet : MonoBehaviour {
 
 		if (buttonsTemp == null) {
 
-			GameObject imageRes = (GameObject)Resources.Load (prefabNameButtons);
+			GameObject buttonsRes = (GameObject)Resources.Load (prefabNameButtons);
 
-			buttonsTemp = Instantiate (imageRes);
+			buttonsTemp = Instantiate (buttonsRes);
 			buttonsTemp.transform.SetParent (transform);
 			buttonsTemp.transform.localScale = Vector3.one;
 			buttonsTemp.transform.localPosition = Vector3.zero;
@@ -104,9 +104,9 @@ public class buttonImageSet : MonoBehaviour {
 
 		if (buttonsTemp == null) {
 
-			GameObject imageRes = (GameObject)Resources.Load (prefabNameButtons);
+			GameObject buttonsRes = (GameObject)Resources.Load (prefabNameButtons);
 
-			buttonsTemp = Instantiate (imageRes);
+			buttonsTemp = Instantiate (buttonsRes);
 			buttonsTemp.transform.SetParent (transform);
 			buttonsTemp.transform.localScale = Vector3.one;
 			buttonsTemp.transform.localPosition = Vector3.zero;

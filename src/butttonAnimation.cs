@@ -33,8 +33,8 @@ public class butttonAnimation : MonoBehaviour {
 
 		// typelist is indexed from 0 while ButtonLevel starts at 1. Each entry must parse as an
 		// integer.
-		int a=int.Parse(MapBubbtonTextureChange.Instance.typelist[ButtonLevel-1]);
-		SetType(a);
+		int type=int.Parse(MapBubbtonTextureChange.Instance.typelist[ButtonLevel-1]);
+		SetType(type);
 	}
 
 	/// <summary>
@@ -108,8 +108,7 @@ public class butttonAnimation : MonoBehaviour {
 			LevelText.SetActive (true);
 			if (nextLevel == ButtonLevel) {
 				ButtonImage.sprite=MapBubbtonTextureChange.Instance.RedButton;
-				Vector3 vec=thisButton.transform.position;
-				dogBoard.transform.position=vec;
+				dogBoard.transform.position=thisButton.transform.position;
 			} else {
 				ButtonImage.sprite=MapBubbtonTextureChange.Instance.BlueButton;
 			}

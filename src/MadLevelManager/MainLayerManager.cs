@@ -150,12 +150,12 @@ namespace MadLevelManager
 			// bgein_time stays unset, so the game stays paused. A tag other than 11 or 12 also
 			// leaves the game paused.
 			Commondata.game_is_pause = true;
-			int numClean = 0;
+			int stock = 0;
 			int numCoin = Singleton<GameDataManager>.Instance.getCoinCountNumber();
 
 			if (tag == 11) {
-				numClean = Singleton<GameDataManager>.Instance.getNumCleanBull ();
-				if (numClean <= 0)//数量不足
+				stock = Singleton<GameDataManager>.Instance.getNumCleanBull ();
+				if (stock <= 0)//数量不足
 				{
 					Singleton<GameDataManager>.Instance.SpawnPanel ("ItemShopPopup");
 
@@ -164,8 +164,8 @@ namespace MadLevelManager
 					bullemanage.ExchangeShootBull (tag);
 				}
 			} else if (tag == 12) {
-				numClean = Singleton<GameDataManager>.Instance.getNumClourBull ();
-				if (numClean <= 0)//数量不足
+				stock = Singleton<GameDataManager>.Instance.getNumClourBull ();
+				if (stock <= 0)//数量不足
 				{
 					Singleton<GameDataManager>.Instance.SpawnPanel ("ItemShopPopup");
 				} else {
