@@ -28,38 +28,38 @@ public class Dogpath : MonoBehaviour
 		// Both points use the level buttons, whose object names are their level numbers; at the
 		// last level both are the same button, so the pet stays put.
 		Transform[] setPoint = new Transform[2];
-		float timeC = 0;
+		float moveTime = 0;
 		if (Commondata.level_number >= G.GameMaxLevel)
 		{
 			setPoint[0] = GameObject.Find(G.GameMaxLevel.ToString()).transform;
 			setPoint[1]  = GameObject.Find(G.GameMaxLevel.ToString()).transform;
-			timeC = 0.5f;
+			moveTime = 0.5f;
 		}
 		else
 		{
 			setPoint[0] = GameObject.Find(Commondata.level_number.ToString()).transform;
 			setPoint[1]  = GameObject.Find((Commondata.level_number + 1).ToString()).transform;
-			timeC = 0.8f;
+			moveTime = 0.8f;
 		}
 
 		// The pet stands 0.2 units above the target button.
 		setVec.Set(setPoint[1].position.x, setPoint[1].position.y + 0.2f, 0f);
 		// Kills any tween still running on the pet so two moves never fight over its position.
-		gameObject.transform.gameObject.transform.DOKill();
+		transform.DOKill();
 
-		gameObject.transform.gameObject.transform.DOMove(setVec , timeC, false).SetEase(Ease.Linear).OnComplete(complete).SetAutoKill(true);
+		transform.DOMove(setVec , moveTime, false).SetEase(Ease.Linear).OnComplete(complete).SetAutoKill(true);
 	}
 
     void complete()
 	{
 		// Stored stars for this level; coins and stars are saved only when the new result beats
 		// them, so replaying a level does not pay twice.
-		int oldCoin = Singleton<GameDataManager>.Instance.getLevelStar(Commondata.level_number);
-		if (Commondata.current_game_star > oldCoin)
+		int oldStars = Singleton<GameDataManager>.Instance.getLevelStar(Commondata.level_number);
+		if (Commondata.current_game_star > oldStars)
 		{
 			Commondata.current_level_add_coin = Singleton<GameDataManager>
 				.Instance
-				.getCanAddCoin(Commondata.current_game_star, oldCoin);
+				.getCanAddCoin(Commondata.current_game_star, oldStars);
 			Singleton<GameDataManager>
 				.Instance
 				.AddCoinNumber(Commondata.current_level_add_coin);
@@ -83,8 +83,8 @@ public class Dogpath : MonoBehaviour
 			{ noEnoughHeart.SetActive(true); }
 			else { 
 				Commondata.game_is_pause = false;
-				int getNumber = Commondata.level_number + 1;
-				levelTarget = Singleton<Levels>.Instance.loadLevelTarget(getNumber);
+				int nextLevel = Commondata.level_number + 1;
+				levelTarget = Singleton<Levels>.Instance.loadLevelTarget(nextLevel);
 				planplay.setTargetType(levelTarget);
 				if (!Commondata.rate_is_loading)
 				{

@@ -37,23 +37,23 @@ public class FractionScript : MonoBehaviour
 	/// </summary>
 	void changeNUM ()
 	{
-		int personalNumberAdd = fraction_num;
+		int score = fraction_num;
 
 		// 变量数转图树
-		if (personalNumberAdd < 10) {//1
+		if (score < 10) {//1
 			bullemanage01.sprite = sprite_array [0];
 			bullemanage02.sprite = sprite_array [0];
-			bullemanage03.sprite = sprite_array [personalNumberAdd];
-		} else if (personalNumberAdd < 100) {//2 
+			bullemanage03.sprite = sprite_array [score];
+		} else if (score < 100) {//2 
 			bullemanage01.sprite = sprite_array [0];
-			bullemanage02.sprite = sprite_array [personalNumberAdd / 10];
-			bullemanage03.sprite = sprite_array [personalNumberAdd % 10];
+			bullemanage02.sprite = sprite_array [score / 10];
+			bullemanage03.sprite = sprite_array [score % 10];
 
-		} else if (personalNumberAdd < 1000) {//3
+		} else if (score < 1000) {//3
 
-			bullemanage01.sprite = sprite_array [personalNumberAdd / 100];
-			bullemanage02.sprite = sprite_array [(personalNumberAdd % 100) / 10];
-			bullemanage03.sprite = sprite_array [(personalNumberAdd % 100) % 10];
+			bullemanage01.sprite = sprite_array [score / 100];
+			bullemanage02.sprite = sprite_array [(score % 100) / 10];
+			bullemanage03.sprite = sprite_array [(score % 100) % 10];
 		}
 	}
 

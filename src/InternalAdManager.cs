@@ -25,7 +25,7 @@ public class InternalAdManager : MonoBehaviour
         {
             if (instance == null)
             {
-                GameObject go =  (GameObject)GameObject.Instantiate(Resources.Load("AdsUI")) as GameObject;
+                GameObject go =  (GameObject)GameObject.Instantiate(Resources.Load("AdsUI"));
                 instance = go.GetComponent<InternalAdManager>();
                 if(instance == null){
                     instance = go.AddComponent<InternalAdManager>();

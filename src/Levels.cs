@@ -240,14 +240,14 @@ public class Levels : Singleton<Levels>
 	//读取关卡游戏种类
 	public int loadLevelTarget(int nu) 
 	{
-		int count = 0;
+		int gameType = 0;
 
 		string levelData = "leveldatashoot" + nu;
 
 		data = Resources.Load (levelData, typeof(TextAsset)) as TextAsset;
 
 		if (data == null) {
-			return count;	
+			return gameType;	
 		}
 
 		using(FastStringReader reader = new FastStringReader(data.text))
@@ -270,14 +270,14 @@ public class Levels : Singleton<Levels>
 
 				if (line2 != null) 
 				{
-					count = int.Parse (values1 [1]);
+					gameType = int.Parse (values1 [1]);
 
 					eof = true;
 				}
 			}
 		}
 
-		return count;
+		return gameType;
 	}
 
 

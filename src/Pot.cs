@@ -165,10 +165,10 @@ public class Pot : MonoBehaviour {
 		{
 			col.gameObject.GetComponent<Rigidbody2D>().isKinematic=true;
 			col.gameObject.transform.Find("monsterAC").GetComponent<Collider2D>().enabled=false;
-		GameObject ty =null;
+		GameObject monster =null;
 		if(tag==1)
 		{
-			ty = Instantiate(Resources.Load("Monsters/Ball54_move"),
+			monster = Instantiate(Resources.Load("Monsters/Ball54_move"),
 							col.gameObject.transform.position,col.gameObject.transform.rotation) as GameObject;
 							
 							// scaleSet is a shared field that onMoveToPoint reads, so it must be
@@ -177,23 +177,23 @@ public class Pot : MonoBehaviour {
 		}
 		else if(tag==2)
 		{
-			ty = Instantiate(Resources.Load("Monsters/Ball59_move"),
+			monster = Instantiate(Resources.Load("Monsters/Ball59_move"),
 							col.gameObject.transform.position,col.gameObject.transform.rotation) as GameObject;
 			scaleSet.Set( 6f, 6f, 6f);
 		}
 		else if(tag==3)
 		{
-			ty = Instantiate(Resources.Load("Monsters/Ball60_move"),
+			monster = Instantiate(Resources.Load("Monsters/Ball60_move"),
 							col.gameObject.transform.position,col.gameObject.transform.rotation) as GameObject;
 			scaleSet.Set( 7f, 7f, 7f);
 		}
 							
 							
 		// The original monster is destroyed only if a prefab actually loaded.
-		if(ty)
+		if(monster)
 		{
 			Destroy(col.gameObject);
-			onMoveToPoint(ty);
+			onMoveToPoint(monster);
 		}
 		}
 		
@@ -211,12 +211,12 @@ public class Pot : MonoBehaviour {
 		{
 		col.gameObject.GetComponent<Rigidbody2D>().isKinematic=true;
 		col.gameObject.transform.Find("monsterAC").GetComponent<Collider2D>().enabled=false;
-		GameObject ty = Instantiate(Resources.Load("Monsters/Ball53_move"),
+		GameObject monster = Instantiate(Resources.Load("Monsters/Ball53_move"),
 							col.gameObject.transform.position,col.gameObject.transform.rotation) as GameObject;
 							
 			Destroy(col.gameObject);
 			scaleSet.Set( 25f, 25f, 40f);
-			onMoveToPoint(ty);
+			onMoveToPoint(monster);
 		}
 		
 	}
@@ -235,7 +235,7 @@ public class Pot : MonoBehaviour {
 	/// </summary>
 	private void onMoveToPoint(GameObject obj) {
 		// 在怪物身上的发射点播放
-		var _monsterPoint = Instantiate<GameObject> (monsterPoint, obj.transform.position, monsterPoint.transform.rotation);
+		var _monsterPoint = Instantiate (monsterPoint, obj.transform.position, monsterPoint.transform.rotation);
 		_monsterPoint.SetActive(true);
 		Destroy(_monsterPoint, 1.0f);
 		

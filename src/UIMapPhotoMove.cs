@@ -28,7 +28,7 @@ public class UIMapPhotoMove : MonoBehaviour
         Commondata.rate_can_loading = false;
         Commondata.dogcan_move = false;
         Transform[] moveTransArr = new Transform[2];
-        float moveSpeed = 0;
+        float moveTime = 0;
         // At the last level, both entries point to the same button and the move lasts 1 second
         // instead of 0.8.
         if (Commondata.level_number >= G.GameMaxLevel)
@@ -37,29 +37,29 @@ public class UIMapPhotoMove : MonoBehaviour
             // number as a string.
             moveTransArr[0] = GameObject.Find(G.GameMaxLevel.ToString()).transform;
             moveTransArr[1] = GameObject.Find(G.GameMaxLevel.ToString()).transform;
-            moveSpeed = 1;
+            moveTime = 1;
         }
         else
         {
             moveTransArr[0] = GameObject.Find(Commondata.level_number.ToString()).transform;
             moveTransArr[1] = GameObject.Find((Commondata.level_number + 1).ToString()).transform;
-            moveSpeed = 0.8f;
+            moveTime = 0.8f;
         }
         // The 0.2 lift places the avatar slightly above the target button.
         setVec.Set(moveTransArr[1].position.x, moveTransArr[1].position.y + 0.2f, 0);
         // Stop any tween still running so two moves cannot compete.
         transform.DOKill();
-        transform.DOMove(setVec, moveSpeed).SetEase(Ease.Linear).OnComplete(complete).SetAutoKill();
+        transform.DOMove(setVec, moveTime).SetEase(Ease.Linear).OnComplete(complete).SetAutoKill();
     }
 
     private void complete()
     {
-        int num = Singleton<GameDataManager>.Instance.getLevelStar(Commondata.level_number);
+        int oldStars = Singleton<GameDataManager>.Instance.getLevelStar(Commondata.level_number);
         // Coins and stars change only when this run earns more stars than the saved best, so
         // replaying a level never pays twice.
-        if (Commondata.current_game_star > num)
+        if (Commondata.current_game_star > oldStars)
         {
-            Commondata.current_level_add_coin = Singleton<GameDataManager>.Instance.getCanAddCoin(Commondata.current_game_star, num);
+            Commondata.current_level_add_coin = Singleton<GameDataManager>.Instance.getCanAddCoin(Commondata.current_game_star, oldStars);
             Singleton<GameDataManager>.Instance.AddCoinNumber(Commondata.current_level_add_coin);
             Singleton<GameDataManager>.Instance.setLevelStar(Commondata.level_number, Commondata.current_game_star);
             Singleton<UserSaveController>.Instance.UpdateUserData(true);
@@ -72,7 +72,7 @@ public class UIMapPhotoMove : MonoBehaviour
             Commondata.isNext = false;
         }
 
-        Ricimi.PlayPopup PlayGamePopupTemp = null;
+        Ricimi.PlayPopup playPopup = null;
         if (Commondata.isNext)
         {
             // With no hearts left, the lives popup opens instead of the next level.
@@ -90,8 +90,7 @@ public class UIMapPhotoMove : MonoBehaviour
                 if (!Commondata.rate_is_loading)
                 {
                     //弹出下一关面板
-                    GameObject TempType = Singleton<GameDataManager>.Instance.SpawnPanel("PlayGamePopup");
-                    PlayGamePopupTemp = TempType.GetComponent<Ricimi.PlayPopup>();
+                    playPopup = Singleton<GameDataManager>.Instance.SpawnPanel("PlayGamePopup").GetComponent<Ricimi.PlayPopup>();
                 }
                 else
                 {
@@ -103,9 +102,9 @@ public class UIMapPhotoMove : MonoBehaviour
         // Increment before InitSet so the popup receives the next level. Clamp afterwards so the
         // level never goes past G.GameMaxLevel.
         Commondata.level_number++;
-        if (PlayGamePopupTemp != null)
+        if (playPopup != null)
         {
-            PlayGamePopupTemp.InitSet(Commondata.level_number);
+            playPopup.InitSet(Commondata.level_number);
         }
         if (Commondata.level_number > G.GameMaxLevel)
         {

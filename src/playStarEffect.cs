@@ -129,10 +129,10 @@ public class playStarEffect : MonoBehaviour {
 	/// <summary>
 	/// The null checks let this run with some star objects unassigned.
 	/// </summary>
-	public void setVisbile(bool var){
-		if(null!=winStarLeft){winStarLeft.SetActive(var);};
-		if(null!=winStarMiddle){winStarMiddle.SetActive(var);};
-		if(null!=winStarRight){winStarRight.SetActive(var);};
+	public void setVisbile(bool visible){
+		if(null!=winStarLeft){winStarLeft.SetActive(visible);};
+		if(null!=winStarMiddle){winStarMiddle.SetActive(visible);};
+		if(null!=winStarRight){winStarRight.SetActive(visible);};
 	}
 
 	/// <summary>
