@@ -122,13 +122,13 @@ public class BubbleDestroy : MonoBehaviour
     yield return null;
     if (bubble)
     {
-      bubble.gameObject.GetComponent<Rigidbody2D>().isKinematic = true;
-      bubble.gameObject.transform.Find("monsterAC").GetComponent<Collider2D>().enabled = false;
-      GameObject movingCopy = Object.Instantiate(Resources.Load("Monsters/Ball53_move"), bubble.gameObject.transform.position, bubble.gameObject.transform.rotation) as GameObject;
-      Object.Destroy(bubble.gameObject);
+      bubble.GetComponent<Rigidbody2D>().isKinematic = true;
+      bubble.transform.Find("monsterAC").GetComponent<Collider2D>().enabled = false;
+      GameObject monster = Object.Instantiate(Resources.Load("Monsters/Ball53_move"), bubble.transform.position, bubble.transform.rotation) as GameObject;
+      Object.Destroy(bubble);
       // onMoveToPoint reads scaleSet, so it must be set before the call.
       this.scaleSet.Set(25f, 25f, 40f);
-      this.onMoveToPoint(movingCopy);
+      this.onMoveToPoint(monster);
     }
   }
 
@@ -137,29 +137,29 @@ public class BubbleDestroy : MonoBehaviour
     yield return null;
     if (bubble)
     {
-      bubble.gameObject.GetComponent<Rigidbody2D>().isKinematic = true;
-      bubble.gameObject.transform.Find("monsterAC").GetComponent<Collider2D>().enabled = false;
-      GameObject movingCopy = null;
+      bubble.GetComponent<Rigidbody2D>().isKinematic = true;
+      bubble.transform.Find("monsterAC").GetComponent<Collider2D>().enabled = false;
+      GameObject monster = null;
       switch (monsterKind)
       {
         case 1:
-          movingCopy = Object.Instantiate(Resources.Load("Monsters/Ball54_move"), bubble.gameObject.transform.position, bubble.gameObject.transform.rotation) as GameObject;
+          monster = Object.Instantiate(Resources.Load("Monsters/Ball54_move"), bubble.transform.position, bubble.transform.rotation) as GameObject;
           this.scaleSet.Set(25f, 25f, 40f);
           break;
         case 2:
-          movingCopy = Object.Instantiate(Resources.Load("Monsters/Ball59_move"), bubble.gameObject.transform.position, bubble.gameObject.transform.rotation) as GameObject;
+          monster = Object.Instantiate(Resources.Load("Monsters/Ball59_move"), bubble.transform.position, bubble.transform.rotation) as GameObject;
           this.scaleSet.Set(6f, 6f, 6f);
           break;
         case 3:
-          movingCopy = Object.Instantiate(Resources.Load("Monsters/Ball60_move"), bubble.gameObject.transform.position, bubble.gameObject.transform.rotation) as GameObject;
+          monster = Object.Instantiate(Resources.Load("Monsters/Ball60_move"), bubble.transform.position, bubble.transform.rotation) as GameObject;
           this.scaleSet.Set(7f, 7f, 7f);
           break;
       }
       // The original is only replaced when the matching copy was created.
-      if (movingCopy)
+      if (monster)
       {
-        Object.Destroy(bubble.gameObject);
-        this.onMoveToPoint(movingCopy);
+        Object.Destroy(bubble);
+        this.onMoveToPoint(monster);
       }
     }
   }

@@ -112,28 +112,28 @@ public class Pot : MonoBehaviour {
 				{
 					if(col.gameObject.GetComponent<Bubble>().isColliderRanged==false)
 					{
-						// tag picks the _move prefab: 1 is Ball54, 2 is Ball59, 3 is Ball60. At 0
+						// monsterKind picks the _move prefab: 1 is Ball54, 2 is Ball59, 3 is Ball60. At 0
 						// nothing happens and the ball is not marked.
-						int tag=0;
+						int monsterKind=0;
 						if(col.gameObject.name.Contains("Ball54"))
 						{
-							tag=1;
+							monsterKind=1;
 						}
 						else if(col.gameObject.name.Contains("Ball59"))
 						{
-							tag=2;
+							monsterKind=2;
 						}
 						else if(col.gameObject.name.Contains("Ball60"))
 						{
-							tag=3;
+							monsterKind=3;
 						}
 						
-						if(tag!=0)
+						if(monsterKind!=0)
 						{
 							col.gameObject.GetComponent<Bubble>().isColliderRanged=true;
 							bullemanage.ChangeFraction(score);
 							Singleton<AudioManager>.Instance.PlaySound(collider_pen);
-							StartCoroutine(jumpTOTarget(col.gameObject,tag));
+							StartCoroutine(jumpTOTarget(col.gameObject,monsterKind));
 						}
 						
 					}
@@ -156,35 +156,35 @@ public class Pot : MonoBehaviour {
 	}
 	
 	
-	private IEnumerator jumpTOTarget(GameObject col,int tag)
+	private IEnumerator jumpTOTarget(GameObject bubble,int monsterKind)
 	{
 		
 		// The monster may be destroyed during the 0.2 s wait, hence the null check.
 		yield return secondsMove;
-		if(col)
+		if(bubble)
 		{
-			col.gameObject.GetComponent<Rigidbody2D>().isKinematic=true;
-			col.gameObject.transform.Find("monsterAC").GetComponent<Collider2D>().enabled=false;
+			bubble.GetComponent<Rigidbody2D>().isKinematic=true;
+			bubble.transform.Find("monsterAC").GetComponent<Collider2D>().enabled=false;
 		GameObject monster =null;
-		if(tag==1)
+		if(monsterKind==1)
 		{
 			monster = Instantiate(Resources.Load("Monsters/Ball54_move"),
-							col.gameObject.transform.position,col.gameObject.transform.rotation) as GameObject;
+							bubble.transform.position,bubble.transform.rotation) as GameObject;
 							
 							// scaleSet is a shared field that onMoveToPoint reads, so it must be
 							// set before that call.
 							scaleSet.Set( 25f, 25f, 40f);
 		}
-		else if(tag==2)
+		else if(monsterKind==2)
 		{
 			monster = Instantiate(Resources.Load("Monsters/Ball59_move"),
-							col.gameObject.transform.position,col.gameObject.transform.rotation) as GameObject;
+							bubble.transform.position,bubble.transform.rotation) as GameObject;
 			scaleSet.Set( 6f, 6f, 6f);
 		}
-		else if(tag==3)
+		else if(monsterKind==3)
 		{
 			monster = Instantiate(Resources.Load("Monsters/Ball60_move"),
-							col.gameObject.transform.position,col.gameObject.transform.rotation) as GameObject;
+							bubble.transform.position,bubble.transform.rotation) as GameObject;
 			scaleSet.Set( 7f, 7f, 7f);
 		}
 							
@@ -192,7 +192,7 @@ public class Pot : MonoBehaviour {
 		// The original monster is destroyed only if a prefab actually loaded.
 		if(monster)
 		{
-			Destroy(col.gameObject);
+			Destroy(bubble);
 			onMoveToPoint(monster);
 		}
 		}
@@ -202,19 +202,19 @@ public class Pot : MonoBehaviour {
 	/// <summary>
 	/// Sets the Ball53 scale 25,25,40 before the flight, as BubbleDestroy does.
 	/// </summary>
-	private IEnumerator jumpTOTargetTwo(GameObject col)
+	private IEnumerator jumpTOTargetTwo(GameObject bubble)
 	{
 		
 		yield return secondsMove;
 		
-		if(col)
+		if(bubble)
 		{
-		col.gameObject.GetComponent<Rigidbody2D>().isKinematic=true;
-		col.gameObject.transform.Find("monsterAC").GetComponent<Collider2D>().enabled=false;
+		bubble.GetComponent<Rigidbody2D>().isKinematic=true;
+		bubble.transform.Find("monsterAC").GetComponent<Collider2D>().enabled=false;
 		GameObject monster = Instantiate(Resources.Load("Monsters/Ball53_move"),
-							col.gameObject.transform.position,col.gameObject.transform.rotation) as GameObject;
+							bubble.transform.position,bubble.transform.rotation) as GameObject;
 							
-			Destroy(col.gameObject);
+			Destroy(bubble);
 			scaleSet.Set( 25f, 25f, 40f);
 			onMoveToPoint(monster);
 		}

@@ -58,31 +58,31 @@ public class TrigerPen : MonoBehaviour {
 			// Any other name must carry a Bubble component. Names matching none of Ball54, Ball59
 			// or Ball60 are left untouched.
 			if (!col.gameObject.GetComponent<Bubble> ().isColliderRanged) {
-				int tag = 0;
+				int monsterKind = 0;
 
 				if (col.gameObject.name.Contains ("Ball54")) {
-					tag = 1;
+					monsterKind = 1;
 					// scaleSet is a shared field; jumpTOTarget and jumpTOTargetTwo set it again
 					// when the flight starts 0.2 s later.
 					scaleSet.Set (25.0f, 25.0f, 40.0f);
 				} else if (col.gameObject.name.Contains ("Ball59")) {
-					tag = 2;
+					monsterKind = 2;
 					scaleSet.Set (6.0f, 6.0f, 6.0f);
 				} else if (col.gameObject.name.Contains ("Ball60")) {
-					tag = 3;
+					monsterKind = 3;
 					scaleSet.Set (7.0f, 7.0f, 7.0f);
 				}
-				if (tag != 0) {
+				if (monsterKind != 0) {
 					col.gameObject.GetComponent<Bubble> ().isColliderRanged = true;
 					bullemanage.ChangeFraction (score);
 					Singleton<AudioManager>.Instance.PlaySound (collider_pen);
-					StartCoroutine (jumpTOTarget (col.gameObject, tag));
+					StartCoroutine (jumpTOTarget (col.gameObject, monsterKind));
 				}
 			}
 		}
 	}
 
-	IEnumerator jumpTOTarget(GameObject bubble, int tag)
+	IEnumerator jumpTOTarget(GameObject bubble, int monsterKind)
 	{ 
 		
 		yield return new WaitForSeconds(0.2f);
@@ -95,13 +95,13 @@ public class TrigerPen : MonoBehaviour {
 			bubble.GetComponent<Rigidbody2D> ().isKinematic = true;
 			(bubble.transform.Find ("monsterAC").GetComponent<Collider2D> ()).enabled = false;
 			GameObject monster = null;
-			if (tag == 1) {
+			if (monsterKind == 1) {
 				monster = Instantiate (Resources.Load ("Monsters/Ball54_move"), bubble.transform.position, bubble.transform.rotation) as GameObject;
 				scaleSet.Set (25.0f, 25.0f, 40.0f);
-			} else if (tag == 2) {
+			} else if (monsterKind == 2) {
 				monster = Instantiate (Resources.Load ("Monsters/Ball59_move"), bubble.transform.position, bubble.transform.rotation) as GameObject;
 				scaleSet.Set (6.0f, 6.0f, 6.0f);
-			} else if (tag == 3) {
+			} else if (monsterKind == 3) {
 				monster = Instantiate (Resources.Load ("Monsters/Ball60_move"), bubble.transform.position, bubble.transform.rotation) as GameObject;
 				scaleSet.Set (7.0f, 7.0f, 7.0f);
 			}
