@@ -33,13 +33,13 @@ public class starmoveLeft : MonoBehaviour
     {
         myTween.DOPlay();
         setVector.Set(1, 1, 1);
-        transform.gameObject.transform.DOScale(setVector, 1).SetEase(Ease.InOutSine).OnComplete(scaleComplete);
+        transform.DOScale(setVector, 1).SetEase(Ease.InOutSine).OnComplete(scaleComplete);
     }
 
     void scaleComplete()
     {
         setVector.Set(0.28f, 0.28f, 0.28f);
-        transform.gameObject.transform.DOScale(setVector, 1).SetEase(Ease.InOutSine).OnComplete(complete);
+        transform.DOScale(setVector, 1).SetEase(Ease.InOutSine).OnComplete(complete);
     }
 
     private void complete()
