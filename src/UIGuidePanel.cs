@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// </summary>
 public class UIGuidePanel : MonoBehaviour
 {
-    private GameObject TempType;
+    private GameObject guide;
     private BubbleManager manager;
     private Ricimi.Popup PopSet;
     void Start()
@@ -36,225 +36,225 @@ public class UIGuidePanel : MonoBehaviour
                 PlayerPrefs.SetInt("guide_Panel_1_edit", 1);
                 // If the resource path does not exist, Resources.Load returns null, and
                 // Instantiate fails on it. Check every path against the Resources folder.
-                TempType = Instantiate((Resources.Load("Prefabs/Guide/Target_1") as GameObject));
+                guide = Instantiate((Resources.Load("Prefabs/Guide/Target_1") as GameObject));
                 // Set the parent before resetting scale and local position, so that both are
                 // measured in the panel's own space.
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 2:
                 PlayerPrefs.SetInt("guide_Panel_2_edit", 1);
-                TempType = Instantiate((Resources.Load("Prefabs/Guide/Target_2") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("Prefabs/Guide/Target_2") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 3:
                 PlayerPrefs.SetInt("guide_Panel_8_edit", 1);
-                TempType = Instantiate((Resources.Load("Prefabs/Guide/Target_8") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("Prefabs/Guide/Target_8") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 4:
                 PlayerPrefs.SetInt("guide_Panel_4_edit", 1);
-                TempType = Instantiate((Resources.Load("Prefabs/Guide/Target_4") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("Prefabs/Guide/Target_4") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 5:
                 PlayerPrefs.SetInt("guide_Panel_6_edit", 1);
-                TempType = Instantiate((Resources.Load("Prefabs/Guide/Target_6") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("Prefabs/Guide/Target_6") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 8:
                 PlayerPrefs.SetInt("guide_Panel_7_edit", 1);
-                TempType = Instantiate((Resources.Load("Prefabs/Guide/Target_7") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("Prefabs/Guide/Target_7") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 9:
                 PlayerPrefs.SetInt("guide_Panel_9_edit", 1);
-                TempType = Instantiate((Resources.Load("Prefabs/Guide/Target_9") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("Prefabs/Guide/Target_9") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 10:
                 PlayerPrefs.SetInt("guide_Panel_13_edit", 1);
-                TempType = Instantiate((Resources.Load("Prefabs/Guide/Target_13") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("Prefabs/Guide/Target_13") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 18:
                 PlayerPrefs.SetInt("guide_Panel_12_edit", 1);
-                TempType = Instantiate((Resources.Load("Prefabs/Guide/Target_12") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("Prefabs/Guide/Target_12") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 20:
                 PlayerPrefs.SetInt("guide_Panel_32_edit", 1);
-                TempType = Instantiate((Resources.Load("Prefabs/Guide/Target_32") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("Prefabs/Guide/Target_32") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 24:
                 PlayerPrefs.SetInt("guide_Panel_11_edit", 1);
-                TempType = Instantiate((Resources.Load("Prefabs/Guide/Target_11") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("Prefabs/Guide/Target_11") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 29:
                 PlayerPrefs.SetInt("guide_Panel_14_edit", 1);
-                TempType = Instantiate((Resources.Load("Prefabs/Guide/Target_14") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("Prefabs/Guide/Target_14") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 38:
                 PlayerPrefs.SetInt("guide_Panel_15_edit", 1);
-                TempType = Instantiate((Resources.Load("Prefabs/Guide/Target_15") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("Prefabs/Guide/Target_15") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 79:
                 PlayerPrefs.SetInt("guide_Panel_16_edit", 1);
-                TempType = Instantiate((Resources.Load("Prefabs/Guide/Target_16") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("Prefabs/Guide/Target_16") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 48:
                 PlayerPrefs.SetInt("guide_Panel_17_edit", 1);
-                TempType = Instantiate((Resources.Load("Prefabs/Guide/Target_17") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("Prefabs/Guide/Target_17") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 50:
                 PlayerPrefs.SetInt("guide_Panel_18_edit", 1);
-                TempType = Instantiate((Resources.Load("Prefabs/Guide/Target_18") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("Prefabs/Guide/Target_18") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 84:
                 PlayerPrefs.SetInt("guide_Panel_19_edit", 1);
-                TempType = Instantiate((Resources.Load("Prefabs/Guide/Target_19") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("Prefabs/Guide/Target_19") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 90:
                 PlayerPrefs.SetInt("guide_Panel_20_edit", 1);
-                TempType = Instantiate((Resources.Load("Prefabs/Guide/Target_20") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("Prefabs/Guide/Target_20") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             // From here on, prefabs load from the PanelGuide folder, not Prefabs/Guide.
             case 201:
                 PlayerPrefs.SetInt("guide_Panel_21_edit", 1);
-                TempType = Instantiate((Resources.Load("PanelGuide/Panel_21") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("PanelGuide/Panel_21") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 214:
                 PlayerPrefs.SetInt("guide_Panel_22_edit", 1);
-                TempType = Instantiate((Resources.Load("PanelGuide/Panel_22") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("PanelGuide/Panel_22") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 241:
                 PlayerPrefs.SetInt("guide_Panel_23_edit", 1);
-                TempType = Instantiate((Resources.Load("PanelGuide/Panel_23") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("PanelGuide/Panel_23") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 263:
                 PlayerPrefs.SetInt("guide_Panel_24_edit", 1);
-                TempType = Instantiate((Resources.Load("PanelGuide/Panel_24") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("PanelGuide/Panel_24") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 281:
                 PlayerPrefs.SetInt("guide_Panel_25_edit", 1);
-                TempType = Instantiate((Resources.Load("PanelGuide/Panel_25") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("PanelGuide/Panel_25") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 301:
                 PlayerPrefs.SetInt("guide_Panel_26_edit", 1);
-                TempType = Instantiate((Resources.Load("PanelGuide/Panel_26") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("PanelGuide/Panel_26") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 315:
                 PlayerPrefs.SetInt("guide_Panel_28_edit", 1);
-                TempType = Instantiate((Resources.Load("PanelGuide/Panel_28") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("PanelGuide/Panel_28") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 324:
                 PlayerPrefs.SetInt("guide_Panel_29_edit", 1);
-                TempType = Instantiate((Resources.Load("PanelGuide/Panel_29") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("PanelGuide/Panel_29") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 352:
                 PlayerPrefs.SetInt("guide_Panel_30_edit", 1);
-                TempType = Instantiate((Resources.Load("PanelGuide/Panel_30") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("PanelGuide/Panel_30") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 401:
                 PlayerPrefs.SetInt("guide_Panel_31_edit", 1);
-                TempType = Instantiate((Resources.Load("PanelGuide/Panel_31") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("PanelGuide/Panel_31") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 501:
                 PlayerPrefs.SetInt("guide_Panel_33_edit", 1);
-                TempType = Instantiate((Resources.Load("PanelGuide/Panel_33") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("PanelGuide/Panel_33") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             // These last two keys have no underscore before "edit". Code that reads them back must
             // use exactly this spelling.
             case 531:
                 PlayerPrefs.SetInt("guide_Panel_34edit", 1);
-                TempType = Instantiate((Resources.Load("PanelGuide/Panel_34") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("PanelGuide/Panel_34") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             case 561:
                 PlayerPrefs.SetInt("guide_Panel_35edit", 1);
-                TempType = Instantiate((Resources.Load("PanelGuide/Panel_35") as GameObject));
-                TempType.transform.SetParent(gameObject.transform);
-                TempType.transform.localScale = Vector3.one;
-                TempType.transform.localPosition = Vector3.zero;
+                guide = Instantiate((Resources.Load("PanelGuide/Panel_35") as GameObject));
+                guide.transform.SetParent(gameObject.transform);
+                guide.transform.localScale = Vector3.one;
+                guide.transform.localPosition = Vector3.zero;
                 break;
             // Level 1 also reaches Test through ClickTheYes, so the finger hint appears only after
             // its own tutorial is dismissed.
@@ -282,10 +282,10 @@ public class UIGuidePanel : MonoBehaviour
     {
         // The null check lets Test run safely even when no tutorial was spawned, or when it has
         // already been removed.
-        if (TempType)
+        if (guide)
         {
-            Destroy(TempType);
-            TempType = null;
+            Destroy(guide);
+            guide = null;
         }
 
         if (Commondata.level_number == 1)

@@ -18,7 +18,7 @@ public class playStarEffect : MonoBehaviour {
 
 	public GameObject panelBg;
 
-	GameObject TempType;
+	GameObject targetObject;
 
 	Vector3 positionSet;
 
@@ -53,75 +53,75 @@ public class playStarEffect : MonoBehaviour {
 	/// than 1 to 7, 51 and 52 leave none shown.
 	/// </summary>
 	public void setTargetType(int type){
-		if (TempType) {
-			Destroy (TempType);
-			TempType = null;
+		if (targetObject) {
+			Destroy (targetObject);
+			targetObject = null;
 		}
 		switch (type) {
 		case 1:
-			TempType = Instantiate (Resources.Load ("PanelPlay/Type1")as GameObject);
+			targetObject = Instantiate (Resources.Load ("PanelPlay/Type1")as GameObject);
 			// Parented before the scale is reset to one, then placed 40 units above the panel
 			// centre in local space.
-			TempType.transform.SetParent (this.transform);
+			targetObject.transform.SetParent (this.transform);
 			positionSet.Set (0, 40, 0);
-			TempType.transform.localScale = Vector3.one;
-			TempType.transform.localPosition = positionSet;
+			targetObject.transform.localScale = Vector3.one;
+			targetObject.transform.localPosition = positionSet;
 			break;
 		case 2:
-			TempType = Instantiate (Resources.Load ("PanelPlay/Type2")as GameObject);
-			TempType.transform.SetParent (this.transform);
+			targetObject = Instantiate (Resources.Load ("PanelPlay/Type2")as GameObject);
+			targetObject.transform.SetParent (this.transform);
 			positionSet.Set (0, 40, 0);
-			TempType.transform.localScale = Vector3.one;
-			TempType.transform.localPosition = positionSet;
+			targetObject.transform.localScale = Vector3.one;
+			targetObject.transform.localPosition = positionSet;
 			break;
 		case 3:
-			TempType = Instantiate (Resources.Load ("PanelPlay/Type3")as GameObject);
-			TempType.transform.SetParent (this.transform);
+			targetObject = Instantiate (Resources.Load ("PanelPlay/Type3")as GameObject);
+			targetObject.transform.SetParent (this.transform);
 			positionSet.Set (0, 40, 0);
-			TempType.transform.localScale = Vector3.one;
-			TempType.transform.localPosition = positionSet;
+			targetObject.transform.localScale = Vector3.one;
+			targetObject.transform.localPosition = positionSet;
 			break;
 		case 4:
-			TempType = Instantiate (Resources.Load ("PanelPlay/Type4")as GameObject);
-			TempType.transform.SetParent (this.transform);
+			targetObject = Instantiate (Resources.Load ("PanelPlay/Type4")as GameObject);
+			targetObject.transform.SetParent (this.transform);
 			positionSet.Set (0, 40, 0);
-			TempType.transform.localScale = Vector3.one;
-			TempType.transform.localPosition = positionSet;
+			targetObject.transform.localScale = Vector3.one;
+			targetObject.transform.localPosition = positionSet;
 			break;
 		case 5:
-			TempType = Instantiate (Resources.Load ("PanelPlay/Type5")as GameObject);
-			TempType.transform.SetParent (this.transform);
+			targetObject = Instantiate (Resources.Load ("PanelPlay/Type5")as GameObject);
+			targetObject.transform.SetParent (this.transform);
 			positionSet.Set (0, 40, 0);
-			TempType.transform.localScale = Vector3.one;
-			TempType.transform.localPosition = positionSet;
+			targetObject.transform.localScale = Vector3.one;
+			targetObject.transform.localPosition = positionSet;
 			break;
 		case 6:
-			TempType = Instantiate (Resources.Load ("PanelPlay/Type6")as GameObject);
-			TempType.transform.SetParent (this.transform);
+			targetObject = Instantiate (Resources.Load ("PanelPlay/Type6")as GameObject);
+			targetObject.transform.SetParent (this.transform);
 			positionSet.Set (0, 40, 0);
-			TempType.transform.localScale = Vector3.one;
-			TempType.transform.localPosition = positionSet;
+			targetObject.transform.localScale = Vector3.one;
+			targetObject.transform.localPosition = positionSet;
 			break;
 		case 7:
-			TempType = Instantiate (Resources.Load ("PanelPlay/Type7")as GameObject);
-			TempType.transform.SetParent (this.transform);
+			targetObject = Instantiate (Resources.Load ("PanelPlay/Type7")as GameObject);
+			targetObject.transform.SetParent (this.transform);
 			positionSet.Set (0, 40, 0);
-			TempType.transform.localScale = Vector3.one;
-			TempType.transform.localPosition = positionSet;
+			targetObject.transform.localScale = Vector3.one;
+			targetObject.transform.localPosition = positionSet;
 			break;
 		case 51:
-			TempType = Instantiate (Resources.Load ("PanelPlay/Type51")as GameObject);
-			TempType.transform.SetParent (this.transform);
+			targetObject = Instantiate (Resources.Load ("PanelPlay/Type51")as GameObject);
+			targetObject.transform.SetParent (this.transform);
 			positionSet.Set (0, 40, 0);
-			TempType.transform.localScale = Vector3.one;
-			TempType.transform.localPosition = positionSet;
+			targetObject.transform.localScale = Vector3.one;
+			targetObject.transform.localPosition = positionSet;
 			break;
 		case 52:
-			TempType = Instantiate (Resources.Load ("PanelPlay/Type52")as GameObject);
-			TempType.transform.SetParent (this.transform);
+			targetObject = Instantiate (Resources.Load ("PanelPlay/Type52")as GameObject);
+			targetObject.transform.SetParent (this.transform);
 			positionSet.Set (0, 40, 0);
-			TempType.transform.localScale = Vector3.one;
-			TempType.transform.localPosition = positionSet;
+			targetObject.transform.localScale = Vector3.one;
+			targetObject.transform.localPosition = positionSet;
 			break;
 		}
 	}
@@ -163,9 +163,9 @@ public class playStarEffect : MonoBehaviour {
 	/// </summary>
 	private void ClosePlayPanel ()
 	{
-		if (TempType) {
-			Destroy (TempType);
-			TempType = null;
+		if (targetObject) {
+			Destroy (targetObject);
+			targetObject = null;
 		}
 		gameObject.SetActive (false);
 	}
