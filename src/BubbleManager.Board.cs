@@ -490,7 +490,7 @@ public partial class BubbleManager : MonoBehaviour
         }
         else
         {
-            if (Commondata.current_game_type == 1)
+            if (Commondata.current_game_type == GameType.ClassicMode_ALL)
             {
                 factor += 100f;
             }

@@ -107,7 +107,7 @@ public partial class BubbleManager : MonoBehaviour
     // Types 1 and 6 never spend shots; every other type stops loading when the count reaches 0.
     bool IsShotLimited()
     {
-        return Commondata.current_game_type != 1 && Commondata.current_game_type != 6;
+        return Commondata.current_game_type != GameType.ClassicMode_ALL && Commondata.current_game_type != 6;
     }
 
     static bool IsPlain(Bubble.Type t)
@@ -1070,7 +1070,7 @@ public partial class BubbleManager : MonoBehaviour
             StartCoroutine(WinGame());
             return;
         }
-        if (Commondata.current_game_type == 1)
+        if (Commondata.current_game_type == GameType.ClassicMode_ALL)
         {
             if (Target_current_time >= Commondata.current_target_quliity)
             {

@@ -546,7 +546,7 @@ public partial class BubbleManager : MonoBehaviour
         // Both modes check win or loss about every 0.1 s. Game type 1 passes in the elapsed time
         // before resetting it, which feeds its timer. Other types reset first and do not need the
         // time.
-        if (Commondata.current_game_type == 1)
+        if (Commondata.current_game_type == GameType.ClassicMode_ALL)
         {
             timewinUpdate += Time.deltaTime;
             if (timewinUpdate > 0.1f)
@@ -873,9 +873,9 @@ public partial class BubbleManager : MonoBehaviour
         // point downward.
         if (touchPosition.y >= shooterPosition.y)
         {
-            // 57.29578 converts radians to degrees. The angle is clamped to between
+            // Mathf.Rad2Deg converts radians to degrees. The angle is clamped to between
             // G.shootingMinAngle and 180 minus that value, which keeps shots off the side walls.
-            _shootingAngle = Mathf.Atan2(touchPosition.y - shooterPosition.y, touchPosition.x - shooterPosition.x) * 57.29578f;
+            _shootingAngle = Mathf.Atan2(touchPosition.y - shooterPosition.y, touchPosition.x - shooterPosition.x) * Mathf.Rad2Deg;
             _shootingAngle = Mathf.Clamp(_shootingAngle, G.shootingMinAngle, 180 - G.shootingMinAngle);
             // The 90 is subtracted because the dots are laid out along local +Y, which already
             // points at 90 degrees.
