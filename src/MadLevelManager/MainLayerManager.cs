@@ -38,9 +38,9 @@ namespace MadLevelManager
 			}
 		}
 
-		private IEnumerator WaitForTime (float d_w)
+		private IEnumerator WaitForTime (float delay)
 		{
-			yield return new WaitForSeconds (d_w);
+			yield return new WaitForSeconds (delay);
 			Resources.UnloadUnusedAssets ();
 		}
 
@@ -175,10 +175,10 @@ namespace MadLevelManager
 			}
 		}
 
-		public void Close_panel (GameObject gameobject)
+		public void Close_panel (GameObject panel)
 		{
 			Singleton<AudioManager>.Instance.PlaySound (btn_click);
-			gameobject.SetActive (false);
+			panel.SetActive (false);
 		}
 
 		public void ExitLikePet ()
